@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class SeagullManager : EntityManagerBase
+{
+    public void Start()
+    {
+        _entityList = new Seagull[5];
+
+        for (int i = 0; i < _entityList.Length; i++)
+        {
+            _entityList[i] = Instantiate(_entityPrefab, new Vector3(-1000f, 0f, 0f), Quaternion.identity) as Seagull;
+            _entityList[i].transform.parent = transform;
+            _entityList[i].SetSpriteDepth(225+i, 200+i, 175+i);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+public class HeyzapHelper
+{
+	[Serializable]
+	public class HeyzapAchievement
+	{
+		public string achievementID = string.Empty;
+		public string achievementIDIos = string.Empty;
+	}
+}
