@@ -79,7 +79,7 @@ public class Days : MonoBehaviour {
 	
 	public void MyUpdate() {
 		
-		if(gameStateManager != null && gameStateManager.currentGameState == GameStateManager.GAME_STATE.gameSimulation) {
+		if(gameStateManager != null && gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAME) {
 			
 			bool showingPlank = false;
 			Vector3 pos;

@@ -135,7 +135,7 @@ public class DeathScreen : MonoBehaviour {
 
 	public void Update() {
 		
-		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.postGame) {
+		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.DEATH) {
 			
 			if(!showFacebook) {
 				
@@ -302,7 +302,7 @@ public class DeathScreen : MonoBehaviour {
 
 	public void MyUpdate() {
 		
-		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.postGame)
+		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.DEATH)
 			PlayerPrefs.SetString ("GetFacebookStatus", "getfacebookstatus");
 		
 	}
@@ -316,7 +316,7 @@ public class DeathScreen : MonoBehaviour {
 	
 	public void Input_MainMenu() {
 		gameEngine.FadeOut();
-		GameStateManager.instance.currentGameState = GameStateManager.GAME_STATE.mainMenu;
+		GameStateManager.instance.currentGameState = GameStateManager.GAME_STATE.MAIN_MENU;
 		SceneLoadManager.instance.requestedScene = SceneLoadManager.SCENE.MainMenuScene;
 	}
 	

@@ -56,7 +56,7 @@ public class Pufferfish : EntityBase {
 		
 		animTransform = myTransform.Find("PufferfishAnims");
 		Vector3 pos = animTransform.position;
-		pos.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.GAMEPLAY_ENEMY);
+		pos.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Pufferfish);
 		animTransform.position = pos;
 		
 		
@@ -101,7 +101,7 @@ public class Pufferfish : EntityBase {
 		myRigidbody.velocity = Vector3.zero;
 		myRigidbody.Sleep();
 		
-		myTransform.position = new Vector3(-12000f, 0f, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.GAMEPLAY_ENEMY));
+		myTransform.position = new Vector3(-12000f, 0f, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Pufferfish));
 		myTransform.localRotation = Quaternion.identity;
 		
 		animTransform.localPosition = Vector3.zero;
@@ -123,7 +123,7 @@ public class Pufferfish : EntityBase {
 
 	public override void MyUpdate(ref UpdateData updateData) 
 	{
-		if (gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAMEOVER) 
+		if (gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAME) 
 		{
 			if (!isActive || currentAnim == null) {
 				return;
@@ -427,16 +427,16 @@ public class Pufferfish : EntityBase {
 		
 		switch ((CollisionHelper.CollisionLayer) other.gameObject.layer) 
 		{
-			case CollisionHelper.CollisionLayer.ATTACK :
+			case CollisionHelper.CollisionLayer.layer_attack :
 				HandleAttackCollision();
 				break;
-			case CollisionHelper.CollisionLayer.GUY :
+			case CollisionHelper.CollisionLayer.layer_guy :
 				HandleGuyCollision();
 				break;
-			case CollisionHelper.CollisionLayer.BOAT :
+			case CollisionHelper.CollisionLayer.layer_boat :
 				HandleBoatCollision();
 				break;
-			case CollisionHelper.CollisionLayer.LASER :
+			case CollisionHelper.CollisionLayer.layer_laser :
 				HandleLaserCollision();
 				break;
 		}	

@@ -240,7 +240,7 @@ public class PurchaseHandler : MonoBehaviour
 	public HeyzapHelper.HeyzapAchievement achCompletedTutorials;
 
 	public void SeeIfAllTutorialsAreDone() {
-		if (SaveLoadManager.instance.gameData.tutorialsComplete && GameStateManager.instance.currentGameState != GameStateManager.GAME_STATE.GAMEOVER) {
+		if (SaveLoadManager.instance.gameData.tutorialsComplete && GameStateManager.instance.currentGameState != GameStateManager.GAME_STATE.DEATH) {
 			
 			if (Application.platform == RuntimePlatform.Android) {
 				HeyzapLib.unlockAchievement(achCompletedTutorials.achievementID);

@@ -94,7 +94,7 @@ public class ScreenFlash : MonoBehaviour
 			fadeDir = 1 ;
 		}
 
-		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAME_NORMAL && !guy.IsDead() && isSharkEnabled)
+		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAME && !guy.IsDead() && isSharkEnabled)
 		{
 		if (  pulseRate > 0.0f && pulseTime > pulseRate  )
 			{

@@ -71,7 +71,7 @@ public class SeaMineEnemy : EntityBase
 		explosionAnim = explosionAnimTransform.Find ("explosion_anim").GetComponent<CharSpriteAnimation>();
 		
 		Vector3 explosionAnimTransformPosition = explosionAnim.transform.position;
-		explosionAnimTransformPosition.z = NGUIDepthHelper.GetZOffset ( NGUIDepthHelper.Object_Depth._850_EXPLOSION_DEPTH ) ;
+		explosionAnimTransformPosition.z = NGUIDepthHelper.GetZOffset ( NGUIDepthHelper.Object_Depth.Depth_Explosion ) ;
 		explosionAnim.transform.position = explosionAnimTransformPosition;
 		
 		mCollider = GetComponentInChildren<SphereCollider>();
@@ -100,12 +100,12 @@ public class SeaMineEnemy : EntityBase
 		
 		explosionAnim. depth = 850;//to be above mine
 		
-		_initialPosition = new Vector3(-12000.0f, 0, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth._400_MINES_START_DEPTH));
+		_initialPosition = new Vector3(-12000.0f, 0, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_SeaMine));
 	}
 	
 	public override void MyUpdate ( ref UpdateData updateData )
 	{
-		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAME_NORMAL)
+		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAME)
 		{
 		if ( !isActive || isDead ) 
 		{
@@ -346,7 +346,7 @@ public class SeaMineEnemy : EntityBase
 
 		switch((CollisionHelper.CollisionLayer) other.gameObject.layer)
 		{
-		case CollisionHelper.CollisionLayer.LAND_1_GUY_WEAPON_2_LAYER_9:
+		case CollisionHelper.CollisionLayer.layer_attack:
 			if(mUpdateData.guyIsPaddleWhackBangFrame)
 			{
 				if(!isDead)
@@ -364,14 +364,14 @@ public class SeaMineEnemy : EntityBase
 				}
 			}
 			break;
-		case CollisionHelper.CollisionLayer.BOAT_10_LAYER:
-		case CollisionHelper.CollisionLayer.GROUND_11_LAYER:
+		case CollisionHelper.CollisionLayer.layer_guy:
+		case CollisionHelper.CollisionLayer.layer_boat:
 			if(!guy.IsInvincible())
 			{
 				HurtGuy();
 			}
 			break;
-		case CollisionHelper.CollisionLayer.SPEARGUN_LASER_14_LAYER:
+		case CollisionHelper.CollisionLayer.layer_laser:
 			if(!lasered)
 			{
 				lasered = true;

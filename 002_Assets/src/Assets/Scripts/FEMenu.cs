@@ -932,7 +932,7 @@ public class FEMenu : MonoBehaviour
 	{
 		if (!introAnimComplete) yield break;
 		
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_MAIN_MENU;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.MAIN_MENU;
 		showRemoveAds = true;
 
 		letterboxTop.Hide();
@@ -1008,7 +1008,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterOptionsHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_OPTIONS_MENU;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.OPTIONS;
 		yield return new WaitForSeconds(enterDelay);
 
 		oTitle.Show();
@@ -1047,7 +1047,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterTreasuresHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_TREASURES;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.COLLECTIONS;
 		yield return new WaitForSeconds(enterDelay);
 
 		if (!SaveLoadManager.instance.gameData.hasSoldTreasure)
@@ -1210,7 +1210,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterSupersHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP_SELECT;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.SHOP;
 		yield return new WaitForSeconds(enterDelay);
 
 		ssmTitle.Show();
@@ -1269,7 +1269,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterShopPremiumHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP_SELECT;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.SHOP;
 		yield return new WaitForSeconds(enterDelay);
 
 		letterboxTop.Show();
@@ -1295,7 +1295,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterShopPremiumRemoveAdsHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP_SELECT;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.SHOP;
 		yield return new WaitForSeconds(enterDelay);
 
 		letterboxTop.Show();
@@ -1468,7 +1468,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterShopJohnnyHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP_SELECT;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.SHOP;
 		yield return new WaitForSeconds(enterDelay);
 
 		if (!saveLoadManager.gameData.hasUpgradedHearts)
@@ -1542,7 +1542,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterShopSupersHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP_SELECT;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.SHOP;
 		yield return new WaitForSeconds(enterDelay);
 
 		if (!saveLoadManager.gameData.hasSeenSupers)
@@ -1595,7 +1595,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterShopCoinsHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP_SELECT;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.SHOP;
 		yield return new WaitForSeconds(enterDelay);
 
 		letterboxTop.Show();
@@ -1651,7 +1651,7 @@ public class FEMenu : MonoBehaviour
 
 	public IEnumerator EnterShopSelectHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP_SELECT;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.SHOP;
 		yield return new WaitForSeconds(enterDelay);
 
 		if (!saveLoadManager.gameData.hasEnteredShop)
@@ -1787,7 +1787,7 @@ public class FEMenu : MonoBehaviour
 	
 	public IEnumerator EnterUpgradeLaserHelper()
 	{
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP_SELECT;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.SHOP;
 		yield return new WaitForSeconds(enterDelay);
 
 		if (!saveLoadManager.gameData.hasSeenUpgrades)
@@ -2094,14 +2094,14 @@ public class FEMenu : MonoBehaviour
 		{
 			case STRING_STORE_PANEL:
 				StopIntro();
-				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP;
+				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STORE;
 				EnterShopSelect();
 				break;
 
 			case STRING_TUTORIALHEARTS_PANEL:
 				StopIntro();
 				uiCamera.eventReceiverMask = 0;
-				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP;
+				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STORE;
 				GameObject.Find("UITutorial").GetComponent<FETutorial>().TutorialHeartsGoAhead();
 				PurchaseHandler.HideAdsManuallyHelper(true);
 				EnterShopJohnny();
@@ -2110,7 +2110,7 @@ public class FEMenu : MonoBehaviour
 			case STRING_TUTORIALSELL_PANEL:
 				StopIntro();
 				uiCamera.eventReceiverMask = 0;
-				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP;
+				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STORE;
 				GameObject.Find("UITutorial").GetComponent<FETutorial>().TutorialSellWelcome();
 				PurchaseHandler.HideAdsManuallyHelper(true);
 				EnterTreasures();
@@ -2119,7 +2119,7 @@ public class FEMenu : MonoBehaviour
 			case STRING_TUTORIALSUPERS_PANEL:
 				StopIntro();
 				uiCamera.eventReceiverMask = 0;
-				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP;
+				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STORE;
 				GameObject.Find("UITutorial").GetComponent<FETutorial>().TutorialSupersCheckItOut();
 				PurchaseHandler.HideAdsManuallyHelper(true);
 				EnterShopSupers();
@@ -2128,7 +2128,7 @@ public class FEMenu : MonoBehaviour
 			case STRING_TUTORIALUPGRADE_PANEL:
 				StopIntro();
 				uiCamera.eventReceiverMask = 0;
-				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_SHOP;
+				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STORE;
 				GameObject.Find("UITutorial").GetComponent<FETutorial>().TutorialUpgradeUpgradeHere();
 				PurchaseHandler.HideAdsManuallyHelper(true);
 				EnterUpgradeLaser();
@@ -2136,7 +2136,7 @@ public class FEMenu : MonoBehaviour
 
 			case STRING_COLLECTIONS_PANEL:
 				StopIntro();
-				gameStateManager.currentGameState = GameStateManager.GAME_STATE.STATE_TREASURES;
+				gameStateManager.currentGameState = GameStateManager.GAME_STATE.COLLECTIONS;
 				EnterTreasures();
 				break;
 		}
@@ -2153,8 +2153,8 @@ public class FEMenu : MonoBehaviour
 		{
 			switch (gameStateManager.currentGameState)
 			{
-				case GameStateManager.GAME_STATE.STATE_INTRO:
-				case GameStateManager.GAME_STATE.STATE_MAIN_MENU:
+				case GameStateManager.GAME_STATE.INTRO1:
+				case GameStateManager.GAME_STATE.MAIN_MENU:
 					Application.Quit();
 					break;
 			}

@@ -159,7 +159,7 @@ public class InputManager : MonoBehaviour {
 		}else if(Input.GetKeyDown(KeyCode.Alpha2)){ // +1 coin
 			gameManager.IncrementCoins(gameManager.GetCoins()+1);
 		}else if(Input.GetKeyDown(KeyCode.Alpha4)){ // pop can send test
-			PopCanVO vo = gameTuning.valueObjectTuning.coinVOs[0];
+			CoinVO vo = gameTuning.valueObjectTuning.coinVOs[0];
 			popCanManager.SendSingle(vo);
 		}else if(Input.GetKeyDown(KeyCode.Alpha5)){ // heartbeat sfx
 			sfxManager.PlaySfxHeartbeat();
@@ -227,7 +227,7 @@ public class InputManager : MonoBehaviour {
 	public void InputControl_MainMenu(){
 		TimeScaling.PauseTime(false);
 		gameEngine.FadeOut();
-		GameStateManager.instance.currentGameState = GameStateManager.GAME_STATE.MENU;
+		GameStateManager.instance.currentGameState = GameStateManager.GAME_STATE.MAIN_MENU;
 		SceneLoadManager.instance.requestedScene = SceneLoadManager.SCENE.MAIN_MENU;
 	}
 	public void InputControl_Laser(){

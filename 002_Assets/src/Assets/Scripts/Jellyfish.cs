@@ -166,7 +166,7 @@ public class Jellyfish : EntityBase {
 		Vector3 cameraSpawnPos = cameraCamera.ScreenToWorldPoint(new Vector3(cameraPixelWidth, 0.0f, cameraControl.GetPosition().z));
 		Vector3 newPos = myTransform.position;
 		newPos.x = cameraSpawnPos.x - animSwim.width*myTransform.localScale.x*0.5f - screenXOffsetSpawn - xOffset;
-		newPos.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.GAME_2);
+		newPos.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Jellyfish);
 		newPos.y = myWaterLine;
 		myTransform.position = newPos;
 		myRigidbody.WakeUp();
@@ -191,7 +191,7 @@ public class Jellyfish : EntityBase {
 	public override void Reset(){
 		myRigidbody.useGravity = false;
 		myRigidbody.velocity = Vector3.zero;
-		myTransform.position = new Vector3(-12000.0f, 0.0f, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.GAME_2));
+		myTransform.position = new Vector3(-12000.0f, 0.0f, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Jellyfish));
 		myTransform.localRotation = Quaternion.identity;
 		animTransform.localPosition = Vector3.zero;
 		animTransform.localRotation = Quaternion.identity;
@@ -266,7 +266,7 @@ public class Jellyfish : EntityBase {
 	public void OnHandleTriggerStay(Collider other){
 		if( mUpdateData.guyIsDead || mUpdateData.guyIsStickyAnim || mUpdateData.guyIsHeartAnim ){ return; }
 		switch(other.gameObject.layer){
-		case (int)CollisionHelper.CollisionLayer.PLYR_ATK_HIT_COLLIDER:
+		case (int)CollisionHelper.CollisionLayer.layer_attack:
 			if(mUpdateData.guyIsPaddleWhackBangFrame && Time.time > _attackTime && !isDead){
 				_attackTime = Time.time + _attackDelay;
 				sfxManager.PlayAttackHitJellyfish();
@@ -278,12 +278,12 @@ public class Jellyfish : EntityBase {
 				animTransform.position = newPos;
 			}
 			break;
-		case (int)CollisionHelper.CollisionLayer.ENEMY_HIT_COLLIDER:
+		case (int)CollisionHelper.CollisionLayer.layer_guy:
 			if(!mUpdateData.guyIsInvincible && !mUpdateData.boatIsAboutToLand && mUpdateData.boatIsOnWater && !boat.IsJumping()){
                 HitGuy(new Vector3(animTransform.position.x, animTransform.position.y+50.0f, animTransform.position.z));
             }
 			break;
-		case (int)CollisionHelper.CollisionLayer.PLYR_JUMP_HIT_COLLIDER: // Player -jump down
+		case (int)CollisionHelper.CollisionLayer.layer_boat: // Player -jump down
 			if(!boat.IsOnWater() || !mUpdateData.boatIsOnWater){
 				if(boat.GetBoatFallSpeed() < 0.0f || boat.GetLastBoatFallSpeed() < 0.0f){
 					PlayJumpKill(new Vector3(animTransform.position.x, animTransform.position.y+50.0f, animTransform.position.z));
@@ -291,7 +291,7 @@ public class Jellyfish : EntityBase {
 				}
 			}
 			break;
-		case (int)CollisionHelper.CollisionLayer.LASER_ATK_HIT_COLLIDER:
+		case (int)CollisionHelper.CollisionLayer.layer_laser:
 			HandleLaserCollision();
 			break;
 		}

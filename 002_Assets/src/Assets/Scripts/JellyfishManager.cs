@@ -11,7 +11,7 @@ public class JellyfishManager : EntityManagerBase {
 		for(int i=0; i<_entityList.Length; i++){
 			_entityList[i] = Instantiate(_entityPrefab, _initialPos, Quaternion.identity) as Jellyfish;
 			_entityList[i].transform.parent = transform;
-			_entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.GAME_2 + i);
+			_entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.Depth_Jellyfish + i);
 		}
 	}
 }

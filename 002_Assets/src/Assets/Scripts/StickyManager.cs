@@ -105,7 +105,7 @@ public class StickyManager : MonoBehaviour
 
 		gameState = gameStateManager.currentGameState;
 
-		if(gameState == GameStateManager.GAME_STATE.JOHNNY)
+		if(gameState == GameStateManager.GAME_STATE.GAME)
 		{
 			if(sendMermaidRequest)
 			{
@@ -119,7 +119,7 @@ public class StickyManager : MonoBehaviour
 		}
 
 		//	should be in the game end screen
-		else if(gameState == GameStateManager.GAME_STATE.GAME_END)
+		else if(gameState == GameStateManager.GAME_STATE.DEATH)
 		{
 			if(receivedStickiesFixed == null && receivedStickies.Count > 0)
 			{

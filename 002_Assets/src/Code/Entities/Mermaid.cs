@@ -11,7 +11,7 @@ public class Mermaid : MonoBehaviour
 		myTransform = anims.transform;
 		
 		Vector3 localPosition = myTransform.position;
-		localPosition.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.BOXING_SCREEN_2);
+		localPosition.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Mermaid);
 		myTransform.position = localPosition;
 		
 		diveAnim = anims.Find("Dive").GetComponent<CharSpriteAnimation>();
@@ -117,7 +117,7 @@ public class Mermaid : MonoBehaviour
 	
 	public void MyUpdate(ref UpdateData updateData)
 	{
-		if(!isActive || gameStateManager.currentGameState != GameStateManager.GAME_STATE.PLAYING
+		if(!isActive || gameStateManager.currentGameState != GameStateManager.GAME_STATE.GAME
 		|| currentAnim == null)
 		{
 			return;
@@ -423,11 +423,11 @@ public class Mermaid : MonoBehaviour
 		
 		switch((CollisionHelper.CollisionLayer)other.gameObject.layer)
 		{
-		  	case CollisionHelper.CollisionLayer.ATTACK:
+		  	case CollisionHelper.CollisionLayer.layer_attack:
 				HandleAttackCollision();
 		    	break;
 		 
-			case CollisionHelper.CollisionLayer.BOAT:
+			case CollisionHelper.CollisionLayer.layer_boat:
 				HandleBoatCollision();
 				break;
 		}

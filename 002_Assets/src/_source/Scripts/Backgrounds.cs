@@ -75,18 +75,18 @@ public class Backgrounds : MonoBehaviour
 
         // Super Backgrounds
         position = myTransform.Find("Backgrounds_Super").position;
-        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.OBJECT_15);
+        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_BackgroundSuper);
         myTransform.Find("Backgrounds_Super").position = position;
         superBackgroundSprite = myTransform.Find("Backgrounds_Super").Find("BackgroundSuper").GetComponent<MeshRenderer>();
         superBackgroundParticleSystem = myTransform.Find("Super_Background_Particle").GetComponent<ParticleSystem>();
         
         position = superBackgroundParticleSystem.transform.position;
-        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.OBJECT_850);
+        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Explosion);
         superBackgroundParticleSystem.transform.position = position; 
 		
         // Static Backgrounds
         position = myTransform.Find("Backgrounds_Static").position;
-        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.OBJECT_0);
+        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_BackgroundStatic);
         myTransform.Find("Backgrounds_Static").position = position;
         daySpriteManager = myTransform.Find("Backgrounds_Static").Find("BackgroundDay").GetComponent<UISprite>();
         goldenSpriteManager = myTransform.Find("Backgrounds_Static").Find("BackgroundGoldenHour").GetComponent<UISprite>();
@@ -104,7 +104,7 @@ public class Backgrounds : MonoBehaviour
         
         // Dynamic Backgrounds
         position = myTransform.Find("Backgrounds_Dynamic").position;
-        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.OBJECT_10);
+        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_BackgroundDynamic);
         myTransform.Find("Backgrounds_Dynamic").position = position;
         
         // Sun
@@ -155,7 +155,7 @@ public class Backgrounds : MonoBehaviour
         
         // Background Blocker    
         position = myTransform.Find("BackgroundBlocker").transform.position;
-        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.OBJECT_20);
+        position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_BackgroundBlocker);
         myTransform.Find("BackgroundBlocker").transform.position = position;
 
         blockerSpriteManager = myTransform.Find("BackgroundBlocker").Find("BackgroundBlocker").GetComponent<UISprite>();
@@ -173,7 +173,7 @@ public class Backgrounds : MonoBehaviour
     public void LateUpdate()
     {
         //Pan the repeating background.
-        if (gameStateManager.currentGameState != GameStateManager.GAME_STATE.TITLE)
+        if (gameStateManager.currentGameState != GameStateManager.GAME_STATE.INTRO1)
         {
             Vector3 localPosition = myTransform.localPosition;
             localPosition.x = -cameraCamera.localPosition.x * backgroundPanPercent;

@@ -95,7 +95,7 @@ public class Boat : MonoBehaviour
 
         //Update Z axis.
         Vector3 p = myTransform.localPosition;
-        p.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.OBJECT_550);
+        p.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Johnny);
         myTransform.localPosition = p;
 
         boatAnim = GameObject.Find("BoatAnim").GetComponent<BoatAnim>();
@@ -224,7 +224,7 @@ public class Boat : MonoBehaviour
 
             HandleCamera();
         }
-        else if (gameState != GameStateManager.GAME_STATE.DEATH && gameState != GameStateManager.GAME_STATE.FINISH)
+        else if (gameState != GameStateManager.GAME_STATE.DEATH && gameState != GameStateManager.GAME_STATE.FADE)
         {
             //Reset the boat on the x position to its true position on the screen.
             Vector3 boatPosition = myTransform.position;

@@ -58,6 +58,17 @@ public class NGUIDepthHelper
 		Depth_Overlay				= 1000,
 	}
 	
+	public enum Widget_Depth
+	{
+		WIDGET_0 = 0,
+		WIDGET_1 = 1,
+		WIDGET_2 = 2,
+		WIDGET_10 = 10,
+		WIDGET_11 = 11,
+		WIDGET_12 = 12,
+		WIDGET_20 = 20
+	}
+	
 	public static float GetZOffset(Object_Depth depthValue)
 	{
 		float ret = 0.0f;

@@ -16,7 +16,10 @@ public class GameStateManager : MonoBehaviour
 		PAUSE,
 		STORE,
 		COLLECTIONS,
-		SHOP
+		SHOP,
+		MAIN_MENU,
+		SHARK_TUT,
+		TOWN
 	}
 	
 	private static GameStateManager _instance = null;

@@ -89,7 +89,7 @@ public class SharkMeter : MonoBehaviour {
 	}
 
 	public void MyUpdate(){
-		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.IN_GAME && !mainGame.sharkImmunity){
+		if(gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAME && !mainGame.sharkImmunity){
 			if(showSharkMeter && isStarted){
 				UpdateSharkPosition();
 

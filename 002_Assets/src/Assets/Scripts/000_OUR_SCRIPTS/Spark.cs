@@ -20,7 +20,7 @@ public class Spark : MonoBehaviour
 
 	public void Play(Vector3 pos, bool isKill)
 	{
-		pos.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.SPARK_EFFECT);
+		pos.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Spark);
 		myTransform.position = pos;
 		if (isKill)
 		{
@@ -38,7 +38,7 @@ public class Spark : MonoBehaviour
 	}
 	public void PlaySparkPlayerHit(Vector3 pos)
 	{
-		pos.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.SPARK_EFFECT);
+		pos.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Spark);
 		myTransform.position = pos;
 		myTransform.localScale = Vector3.one;
 

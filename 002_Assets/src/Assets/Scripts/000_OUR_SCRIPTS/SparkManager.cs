@@ -28,7 +28,7 @@ public class SparkManager : MonoBehaviour {
 	public void Awake(){
 		gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
 		myTransform = transform;
-		zPos = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.INGAME_PARTICLE_EFFECT_BASE);
+		zPos = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Spark);
 	}
 
 	public void PlayEnemySplashHitSpark(Vector3 pos){

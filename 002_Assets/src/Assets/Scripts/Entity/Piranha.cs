@@ -77,7 +77,7 @@ public class Piranha : EntityBase
 		myColor = Color.white;
 		myRigidbody = rigidbody;
 		myTransform = transform;
-		myTransform.position = new Vector3(-12000,0,NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.PIRANHA));
+		myTransform.position = new Vector3(-12000,0,NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Piranha));
 		Transform piranhaAnims = myTransform.Find("PiranhaAnims");
 
 		animTransform = piranhaAnims.transform ;
@@ -132,7 +132,7 @@ public class Piranha : EntityBase
 		myRigidbody.velocity = Vector3.zero;
 		myRigidbody.Sleep();
 		
-		myTransform.position = new Vector3(-12000, 0, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.PIRANHA));
+		myTransform.position = new Vector3(-12000, 0, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Piranha));
 		myTransform.localRotation = Quaternion.identity;
 		
 		animTransform.localPosition = Vector3.zero;
@@ -154,7 +154,7 @@ public class Piranha : EntityBase
 
 	public override void MyUpdate(ref UpdateData updateData)
 	{
-		if (!initialized || gameStateManager.currentGameState != GameStateManager.GAME_STATE.GAMEPLAY_RUNNING || !isActive || currentAnim == null)
+		if (!initialized || gameStateManager.currentGameState != GameStateManager.GAME_STATE.GAME || !isActive || currentAnim == null)
 		{
 			return;
 		}
@@ -496,16 +496,16 @@ public class Piranha : EntityBase
 		CollisionHelper.CollisionLayer layer = (CollisionHelper.CollisionLayer)other.gameObject.layer;
 		switch(layer)
 		{
-		case CollisionHelper.CollisionLayer.ATTACK:
+		case CollisionHelper.CollisionLayer.layer_attack:
 			HandleAttackCollision();
 			break;
-		case CollisionHelper.CollisionLayer.GUY:
+		case CollisionHelper.CollisionLayer.layer_guy:
 			HandleGuyCollision();
 			break;
-		case CollisionHelper.CollisionLayer.BOAT:
+		case CollisionHelper.CollisionLayer.layer_boat:
 			HandleBoatCollision();
 			break;
-		case CollisionHelper.CollisionLayer.LASER:
+		case CollisionHelper.CollisionLayer.layer_laser:
 			HandleLaserCollision();
 			break;
 		default: break;

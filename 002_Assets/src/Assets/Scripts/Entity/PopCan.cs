@@ -196,7 +196,7 @@ public class PopCan : EntityBase
 
 	public override void Reset()
 	{
-		myTransform.position = new Vector3(-12000, 0, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.COIN));
+		myTransform.position = new Vector3(-12000, 0, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_PopCan));
 		myTransform.localRotation = Quaternion.identity;
 
 		animTransform.localPosition = Vector3.zero;
@@ -259,7 +259,7 @@ public class PopCan : EntityBase
 		myWaterLine = 0f;
 		myTransform.localScale = Vector3.one * popCanVO.scaleFactor * coinSizeMultiple;
 		
-		origin.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.COIN);
+		origin.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_PopCan);
 		myTransform.position = origin;
 		
 		spawnVelocity = velocity;
@@ -322,8 +322,8 @@ public class PopCan : EntityBase
 		CollisionHelper.CollisionLayer layer = (CollisionHelper.CollisionLayer)other.gameObject.layer;
 		switch(layer)
 		{
-		case CollisionHelper.CollisionLayer.GUY:
-		case CollisionHelper.CollisionLayer.BOAT:
+		case CollisionHelper.CollisionLayer.layer_guy:
+		case CollisionHelper.CollisionLayer.layer_boat:
 			HandleCollectCollision();
 			break;
 		default: break;

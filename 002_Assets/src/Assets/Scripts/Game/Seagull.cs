@@ -94,14 +94,14 @@ public class Seagull : EntityBase
         numAnimations = seagullAnimList.Length;
 
         initialPosition = animTransform.position;
-        initialPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.SEAGULL);
+        initialPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.Depth_Seagull);
 
         Transform featherTransform = myTransform.Find("SeagullFeathers");
         feathersAnim = featherTransform.GetComponent<CharSpriteAnimation>();
         feathersAnim.materialRenderQueue = 3030;
         feathersTransform = featherTransform.transform;
         Vector3 featherPosition = feathersTransform.position;
-        featherPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.SEAGULL_FEATHER );
+        featherPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.Depth_Feather );
         feathersTransform.position = featherPosition;
 
         boat = GameObject.Find("Boat").GetComponent<Boat>();
@@ -145,7 +145,7 @@ public class Seagull : EntityBase
         myRigidbody.useGravity = false;
         myRigidbody.Sleep();
         myRigidbody.velocity = Vector3.zero;
-        myTransform.position = new Vector3(-12000f, 0f, NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.SEAGULL ));
+        myTransform.position = new Vector3(-12000f, 0f, NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.Depth_Seagull ));
         myTransform.localRotation = Quaternion.identity;
         animTransform.localPosition = Vector3.zero;
         animTransform.localRotation = Quaternion.identity;
@@ -171,7 +171,7 @@ public class Seagull : EntityBase
     {
         GameStateManager.GAME_STATE gameState = gameStateManager.currentGameState;
 
-        if (gameState == GameStateManager.GAME_STATE.PLAY)
+        if (gameState == GameStateManager.GAME_STATE.GAME)
         {
 			mUpdateData = updateData;
 			
@@ -258,7 +258,7 @@ public class Seagull : EntityBase
                 }
             }
         }
-        else if (gameState == GameStateManager.GAME_STATE.GAMEOVER)
+        else if (gameState == GameStateManager.GAME_STATE.DEATH)
         {
             StopAnimation(currentAnim);
         }
@@ -327,7 +327,7 @@ public class Seagull : EntityBase
         Vector3 targetPosition = animTransform.position;
         targetPosition.x = centerScreenPosition.x - currentAnim.pixelWidth * animTransform.localScale.x * 0.5f - screenXOffsetSpawn - xOffset;
         targetPosition.y = seagullVO.ySpawnPos;
-        targetPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.SEAGULL );
+        targetPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.Depth_Seagull );
         animTransform.position = targetPosition;
 
         initialPosition = centerScreenPosition;
@@ -594,19 +594,19 @@ public class Seagull : EntityBase
 
 		switch ((CollisionHelper.CollisionLayer)data.other.gameObject.layer)
         {
-            case CollisionHelper.CollisionLayer.GUY_ATTACK:
+            case CollisionHelper.CollisionLayer.layer_attack:
                 HandleAttackCollision();
                 break;
 
-            case CollisionHelper.CollisionLayer.BOAT_HIT:
+            case CollisionHelper.CollisionLayer.layer_boat:
                 HandleBoatCollision();
                 break;
 
-            case CollisionHelper.CollisionLayer.PROJECTILE:
+            case CollisionHelper.CollisionLayer.layer_projectile:
                 HandleProjectileCollision();
                 break;
 
-            case CollisionHelper.CollisionLayer.LASER:
+            case CollisionHelper.CollisionLayer.layer_laser:
                 HandleLaserCollision();
                 break;
         }

@@ -40,7 +40,7 @@ public class SharkChomp : MonoBehaviour
         myColor = chompStartAnim.color;
 
         myOriginalPosition = myTransform.position;
-        myOriginalPosition.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.SHARK);
+        myOriginalPosition.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Shark);
 
         boat = GameObject.Find("BoatAnim").GetComponent<BoatAnim>();
         gameStateManager = GameObject.Find("GameStateManager").GetComponent<GameStateManager>();
@@ -77,7 +77,7 @@ public class SharkChomp : MonoBehaviour
 
     public void MyUpdate(ref UpdateData updateData)
     {
-        if (gameStateManager.currentGameState == GameStateManager.GAME_STATE.PLAY && isActive) 
+        if (gameStateManager.currentGameState == GameStateManager.GAME_STATE.GAME && isActive) 
         {
 			if (currentAnim)
 			{
@@ -108,7 +108,7 @@ public class SharkChomp : MonoBehaviour
             Vector3 position = myTransform.position;
             position.x = boat.GetPosition().x - 60f;
             position.y = boat.GetPosition().y - waterLine;
-            position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.SHARK);
+            position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Shark);
             myTransform.position = position;
             myOriginalPosition = myTransform.position;
             isActive = true;

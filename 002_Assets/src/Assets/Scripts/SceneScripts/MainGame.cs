@@ -140,7 +140,7 @@ public class MainGame : MonoBehaviour
 	public void MyUpdate(ref UpdateData updateData)
 	{	
 		//Only update when needed.
-		if (!isInitialised || !isRunning || gameStateManager.currentGameState != GameStateManager.GAME_STATE.RUNNING)
+		if (!isInitialised || !isRunning || gameStateManager.currentGameState != GameStateManager.GAME_STATE.GAME)
 		return;
 		
 		myTime += Time.smoothDeltaTime * 2;

@@ -10,7 +10,7 @@ public class PiranhaManager : EntityManagerBase
 		{
 			_entityList[i] = Instantiate(_entityPrefab, _initialPos, Quaternion.identity) as Piranha;
 			_entityList[i].transform.parent = transform;
-			_entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.PIRANHA + i);
+			_entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.Depth_Piranha + i);
 		}
 	}
 }

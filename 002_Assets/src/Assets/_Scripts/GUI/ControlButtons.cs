@@ -23,7 +23,7 @@ public class ControlButtons : MonoBehaviour {
 	public void MyUpdate () {
 		gameState = gameStateManager.currentGameState;
 
-		if (gameState == GameStateManager.GAME_STATE.TITLE_MENU) {
+		if (gameState == GameStateManager.GAME_STATE.INTRO1) {
 			SetLetterBoxAlpha(0);
 		}
 	}

@@ -166,7 +166,7 @@ public class FE : MonoBehaviour
 		Transform tHudCoins = t.FindChild("UICamera/Panel_HUD/Controls_TopRight/Coin_Counter");
 		hudCoins = tHudCoins.GetComponent<WavesUICoinCounter>();
 		
-		currentAmmo = mainGame.infiniteAmmo ? 3 : Mathf.Max(3,SaveLoadManager.instance.gameData.ammoLaser);
+		currentAmmo = mainGame.infiniteAmmo ? 3 : Mathf.Max(3,(int)SaveLoadManager.instance.gameData.ammoLaser);
 		
 		//Ad-hiding controls
 		bool hideAds = !SaveLoadManager.instance.gameData.removeAds;
@@ -387,7 +387,7 @@ public class FE : MonoBehaviour
 		gameoverSkull.Show();
 		gameoverBubbles.emit = true;
 		
-		gameStateManager.currentGameState = GameStateManager.GAME_STATE.GAME_OVER;
+		gameStateManager.currentGameState = GameStateManager.GAME_STATE.DEATH;
 		
 		deathScreen.HideStickies();
 	

@@ -55,7 +55,7 @@ public class BoatAnim : MonoBehaviour {
 	
 		public void MyUpdate (ref UpdateData updateData) {
 				gameState = gameStateManager.currentGameState;
-				if (gameState == GameStateManager.GAME_STATE.RESULTS) return;
+				if (gameState == GameStateManager.GAME_STATE.DEATH) return;
 		
 				boatNormal = water.GetWaveNormal(myTransform.position.x);
 				RotateBoat(boatNormal, updateData.boatIsFacingScreenRight);
@@ -125,7 +125,7 @@ public class BoatAnim : MonoBehaviour {
 				blurAdjust *= s;
 	
 		
-				if (gameState != GameStateManager.GAME_STATE.PLAY) rotationRads = Mathf.Clamp(rotationRads, -1.0f, 1.0f);
+				if (gameState != GameStateManager.GAME_STATE.GAME) rotationRads = Mathf.Clamp(rotationRads, -1.0f, 1.0f);
 	
 				rotationTarget = new Quaternion(0.0f, 0.0f, rotationRads + blurAdjust, myTransform.rotation.w);
 				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, rotationTarget, Time.smoothDeltaTime * mainGameVars.driftRotationDamping);

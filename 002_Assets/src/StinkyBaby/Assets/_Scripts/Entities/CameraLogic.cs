@@ -125,7 +125,7 @@ public class CameraLogic : MonoBehaviour
 		
 		public void MyLateUpdate () {
 				gameState = gameStateManager.currentGameState;
-				if (gameState == GameStateManager.GAME_STATE.RESULTS || gameState == GameStateManager.GAME_STATE.FIN) return;
+				if (gameState == GameStateManager.GAME_STATE.DEATH || gameState == GameStateManager.GAME_STATE.FADE) return;
 
 				updateMinMax();
 				
@@ -135,7 +135,7 @@ public class CameraLogic : MonoBehaviour
 				}
 				else if (myTime * currentZoomSpeed <= 1.0f) {
 						currentZoomSpeed += zoomSpeed;
-						if (gameState == GameStateManager.GAME_STATE.PLAY) {
+						if (gameState == GameStateManager.GAME_STATE.GAME) {
 								float targetX = Mathf.Clamp(targetZoom.x, curLimits.minX, curLimits.maxX);
 								float targetY = Mathf.Clamp(targetZoom.y, curLimits.minY, curLimits.maxY);
 								float targetZ = Mathf.Clamp(targetZoom.z, currentMinZoom, maxZ);
@@ -145,7 +145,7 @@ public class CameraLogic : MonoBehaviour
 								currentPos.z = MathS.LerpUnclamped(currentPos.z, targetZ, Time.smoothDeltaTime * 2.0f);
 								myTransform.position = currentPos;
 						} else {
-							if (gameState != GameStateManager.GAME_STATE.FIN) {
+							if (gameState != GameStateManager.GAME_STATE.FADE) {
 								Vector3 currentPos = myTransform.position;
 								currentPos.x = MathS.LerpUnclamped(currentPos.x, targetZoom.x, myTime * currentZoomSpeed);
 								currentPos.y = MathS.LerpUnclamped(currentPos.y, targetZoom.y, myTime * currentZoomSpeed);
@@ -212,7 +212,7 @@ public class CameraLogic : MonoBehaviour
 				return shake;
 		}
 
-		public void SetTarget (Vector3 targetPos, float xOffsetScale, int yOffsetPixels) {
+		public void SetTarget (Vector3 targetPos, float xOffsetScale, int yOffsetPixels = 0) {
 				shake = false;
 				myTime = 0.0f;
 				float camWidthWorld = curLimits.maxX - curLimits.minX;

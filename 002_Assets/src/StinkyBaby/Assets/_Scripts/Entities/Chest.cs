@@ -97,7 +97,7 @@ public class Chest : EntityBase
 						(animList[i] as CharSpriteAnimation).Stop(false, 0);
 						(animList[i] as CharSpriteAnimation).materialShader = (animList[i] as CharSpriteAnimation).hasAlpha ? "Waves/Sprites Geometry Collectables" : "Waves/GLES2/Sprites Geometry Collectables - GLES2";
 				}
-				this._initialPosition = new Vector3(-12000.0f, 0.0f, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.POP_CANS_3D));
+				this._initialPosition = new Vector3(-12000.0f, 0.0f, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Chest));
 		}
 		
 		public override void Reset () {
@@ -118,7 +118,7 @@ public class Chest : EntityBase
 		}
 		
 		public override void MyUpdate (ref UpdateData updateData) {
-				if (gameStateManager.currentGameState != GameStateManager.GAME_STATE.PLAY) return;
+				if (gameStateManager.currentGameState != GameStateManager.GAME_STATE.GAME) return;
 				if (!isActive) return;
 				mUpdateData = updateData;
 				
@@ -237,7 +237,7 @@ public class Chest : EntityBase
 		private void OnHandleTriggerStay (Collider other) {
 				if (mUpdateData.guyIsDead || mUpdateData.guyIsStickyAnim || mUpdateData.guyIsHeartAnim) return;
 				switch ((CollisionHelper.CollisionLayer)other.gameObject.layer) {
-						case CollisionHelper.CollisionLayer.GuyAttack:
+						case CollisionHelper.CollisionLayer.layer_attack:
 						if (mUpdateData.guyIsPaddleWhackBangFrame) {
 								// only allow an attack to happen every so often
 								if (Time.time > _attackTime && !isDead) {
@@ -245,7 +245,7 @@ public class Chest : EntityBase
 								}
 						}
 						break;
-						case CollisionHelper.CollisionLayer.GuyStink:
+						case CollisionHelper.CollisionLayer.layer_laser:
 						// only allow an attack to happen every so often
 						if (Time.time > _attackTime && !isDead) {
 								HandleAttackCollision();

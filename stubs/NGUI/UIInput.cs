@@ -1,0 +1,122 @@
+// Stand-in of NGUI 2.x input: UICamera delivers a tap or click to the widget under it (OnPress(true),
+// OnPress(false), OnClick, by SendMessage as NGUI does) when the widget has an enabled collider and its layer is
+// in the camera's eventReceiverMask; UIButtonMessage, UICheckbox and UISlider react as NGUI's do.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public LayerMask eventReceiverMask = -1;
+
+	// The UI camera that delivers input to `go`: the nearest one above it.
+	static UICamera For(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UICamera cam = t.GetComponent<UICamera>();
+			if (cam != null) return cam;
+		}
+		return null;
+	}
+
+	// Why `go` can't take a touch now, or null when it can.
+	public static string Blocked(GameObject go)
+	{
+		if (go == null) return "no such object";
+		if (!go.activeInHierarchy) return "inactive";
+		Collider col = go.GetComponent<Collider>();
+		if (col == null || !col.enabled) return "no enabled collider";
+		UICamera cam = For(go);
+		if (cam == null || !cam.enabled) return "no UI camera";
+		if ((cam.eventReceiverMask & (1 << go.layer)) == 0) return "layer not in the camera's event mask";
+		return null;
+	}
+
+	public static bool Press(GameObject go, bool pressed)
+	{
+		if (Blocked(go) != null) return false;
+		go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	public static bool Click(GameObject go)
+	{
+		if (!Press(go, true)) return false;
+		Press(go, false);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+
+	public GameObject target;
+	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
+
+	void OnClick()
+	{
+		if (enabled && trigger == Trigger.OnClick) Send();
+	}
+
+	void OnPress(bool isPressed)
+	{
+		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
+	}
+
+	void Send()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		if (target == null) target = gameObject;
+		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+public class UICheckbox : MonoBehaviour
+{
+	public GameObject eventReceiver;
+	public string functionName = "OnActivate";
+	[SerializeField] internal bool mChecked = true;
+
+	public bool isChecked
+	{
+		get { return mChecked; }
+		set
+		{
+			if (mChecked == value) return;
+			mChecked = value;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			{
+				eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
+	void OnClick()
+	{
+		if (enabled) isChecked = !isChecked;
+	}
+}
+
+public class UISlider : MonoBehaviour
+{
+	public GameObject eventReceiver;
+	public string functionName = "OnSliderChange";
+	[SerializeField] internal float rawValue = 1f;
+
+	public float sliderValue
+	{
+		get { return rawValue; }
+		set
+		{
+			value = Mathf.Clamp01(value);
+			if (rawValue == value) return;
+			rawValue = value;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			{
+				eventReceiver.SendMessage(functionName, rawValue, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+}
