@@ -77,7 +77,15 @@ public class UICheckbox : MonoBehaviour
 {
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
-	[SerializeField] internal bool mChecked = true;
+	public bool startsChecked = true;
+	bool mChecked;
+
+	// Like NGUI's, the checkbox tells its receiver its first state when it starts.
+	void Start()
+	{
+		mChecked = !startsChecked;
+		isChecked = startsChecked;
+	}
 
 	public bool isChecked
 	{
@@ -105,6 +113,20 @@ public class UISlider : MonoBehaviour
 	public string functionName = "OnSliderChange";
 	[SerializeField] internal float rawValue = 1f;
 
+	// Like NGUI's, the slider tells its receiver its first value when it starts.
+	void Start()
+	{
+		Notify();
+	}
+
+	void Notify()
+	{
+		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+		{
+			eventReceiver.SendMessage(functionName, rawValue, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
 	public float sliderValue
 	{
 		get { return rawValue; }
@@ -113,10 +135,7 @@ public class UISlider : MonoBehaviour
 			value = Mathf.Clamp01(value);
 			if (rawValue == value) return;
 			rawValue = value;
-			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-			{
-				eventReceiver.SendMessage(functionName, rawValue, SendMessageOptions.DontRequireReceiver);
-			}
+			Notify();
 		}
 	}
 }
