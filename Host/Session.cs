@@ -152,11 +152,11 @@ public sealed class Session
 		}
 	}
 
-	// The widgets under the path that are on screen: active, enabled and not transparent.
+	// The widgets under the path that are on screen: active, enabled, not transparent and not scaled to nothing.
 	void Show(string path)
 	{
 		GameObject go = Player.FindPath(path);
-		var shown = go == null ? new UIWidget[0] : go.GetComponentsInChildren<UIWidget>().Where(w => w.enabled && w.color.a > 0.0f).ToArray();
+		var shown = go == null ? new UIWidget[0] : go.GetComponentsInChildren<UIWidget>().Where(w => w.enabled && w.color.a > 0.0f && w.transform.lossyScale.x != 0.0f).ToArray();
 		if (shown.Length == 0)
 		{
 			Player.Print("show " + path + ": nothing on screen");

@@ -64,7 +64,7 @@ public static class Build
 	}
 
 	// An inspector value of a field the script keeps private ([SerializeField]), set as the editor's serializer does.
-	public static T Set<T>(this T component, string field, object value) where T : Component
+	public static T Set<T>(this T component, string field, object value) where T : class
 	{
 		for (Type t = component.GetType(); t != null; t = t.BaseType)
 		{
@@ -89,6 +89,14 @@ public static class Build
 	public static UISprite Sprite(GameObject go, string spriteName)
 	{
 		return go.Add<UISprite>(s => s.spriteName = spriteName);
+	}
+
+	// A sprite drawn with its own material and texture (read by scripts that pick a shader by texture format).
+	public static UISprite TexturedSprite(GameObject go, string spriteName)
+	{
+		UISprite sprite = Sprite(go, spriteName);
+		sprite.material = new Material((Shader)null) { mainTexture = new Texture2D { name = spriteName } };
+		return sprite;
 	}
 
 	public static UILabel Label(GameObject go, string text)

@@ -300,13 +300,33 @@ namespace UnityEngine
 		}
 	}
 
-	// Legacy particle emitter (a concrete component here).
+	// Legacy particle emitter (a concrete component here): its particles live maxEnergy seconds.
 	public class ParticleEmitter : Component
 	{
 		public bool emit { get; set; } = true;
-		[NonSerialized] internal int emitted;
+		public float maxEnergy = 1f;
+		[NonSerialized] internal float lastEmitTime = -1f;
 
-		public void Emit() { emitted++; }
+		public void Emit() { lastEmitTime = Time.time; }
+	}
+
+	// Legacy particle animator: with autodestruct, its object goes once the emitter's particles have died.
+	public class ParticleAnimator : Component, Runtime.IEngineTick
+	{
+		public bool autodestruct;
+
+		internal override void OnAttach() { Runtime.tickers.Add(this); }
+
+		bool Runtime.IEngineTick.Alive { get { return !destroyed; } }
+
+		void Runtime.IEngineTick.Tick(float deltaTime, float realDeltaTime)
+		{
+			ParticleEmitter emitter = gameObject.GetComponent<ParticleEmitter>();
+			if (autodestruct && emitter != null && emitter.lastEmitTime >= 0f && !emitter.emit && Time.time > emitter.lastEmitTime + emitter.maxEnergy)
+			{
+				Destroy(gameObject);
+			}
+		}
 	}
 
 	public class WWW
