@@ -1,0 +1,63 @@
+// Starts the game as the host does, on a fresh data folder (or a given one), and drives it with host commands.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Headless;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Play
+{
+	public const string Menu = "wait 300\nclick UIMenu/UICamera/Panel/Intro/Anchor_Center/Logo\nwait 40";
+	public const string Run = Menu + "\nclick UIMenu/UICamera/Panel/Main/Anchor_BottomRight/Button_Play\nwait 20\nclick UIMenu/UICamera/Panel/SelectSuper/Anchor_BottomRight/Button_Continue\nwait 150";
+
+	readonly StringWriter output = new StringWriter();
+	readonly Session session;
+	public readonly string Data;
+
+	public Play(string data = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	{
+		Data = data ?? Path.Combine(Path.GetTempPath(), "sws-" + Guid.NewGuid().ToString("N"));
+		// A new process of the player: the scripts' static state as it is at launch.
+		Set(typeof(TipsLoadScreen), "IS_TUTORIAL_LOADED", false);
+		Set(typeof(FETutorial), "ISLOADED", false);
+		Set(typeof(Vibration), "_isVibrateOn", false);
+		Set(typeof(LargeButtons), "_isLargeButtons", false);
+		Set(typeof(SuperBase), "maxAmmo", 1);
+		session = new Session(new Session.Options { DataPath = Data, Platform = platform }, output);
+	}
+
+	static void Set(Type type, string field, object value)
+	{
+		type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
+	}
+
+	// Runs the commands and returns what the game printed meanwhile; no script may have thrown.
+	public string Do(string commands)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (string line in commands.Split('\n'))
+		{
+			session.Execute(line);
+		}
+		Assert.Equal(0, Player.Exceptions);
+		return output.ToString();
+	}
+
+	public static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public static GameDataVO Saved { get { return SaveLoadManager.instance.gameData; } }
+
+	// The game's data, as the next launch on this folder reads it.
+	public GameDataVO Reload()
+	{
+		Do("quit");
+		return new Play(Data).Do("wait 1") != null ? Saved : null;
+	}
+}

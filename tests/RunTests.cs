@@ -1,0 +1,20 @@
+// Playing a run: its start, the controls, the enemies, damage and death (jobs.md §4).
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+	[Fact]
+	public void ARunStartsWithTheHudAndEndsWhenTheSharkCatchesAnIdleJohnny()
+	{
+		var play = new Play();
+		string printed = play.Do(Play.Run + "\nshow UIGame/UICamera/Panel_HUD/Controls_TopRight/Button_Pause");
+		Assert.Contains("Loaded scene: Waves", printed);
+		Assert.Contains("sprite Button_Pause alpha 1.00", printed);
+		Assert.Equal(GameStateManager.GAME_STATE.GAME, GameStateManager.instance.currentGameState);
+
+		printed = play.Do("wait 1200");
+		Assert.Equal("Shark", Play.Find<GameManager>("GameManager").GetCauseOfDeath());
+		Assert.Contains("UIGame/UICamera/Panel_GameOver/Anchor_Right/Label_Waves: 1 WAVE", printed);
+	}
+}
