@@ -13,6 +13,16 @@ public static class WavesScene
 	const int Projectile = (int)CollisionHelper.CollisionLayer.layer_projectile;
 	const int LaserLayer = (int)CollisionHelper.CollisionLayer.layer_laser;
 
+	static bool Target(int layer)
+	{
+		return layer == Enemy || layer == Collectible;
+	}
+
+	static bool Player(int layer)
+	{
+		return layer == Attack || layer == GuyLayer || layer == BoatLayer || layer == Projectile || layer == LaserLayer;
+	}
+
 	public static void Create()
 	{
 		// The project's physics settings: pixel-sized world, and only the player's layers meet enemies and pickups.
@@ -21,9 +31,7 @@ public static class WavesScene
 		{
 			for (int b = 0; b < 32; b++)
 			{
-				bool targets = a == Enemy || a == Collectible, player = b == Attack || b == GuyLayer || b == BoatLayer || b == Projectile || b == LaserLayer;
-				bool meet = (targets && player) || (player && (b == Enemy || b == Collectible) && (a == Attack || a == GuyLayer || a == BoatLayer || a == Projectile || a == LaserLayer));
-				Physics.IgnoreLayerCollision(a, b, !meet);
+				Physics.IgnoreLayerCollision(a, b, !((Target(a) && Player(b)) || (Target(b) && Player(a))));
 			}
 		}
 
@@ -279,7 +287,7 @@ public static class WavesScene
 		Animation chargeAnim = charge.Add<Animation>(a => a.playAutomatically = false);
 		Build.Clip(chargeAnim, "LaserChargeAnim", 1.0f, WrapMode.Once);
 		Build.Node(charge, "ChargeParticles").Add<ParticleSystem>(p => { p.playOnAwake = false; p.loop = true; });
-		PlayerBox(boatAnim, "collider_boat", BoatLayer, 0.0f, 0.0f, 220.0f, 60.0f);
+		PlayerBox(boatAnim, "collider_boat", BoatLayer, 0.0f, -20.0f, 220.0f, 30.0f);
 
 		Build.Node(boat, "Sleep_zzz_Particles").At(0.0f, 180.0f, 0.0f).Add<ParticleSystem>(p => { p.playOnAwake = false; p.loop = true; });
 

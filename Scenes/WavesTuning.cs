@@ -19,7 +19,7 @@ public static class WavesTuning
 		{
 			coinVOs = new List<CoinVO> { normalCoin, milestoneCoin },
 			jellyfishVOs = new List<JellyfishVO> { new JellyfishVO { name = "Jelly", points = 100, numSpawnedCoins = 3, driftRate = 40.0f, swimRate = 3.0f, sinkRate = 10.0f, surfaceTime = 4.0f, waterLine = -10.0f, waterLineSpawnOffset = -3.0f } },
-			piranhaVOs = new List<PiranhaVO> { new PiranhaVO { name = "Biter", points = 150, numSpawnedCoins = 3, swimRate = 60.0f, waterLine = -15.0f, launchProximity = 250.0f, launchDelay = 0.5f, launchAngle = 50.0f, launchForce = 800.0f, relaunchDelay = 2.0f, flyForce = 700.0f, holdTime = 0.1f, rotateRate = 360.0f, rotationDamping = 5.0f } },
+			piranhaVOs = new List<PiranhaVO> { new PiranhaVO { name = "Biter", points = 150, numSpawnedCoins = 3, swimRate = 60.0f, waterLine = -100.0f, launchProximity = 250.0f, launchDelay = 0.5f, launchAngle = 50.0f, launchForce = 1100.0f, relaunchDelay = 2.0f, flyForce = 700.0f, holdTime = 0.1f, rotateRate = 360.0f, rotationDamping = 5.0f } },
 			pufferfishVOs = new List<PufferfishVO> { new PufferfishVO { name = "Puffer", points = 120, numSpawnedCoins = 3, swimRate = 50.0f, waterLine = 10.0f, spikeProximity = 200.0f, holdTime = 0.1f, rotateRate = 360.0f, rotationDamping = 5.0f } },
 			seagullVOs = new List<SeagullVO> { new SeagullVO { name = "Gull", points = 120, numSpawnedCoins = 3, ySpawnPos = 250.0f, minFlyRate = 60.0f, flyUpRate = 0.002f, sinkRate = 0.002f, rotateRate = 360.0f } },
 			seaMineVOs = new List<SeaMineEnemyVO> { new SeaMineEnemyVO { name = "Mine", numSpawnedCoins = 5, driftRate = 40.0f, waterLine = -5.0f, explosionForce = 300.0f, explosionYMultiple = 1.0f } },

@@ -17,4 +17,18 @@ public class RunTests
 		Assert.Equal("Shark", Play.Find<GameManager>("GameManager").GetCauseOfDeath());
 		Assert.Contains("UIGame/UICamera/Panel_GameOver/Anchor_Right/Label_Waves: 1 WAVE", printed);
 	}
+
+	[Fact]
+	public void ThePaddleKillsAFishInFrontOfTheBoatAndScores()
+	{
+		var play = new Play();
+		play.Do(Play.Run);
+		var game = Play.Find<GameManager>("GameManager");
+		for (int i = 0; i < 20 && game.totalKills == 0; i++)
+		{
+			play.Do("press Attack\nwait 1\nrelease Attack\nwait 14");
+		}
+		Assert.True(game.totalKills > 0);
+		Assert.True(game.GetScore() > 0);
+	}
 }

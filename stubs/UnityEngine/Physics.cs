@@ -134,9 +134,11 @@ namespace UnityEngine
 			minZ = Math.Min(minZ, p.z - r); maxZ = Math.Max(maxZ, p.z + r);
 		}
 
+		// Bounds first; two boxes then by their turned outlines in the game's plane (x, y).
 		internal bool Overlaps(Collider o)
 		{
-			return minX <= o.maxX && o.minX <= maxX && minY <= o.maxY && o.minY <= maxY && minZ <= o.maxZ && o.minZ <= maxZ;
+			bool bounds = minX <= o.maxX && o.minX <= maxX && minY <= o.maxY && o.minY <= maxY && minZ <= o.maxZ && o.minZ <= maxZ;
+			return bounds && !(this is BoxCollider a && o is BoxCollider b && (BoxCollider.Separates(a.outline, b.outline) || BoxCollider.Separates(b.outline, a.outline)));
 		}
 
 		protected float ScaleFactor()
@@ -150,17 +152,42 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
+		[NonSerialized] internal readonly Vector2[] outline = new Vector2[4];
 
 		internal override void ComputeBounds()
 		{
 			Transform t = transform;
 			Vector3 h = size * 0.5f;
+			for (int i = 0; i < 4; i++)
+			{
+				Vector3 p = t.TransformPoint(center + new Vector3(i == 0 || i == 3 ? -h.x : h.x, i < 2 ? -h.y : h.y, 0f));
+				outline[i] = new Vector2(p.x, p.y);
+			}
 			SetBounds(t.TransformPoint(center), Vector3.zero);
 			for (int i = 0; i < 8; i++)
 			{
 				var corner = new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z);
 				Encapsulate(t.TransformPoint(center + corner), 0f);
 			}
+		}
+
+		// Whether an edge of a lies on a line that has all of b on its other side.
+		internal static bool Separates(Vector2[] a, Vector2[] b)
+		{
+			for (int i = 0; i < 4; i++)
+			{
+				Vector2 p = a[i], q = a[(i + 1) % 4];
+				var axis = new Vector2(q.y - p.y, p.x - q.x);
+				float aMin = float.MaxValue, aMax = float.MinValue, bMin = float.MaxValue, bMax = float.MinValue;
+				for (int j = 0; j < 4; j++)
+				{
+					float pa = a[j].x * axis.x + a[j].y * axis.y, pb = b[j].x * axis.x + b[j].y * axis.y;
+					aMin = Math.Min(aMin, pa); aMax = Math.Max(aMax, pa);
+					bMin = Math.Min(bMin, pb); bMax = Math.Max(bMax, pb);
+				}
+				if (aMax < bMin || bMax < aMin) return true;
+			}
+			return false;
 		}
 	}
 
