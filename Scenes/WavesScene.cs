@@ -332,7 +332,7 @@ public static class WavesScene
 			Build.TexturedSprite(Build.Node(stickies, "Sticky" + i.ToString("00")), "sticky_" + i).enabled = false;
 		}
 		Hitbox(anims, "Hitbox", mermaid, Enemy, 160.0f, 200.0f);
-		mermaid.Add<Mermaid>();
+		mermaid.Add<Mermaid>().Set("swimRate", 150.0f).Set("driftRate", 0.0f);
 	}
 
 	static void Shark()

@@ -33,8 +33,8 @@ public static class WavesTuning
 			chestTuning = new VOTuningData()
 		};
 
-		var easy = Difficulty("Easy", 1.0f, chest);
-		var hard = Difficulty("Hard", 1.5f, chest);
+		var easy = Difficulty("Easy", 0.5f, chest);
+		var hard = Difficulty("Hard", 1.0f, chest);
 		var waves = new List<WaveTuning>
 		{
 			Wave("Easy Coins", easy, WaveTuning.WAVE_FOCUS.FOCUS_WAVES, 1.0f, 0.1f, 0.3f, 0.1f, 0.05f, 0.0f),
