@@ -281,7 +281,7 @@ public static class WavesScene
 		Build.Clip(attacks, "GuyAttackHighAnim", 0.4f, WrapMode.Once);
 		Build.Clip(attacks, "GuyAttackLowAnim", 0.5f, WrapMode.Once);
 		attack.Add<TrailRenderer>();
-		PlayerBox(attack, "collider_paddle", Attack, -150.0f, 80.0f, 220.0f, 260.0f);
+		PlayerBox(attack, "collider_paddle", Attack, -100.0f, 70.0f, 140.0f, 160.0f);
 
 		GameObject charge = Build.Node(boatAnim, "ChargeAnim");
 		Animation chargeAnim = charge.Add<Animation>(a => a.playAutomatically = false);
@@ -367,7 +367,7 @@ public static class WavesScene
 		Build.Node(control, "Night_Sky_Opacity_Ctrl");
 		Build.Node(control, "Sun_Alpha_Ctrl");
 		AnimationClip clip = Build.Clip(control.Add<Animation>(a => a.playAutomatically = false), "Take 001", day, WrapMode.Loop);
-		clip.SetCurve("TOD_Indiciator", typeof(Transform), "localScale.x", AnimationCurve.Linear(0.0f, 0.0f, day, 1.0f));
+		clip.SetCurve("TOD_Indiciator", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 0.0f), new Keyframe(day * 0.95f, 1.0f), new Keyframe(day, 1.0f)));
 		clip.SetCurve("Golden_Hour_Opacity_Ctrl", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 1.0f), new Keyframe(day * 0.5f, 1.0f), new Keyframe(day * 0.65f, 0.0f), new Keyframe(day * 0.8f, 1.0f)));
 		clip.SetCurve("Night_Sky_Opacity_Ctrl", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 1.0f), new Keyframe(day * 0.7f, 1.0f), new Keyframe(day * 0.85f, 0.0f), new Keyframe(day, 1.0f)));
 		clip.SetCurve("Sun_Alpha_Ctrl", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 1.0f), new Keyframe(day * 0.7f, 1.0f), new Keyframe(day * 0.8f, 0.0f), new Keyframe(day, 1.0f)));
