@@ -12,7 +12,8 @@ using Xunit;
 public sealed class Play
 {
 	public const string Menu = "wait 300\nclick UIMenu/UICamera/Panel/Intro/Anchor_Center/Logo\nwait 40";
-	public const string Run = Menu + "\nclick UIMenu/UICamera/Panel/Main/Anchor_BottomRight/Button_Play\nwait 20\nclick UIMenu/UICamera/Panel/SelectSuper/Anchor_BottomRight/Button_Continue\nwait 150";
+	public const string Start = "click UIMenu/UICamera/Panel/Main/Anchor_BottomRight/Button_Play\nwait 20\nclick UIMenu/UICamera/Panel/SelectSuper/Anchor_BottomRight/Button_Continue\nwait 150";
+	public const string Run = Menu + "\n" + Start;
 
 	readonly StringWriter output = new StringWriter();
 	readonly Session session;

@@ -5,17 +5,18 @@ using Xunit;
 public class RunTests
 {
 	[Fact]
-	public void ARunStartsWithTheHudAndEndsWhenTheSharkCatchesAnIdleJohnny()
+	public void ARunStartsWithJohnnyAwakeAndTheHudShown()
 	{
 		var play = new Play();
-		string printed = play.Do(Play.Run + "\nshow UIGame/UICamera/Panel_HUD/Controls_TopRight/Button_Pause");
+		string printed = play.Do(Play.Run + "\nshow UIGame/UICamera/Panel_HUD");
 		Assert.Contains("Loaded scene: Waves", printed);
 		Assert.Contains("sprite Button_Pause alpha 1.00", printed);
+		Assert.Contains("Hearts/Heart_1/Sprite: sprite heart alpha 1.00", printed);
+		Assert.DoesNotContain("Hearts/Heart_2/Sprite", printed);
+		Assert.Contains("ControlButton_Attack: sprite ControlButton_Attack", printed);
+		Assert.DoesNotContain("ControlButton_Super", printed);
 		Assert.Equal(GameStateManager.GAME_STATE.GAME, GameStateManager.instance.currentGameState);
-
-		printed = play.Do("wait 1200");
-		Assert.Equal("Shark", Play.Find<GameManager>("GameManager").GetCauseOfDeath());
-		Assert.Contains("UIGame/UICamera/Panel_GameOver/Anchor_Right/Label_Waves: 1 WAVE", printed);
+		Assert.False(Play.Find<Guy>("Guy").IsWakeUpAnim());
 	}
 
 	[Fact]

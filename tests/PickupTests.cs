@@ -1,0 +1,84 @@
+// Coins, hearts, treasures, the laser and rocking out (jobs.md §4 G10–G16).
+using System.Linq;
+using Xunit;
+
+public class PickupTests
+{
+	const string Fight = "press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9";
+	const string Row = "press Right\nwait 3\nrelease Right\nwait 3";
+
+	static Play Start(int hearts, bool laser = false)
+	{
+		var play = new Play();
+		play.Do(Play.Menu);
+		Play.Saved.maxHearts = hearts;
+		if (laser)
+		{
+			Play.Saved.superLaser = true;
+			Play.Saved.ammoLaser = 3;
+		}
+		play.Do(laser ? Play.Start.Replace("Anchor_BottomRight/Button_Continue", "Anchor_Center/Button_Laser") : Play.Start);
+		return play;
+	}
+
+	[Fact]
+	public void CoinsCountOnTheHudAndAHundredOfThemSendAHeart()
+	{
+		var play = Start(7);
+		var game = Play.Find<GameManager>("GameManager");
+		var guy = Play.Find<Guy>("Guy");
+		int lowest = 7;
+		for (int i = 0; i < 80 && game.GetCoins() < 130; i++)
+		{
+			play.Do(Fight);
+			lowest = System.Math.Min(lowest, guy.GetCurrentHealth());
+		}
+		string hud = play.Do("show UIGame/UICamera/Panel_HUD/Controls_TopRight/Coin_Counter");
+		Assert.Contains("sprite coin_counter." + (game.GetCoins() / 100 % 10), hud);
+		Assert.True(lowest < 7);
+		for (int i = 0; i < 40 && guy.GetCurrentHealth() == lowest; i++)
+		{
+			play.Do(Fight);
+		}
+		Assert.True(guy.GetCurrentHealth() > lowest);
+	}
+
+	[Fact]
+	public void TheMermaidGivesATreasureToAJohnnyWhoRowsToHer()
+	{
+		var play = Start(7);
+		var game = Play.Find<GameManager>("GameManager");
+		for (int i = 0; i < 120 && game.totalKills < 25; i++)
+		{
+			play.Do(Fight);
+		}
+		for (int i = 0; i < 150 && !Play.Saved.collection.Any(c => c > 0); i++)
+		{
+			play.Do(Row);
+		}
+		Assert.Equal(1, Play.Saved.collection.Sum(c => System.Math.Max(c, 0)));
+	}
+
+	[Fact]
+	public void TheLaserSpendsAShotAndBurnsTheFishInItsBeam()
+	{
+		var play = Start(7, true);
+		Assert.Contains("Ammo1: sprite Ammo1", play.Do("show UIGame/UICamera/Panel_HUD/Controls_Left"));
+		var guy = Play.Find<Guy>("Guy");
+		play.Do("press Special\nwait 1\nrelease Special\nwait 45");
+		Assert.True(guy.IsLasering());
+		Assert.Equal(0, guy.GetLaserAmmoCount());
+		play.Do("wait 120");
+		Assert.False(guy.IsLasering());
+		Assert.True(Play.Find<GameManager>("GameManager").totalKills > 0);
+		Assert.Equal("show UIGame/UICamera/Panel_HUD/Controls_Left: nothing on screen\n", play.Do("show UIGame/UICamera/Panel_HUD/Controls_Left"));
+	}
+
+	[Fact]
+	public void RockingOutScoresWhileJohnnyPlaysThePaddle()
+	{
+		var play = Start(7);
+		play.Do("press Celebrate\nwait 1\nrelease Celebrate\nwait 40");
+		Assert.True(Play.Find<GameManager>("GameManager").GetScore() >= 500);
+	}
+}

@@ -1,0 +1,54 @@
+// The shark, the waves and the time of day (jobs.md §4 G17–G19).
+using Xunit;
+
+public class SharkWavesTests
+{
+	static Play Start(int hearts)
+	{
+		var play = new Play();
+		play.Do(Play.Menu);
+		Play.Saved.maxHearts = hearts;
+		play.Do(Play.Start);
+		return play;
+	}
+
+	[Fact]
+	public void TheSharkCatchesAJohnnyWhoDoesNotRow()
+	{
+		var play = Start(7);
+		string printed = play.Do("wait 1300");
+		Assert.Equal("Shark", Play.Find<GameManager>("GameManager").GetCauseOfDeath());
+		Assert.True(Play.Find<Guy>("Guy").IsCaughtByShark());
+		Assert.Contains("UIGame/UICamera/Panel_GameOver/Anchor_Right/Label_Waves: 1 WAVE", printed);
+	}
+
+	[Fact]
+	public void RowingAheadKeepsTheSharkBack()
+	{
+		var play = Start(7);
+		var meter = Play.Find<SharkMeter>("SharkMeter");
+		float before = meter.GetDeltaX();
+		for (int i = 0; i < 20; i++)
+		{
+			play.Do("press Right\nwait 3\nrelease Right\nwait 3");
+		}
+		Assert.True(meter.GetDeltaX() > before);
+		Assert.True(Play.Find<Boat>("Boat").GetBoatSpeed() < 0.0f);
+	}
+
+	[Fact]
+	public void WavesEndInARewardChestAndTheDaysGoBy()
+	{
+		var play = Start(7);
+		var game = Play.Find<GameManager>("GameManager");
+		var guy = Play.Find<Guy>("Guy");
+		for (int i = 0; i < 120 && !guy.DidOpenChest(); i++)
+		{
+			play.Do("press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9");
+		}
+		Assert.True(guy.DidOpenChest());
+		play.Do("wait 30");
+		Assert.Equal(2, game.GetWave());
+		Assert.Equal(1, game.GetDays());
+	}
+}
