@@ -252,14 +252,14 @@ public static class WavesScene
 		Build.Node(boatAnim, "BoatHitPointLeft").At(110.0f, 10.0f, 0.0f);
 		Build.Node(boatAnim, "BoatHitPointRight").At(-110.0f, 10.0f, 0.0f);
 
-		GameObject guy = Build.Node(boatAnim, "Guy").At(0.0f, 60.0f, 0.0f);
+		GameObject guy = Build.Node(boatAnim, "Guy").At(0.0f, 30.0f, 0.0f);
 		for (int i = 0; i < guyAnims.Length; i++)
 		{
 			GameObject anim = Build.Node(guy, guyAnims[i]);
 			bool loop = guyAnims[i] == "guy_idle" || guyAnims[i] == "guy_laser" || guyAnims[i] == "guy_zap";
 			Build.Anim(anim, guyFrames[i], 200.0f, 200.0f, loop);
 			PlayerBox(anim, "collider_body", GuyLayer, 0.0f, -10.0f, 100.0f, 150.0f);
-			PlayerBox(anim, "collider_head", Projectile, 0.0f, 70.0f, 80.0f, 50.0f);
+			PlayerBox(anim, "collider_head", Projectile, 0.0f, 50.0f, 80.0f, 40.0f);
 		}
 		guy.Add<Guy>(g => { g.invincibleHoldTime = 2.0f; g.holdHeartTime = 1.0f; });
 

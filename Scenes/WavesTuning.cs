@@ -21,7 +21,7 @@ public static class WavesTuning
 			jellyfishVOs = new List<JellyfishVO> { new JellyfishVO { name = "Jelly", points = 100, numSpawnedCoins = 3, driftRate = 40.0f, swimRate = 3.0f, sinkRate = 10.0f, surfaceTime = 4.0f, waterLine = -10.0f, waterLineSpawnOffset = -3.0f } },
 			piranhaVOs = new List<PiranhaVO> { new PiranhaVO { name = "Biter", points = 150, numSpawnedCoins = 3, swimRate = 60.0f, waterLine = -100.0f, launchProximity = 250.0f, launchDelay = 0.5f, launchAngle = 50.0f, launchForce = 1100.0f, relaunchDelay = 2.0f, flyForce = 700.0f, holdTime = 0.1f, rotateRate = 360.0f, rotationDamping = 5.0f } },
 			pufferfishVOs = new List<PufferfishVO> { new PufferfishVO { name = "Puffer", points = 120, numSpawnedCoins = 3, swimRate = 50.0f, waterLine = 10.0f, spikeProximity = 200.0f, holdTime = 0.1f, rotateRate = 360.0f, rotationDamping = 5.0f } },
-			seagullVOs = new List<SeagullVO> { new SeagullVO { name = "Gull", points = 120, numSpawnedCoins = 3, ySpawnPos = 250.0f, minFlyRate = 60.0f, flyUpRate = 0.002f, sinkRate = 0.002f, rotateRate = 360.0f } },
+			seagullVOs = new List<SeagullVO> { new SeagullVO { name = "Gull", points = 120, numSpawnedCoins = 3, ySpawnPos = 200.0f, minFlyRate = 60.0f, flyUpRate = 0.002f, sinkRate = 0.002f, rotateRate = 360.0f } },
 			seaMineVOs = new List<SeaMineEnemyVO> { new SeaMineEnemyVO { name = "Mine", numSpawnedCoins = 5, driftRate = 40.0f, waterLine = -5.0f, explosionForce = 300.0f, explosionYMultiple = 1.0f } },
 			chestVOs = new List<ChestVO> { chest },
 			coinTuning = new VOTuningData(),
@@ -76,7 +76,7 @@ public static class WavesTuning
 			.Set("_primaryPhysicalWave", Sea(0.01f, 8.0f, -1.0f))
 			.Set("_secondaryPhysicalWave", Sea(0.025f, 3.0f, -1.5f))
 			.Set("_cameraZoom", 400.0f)
-			.Set("_waveViewBottomLimit", -250.0f);
+			.Set("_waveViewBottomLimit", -150.0f);
 	}
 
 	static WaveTuning Wave(string name, WaveDifficulty difficulty, WaveTuning.WAVE_FOCUS focus, float coins, float jellyfish, float piranhas, float puffers, float seagulls, float mines)
@@ -86,7 +86,7 @@ public static class WavesTuning
 			name = name
 		}
 			.Set("_cameraZ", 400.0f)
-			.Set("_waveViewBottomLimit", -250.0f)
+			.Set("_waveViewBottomLimit", -150.0f)
 			.Set("_waveDuration", 10.0f)
 			.Set("_waveFocus", focus)
 			.Set("_difficulty", difficulty)

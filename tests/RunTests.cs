@@ -1,9 +1,51 @@
 // Playing a run: its start, the controls, the enemies, damage and death (jobs.md §4).
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class RunTests
 {
+	static Play Start(int hearts)
+	{
+		var play = new Play();
+		play.Do(Play.Menu);
+		Play.Saved.maxHearts = hearts;
+		play.Do(Play.Start);
+		return play;
+	}
+
+	static VOTuning Tuning { get { return Play.Find<GameTuning>("GameTuning").valueObjectTuning; } }
+
+	// Runs frames until the condition holds, at most the given number; whether it came.
+	static bool Until(Play play, int frames, Func<bool> condition)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			if (condition())
+			{
+				return true;
+			}
+			play.Do("wait 1");
+		}
+		return condition();
+	}
+
+	// No more spawns from the waves: only what a test sends comes.
+	static bool Quiet()
+	{
+		foreach (string manager in new[] { "JellyfishManager", "PiranhaManager", "PufferfishManager", "SeagullManager", "SeaMineEnemyManager" })
+		{
+			Play.Find<EntityManagerBase>(manager).SetSpawnEnabled(false);
+		}
+		return true;
+	}
+
+	static bool Playing(Component entity, string anim)
+	{
+		return entity.transform.Find(anim).GetComponent<CharSpriteAnimation>().isPlaying;
+	}
+
 	[Fact]
 	public void ARunStartsWithJohnnyAwakeAndTheHudShown()
 	{
@@ -31,5 +73,71 @@ public class RunTests
 		}
 		Assert.True(game.totalKills > 0);
 		Assert.True(game.GetScore() > 0);
+	}
+
+	[Fact]
+	public void AJumpLiftsTheBoatAndItLandsAgain()
+	{
+		var play = Start(7);
+		var boat = Play.Find<Boat>("Boat");
+		play.Do("press Up\nwait 3");
+		Assert.True(boat.GetBoatFallSpeed() > 0.0f);
+		play.Do("release Up");
+		Assert.True(Until(play, 90, () => boat.IsOnWater() && !boat.IsJumping()));
+	}
+
+	[Fact]
+	public void AJellyfishZapsJohnny()
+	{
+		var play = Start(7);
+		var guy = Play.Find<Guy>("Guy");
+		Play.Find<JellyfishManager>("JellyfishManager").SendSingle(Tuning.jellyfishVOs[0]);
+		Assert.True(Until(play, 400, () => guy.IsZapAnim()));
+		Assert.True(guy.GetCurrentHealth() < 7);
+	}
+
+	[Fact]
+	public void APufferfishPuffsUpNearTheBoat()
+	{
+		var play = Start(7);
+		var manager = Play.Find<PufferfishManager>("PufferfishManager");
+		manager.SendSingle(Tuning.pufferfishVOs[0]);
+		Pufferfish puffer = manager.GetComponentsInChildren<Pufferfish>().First(p => p.IsActive());
+		Assert.True(Until(play, 400, () => Playing(puffer, "PufferfishAnims/puffer_puff")));
+	}
+
+	[Fact]
+	public void ASeagullPoopsOnJohnny()
+	{
+		var play = Start(7);
+		var guy = Play.Find<Guy>("Guy");
+		bool pooped = false;
+		for (int i = 0; i < 3 && !pooped; i++)
+		{
+			Play.Find<SeagullManager>("SeagullManager").SendSingle(Tuning.seagullVOs[0]);
+			pooped = Until(play, 300, () => Quiet() && guy.IsPoopedOn());
+		}
+		Assert.True(pooped);
+	}
+
+	[Fact]
+	public void ASeaMineExplodesUnderTheBoat()
+	{
+		var play = Start(7);
+		var manager = Play.Find<SeaMineEnemyManager>("SeaMineEnemyManager");
+		manager.SendSingle(Tuning.seaMineVOs[0]);
+		SeaMineEnemy mine = manager.GetComponentsInChildren<SeaMineEnemy>().First(m => m.IsActive());
+		Assert.True(Until(play, 400, () => Playing(mine, "explosionAnim/explosion_anim")));
+	}
+
+	[Fact]
+	public void JohnnyDiesWhenHisHeartsRunOut()
+	{
+		var play = Start(2);
+		var guy = Play.Find<Guy>("Guy");
+		Assert.True(Until(play, 1500, () => guy.IsDead()));
+		string cause = Play.Find<GameManager>("GameManager").GetCauseOfDeath();
+		Assert.Contains(cause, new[] { "piranha", "jelly", "puffer", "mine" });
+		Assert.Contains("Panel_GameOver/Anchor_Top/Label_Title", play.Do("wait 200"));
 	}
 }
