@@ -48,6 +48,18 @@ public sealed class Play
 		return output.ToString();
 	}
 
+	// A player who has seen every tutorial, as the next launch on that folder finds the save.
+	public static Play Veteran(RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	{
+		var first = new Play();
+		first.Do("wait 300");
+		GameDataVO data = Saved;
+		data.hasSaidFirstHello = data.hasEnteredShop = data.hasUpgradedHearts = data.hasSoldTreasure = true;
+		data.hasSeenSupers = data.hasSeenUpgrades = data.hasEncounteredChest = data.tutorialsComplete = true;
+		first.Do("quit");
+		return new Play(first.Data, platform);
+	}
+
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
@@ -59,6 +71,7 @@ public sealed class Play
 	public GameDataVO Reload()
 	{
 		Do("quit");
-		return new Play(Data).Do("wait 1") != null ? Saved : null;
+		new Play(Data).Do("wait 1");
+		return Saved;
 	}
 }

@@ -1,0 +1,101 @@
+// The game-over screen (jobs.md §5 E1–E8), for a player past the tutorials.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameOverTests
+{
+	const string Over = "UIGame/UICamera/Panel_GameOver/Anchor_";
+
+	// A run that ends by damage, then the tally.
+	static Play Dead(out string printed, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	{
+		var play = Play.Veteran(platform);
+		play.Do(Play.Menu);
+		Play.Saved.maxHearts = 1;
+		play.Do(Play.Start);
+		var guy = Play.Find<Guy>("Guy");
+		for (int i = 0; i < 100 && !guy.IsDead(); i++)
+		{
+			play.Do("wait 10");
+		}
+		printed = play.Do("wait 400");
+		return play;
+	}
+
+	[Fact]
+	public void GameOverBanksTheCoinsTalliesTheRunAndPostsTheScore()
+	{
+		var play = Dead(out string printed);
+		var game = Play.Find<GameManager>("GameManager");
+		Assert.Equal(GameStateManager.GAME_STATE.DEATH, GameStateManager.instance.currentGameState);
+		Assert.Contains(Over + "Top/Label_Title: \"" + game.GetTitle().ToUpper(), printed);
+		Assert.Contains(Over + "Right/Label_Waves: 1 WAVE", printed);
+		Assert.Contains(Over + "Right/Label_Score: " + game.GetScore().ToString("#,0"), printed);
+		Assert.Contains(Over + "Left/Medals/MedalsIdle/Medal_C: sprite Medal_C", play.Do("show UIGame/UICamera/Panel_GameOver/Anchor_Left"));
+		Assert.Equal(game.GetCoins(), Play.Saved.coins);
+		Assert.Equal(1, Play.Saved.gamesPlayed);
+		Assert.Equal(game.GetScore(), Play.Saved.highScores[0].score);
+		Assert.Equal(game.GetCoins(), play.Reload().coins);
+	}
+
+	[Fact]
+	public void TheAdvanceButtonSpeedsUpTheTally()
+	{
+		var play = Play.Veteran();
+		play.Do(Play.Menu);
+		Play.Saved.maxHearts = 1;
+		play.Do(Play.Start + "\npress Celebrate\nwait 1\nrelease Celebrate\nwait 60");
+		Assert.True(Play.Find<GameManager>("GameManager").GetScore() > 3500);
+		for (int i = 0; i < 100 && GameStateManager.instance.currentGameState != GameStateManager.GAME_STATE.DEATH; i++)
+		{
+			play.Do("wait 10");
+		}
+		string printed = play.Do("click " + Over + "Center/AdvanceCounters\nwait 200");
+		Assert.Single(printed.Split('\n').Where(line => line.StartsWith(Over + "Right/Label_Score: ")));
+	}
+
+	[Fact]
+	public void RestartFromGameOverStartsANewRun()
+	{
+		var play = Dead(out _);
+		string printed = play.Do("click " + Over + "TopRight/Button_Restart\nwait 120");
+		Assert.Equal(GameStateManager.GAME_STATE.GAME, GameStateManager.instance.currentGameState);
+		Assert.Equal(0, Play.Find<GameManager>("GameManager").GetScore());
+		Assert.Contains(Over + "Top/Label_Title: ", printed);
+		Assert.Contains("Panel_GameOver: nothing on screen", play.Do("show UIGame/UICamera/Panel_GameOver"));
+	}
+
+	[Fact]
+	public void BackGoesToTheTitle()
+	{
+		var play = Dead(out _);
+		string printed = play.Do("click " + Over + "BottomLeft/Button_Back\nwait 200\nshow UIMenu/UICamera/Panel/Intro");
+		Assert.Contains("Loaded scene: Scene01", printed);
+		Assert.Contains("label \"TOUCH TO START\"", printed);
+	}
+
+	[Fact]
+	public void TheShopButtonOpensTheMenuOnTheShop()
+	{
+		var play = Dead(out _);
+		string printed = play.Do("click " + Over + "BottomRight/Button_Shop\nwait 200\nshow UIMenu/UICamera/Panel/ShopSelect");
+		Assert.Contains("Title_Shop: sprite Title_Shop alpha 1.00", printed);
+	}
+
+	[Fact]
+	public void TheCollectionButtonOpensTheMenuOnTheTreasures()
+	{
+		var play = Dead(out _);
+		string printed = play.Do("click " + Over + "Right/Button_Collection\nwait 200\nshow UIMenu/UICamera/Panel/Treasures");
+		Assert.Contains("Title_Treasures", printed);
+	}
+
+	[Fact]
+	public void TheLeaderboardsOpenOnAPhone()
+	{
+		var play = Dead(out _, RuntimePlatform.Android);
+		Assert.Contains("HeyzapLib.showLeaderboards", play.Do("click " + Over + "BottomRight/Button_Heyzap\nwait 5"));
+		Assert.DoesNotContain("Heyzap", Dead(out _).Do("click " + Over + "BottomRight/Button_Heyzap\nwait 5"));
+	}
+}
