@@ -19,7 +19,7 @@ public sealed class Play
 	readonly Session session;
 	public readonly string Data;
 
-	public Play(string data = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	public Play(string data = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer, int cores = 2)
 	{
 		Data = data ?? Path.Combine(Path.GetTempPath(), "sws-" + Guid.NewGuid().ToString("N"));
 		// A new process of the player: the scripts' static state as it is at launch.
@@ -28,7 +28,7 @@ public sealed class Play
 		Set(typeof(Vibration), "_isVibrateOn", false);
 		Set(typeof(LargeButtons), "_isLargeButtons", false);
 		Set(typeof(SuperBase), "maxAmmo", 1);
-		session = new Session(new Session.Options { DataPath = Data, Platform = platform }, output);
+		session = new Session(new Session.Options { DataPath = Data, Platform = platform, Cores = cores }, output);
 	}
 
 	static void Set(Type type, string field, object value)
