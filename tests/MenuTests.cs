@@ -98,4 +98,19 @@ public class MenuTests
 	{
 		Assert.Contains("HeyzapLib.checkin()", new Play(platform: RuntimePlatform.Android).Do(Play.Menu + "\nclick " + Main + "BottomLeft/Button_HighScores\nwait 30"));
 	}
+
+	[Fact]
+	public void ALoadingScreenWithOneTipComesBetweenScenes()
+	{
+		var play = new Play();
+		string printed = play.Do(Play.Menu + "\nclick " + Main + "BottomRight/Button_Play\nwait 20\nclick UIMenu/UICamera/Panel/SelectSuper/Anchor_BottomRight/Button_Continue\nwait 15\nshow TipsLoadScreen");
+		Assert.Contains("Loaded scene: Loading", printed);
+		Assert.Contains("Common: label \"LOADING...\"", printed);
+		Assert.Single(printed.Split('\n'), line => line.Contains(" TIP\""));
+		Assert.Null(GameObject.Find("UIMenu"));
+		play.Do("wait 150");
+		Assert.Null(GameObject.Find("TipsLoadScreen"));
+		Assert.NotNull(GameObject.Find("UIGame"));
+		Assert.Equal(1.0f, Time.timeScale);
+	}
 }

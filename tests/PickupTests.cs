@@ -81,4 +81,21 @@ public class PickupTests
 		play.Do("press Celebrate\nwait 1\nrelease Celebrate\nwait 40");
 		Assert.True(Play.Find<GameManager>("GameManager").GetScore() >= 500);
 	}
+
+	[Fact]
+	public void HitsInQuickSuccessionBuildACombo()
+	{
+		var play = Start(7);
+		var game = Play.Find<GameManager>("GameManager");
+		string printed = "";
+		for (int i = 0; i < 120 && game.GetHitComboCount() < 2; i++)
+		{
+			play.Do("press Attack\nwait 1\nrelease Attack\nwait 9");
+		}
+		Assert.True(game.GetHitComboCount() >= 2);
+		printed = play.Do("show UIGame/UICamera/Panel_HUD/Anchor_Left/ComboCounter");
+		Assert.Contains("Ones: sprite combo_counter." + game.GetHitComboCount(), printed);
+		Assert.Contains("Text_Combo: sprite Text_Combo", printed);
+		Assert.Contains("nothing on screen", play.Do("wait 90\nshow UIGame/UICamera/Panel_HUD/Anchor_Left/ComboCounter"));
+	}
 }

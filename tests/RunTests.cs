@@ -140,4 +140,17 @@ public class RunTests
 		Assert.Contains(cause, new[] { "piranha", "jelly", "puffer", "mine" });
 		Assert.Contains("Panel_GameOver/Anchor_Top/Label_Title", play.Do("wait 200"));
 	}
+
+	[Fact]
+	public void TheHudMakesRoomForTheAdBannerUntilAdsAreRemoved()
+	{
+		var play = new Play();
+		play.Do(Play.Run);
+		float withAds = GameObject.Find("UIGame/UICamera/Panel_HUD/Controls_TopRight/Button_Pause").transform.localPosition.y;
+		play = new Play();
+		play.Do(Play.Menu);
+		Play.Saved.removeAds = true;
+		play.Do(Play.Start);
+		Assert.Equal(withAds + 50.0f, GameObject.Find("UIGame/UICamera/Panel_HUD/Controls_TopRight/Button_Pause").transform.localPosition.y);
+	}
 }

@@ -1,4 +1,5 @@
 // The shark, the waves and the time of day (jobs.md §4 G17–G19).
+using System.Linq;
 using Xunit;
 
 public class SharkWavesTests
@@ -42,9 +43,18 @@ public class SharkWavesTests
 		var play = Start(7);
 		var game = Play.Find<GameManager>("GameManager");
 		var guy = Play.Find<Guy>("Guy");
-		for (int i = 0; i < 120 && !guy.DidOpenChest(); i++)
+		var chests = Play.Find<ChestManager>("ChestManager");
+		const string fight = "press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9";
+		for (int i = 0; i < 80 && !chests.GetComponentsInChildren<Chest>().Any(c => c.IsActive()); i++)
 		{
-			play.Do("press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9");
+			play.Do(fight);
+		}
+		Assert.Equal(1, game.GetWave());
+		Assert.Contains("BonusRoundBanner: sprite ENG_bonus_round alpha 1.00", play.Do("wait 20\nshow UIGame/UICamera/Panel_HUD/Anchor_Center/BonusRoundBanner"));
+		Assert.Contains("nothing on screen", play.Do("show UIGame/UICamera/Panel_HUD/Controls_Top/SharkMeter"));
+		for (int i = 0; i < 40 && !guy.DidOpenChest(); i++)
+		{
+			play.Do(fight);
 		}
 		Assert.True(guy.DidOpenChest());
 		play.Do("wait 30");
