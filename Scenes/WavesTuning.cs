@@ -33,7 +33,7 @@ public static class WavesTuning
 			chestTuning = new VOTuningData()
 		};
 
-		var easy = Difficulty("Easy", 0.5f, chest);
+		var easy = Difficulty("Easy", 1.0f, chest);
 		var hard = Difficulty("Hard", 1.0f, chest);
 		var waves = new List<WaveTuning>
 		{

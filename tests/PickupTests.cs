@@ -90,7 +90,7 @@ public class PickupTests
 		string printed = "";
 		for (int i = 0; i < 120 && game.GetHitComboCount() < 2; i++)
 		{
-			play.Do("press Attack\nwait 1\nrelease Attack\nwait 9");
+			play.Do("press Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 3");
 		}
 		Assert.True(game.GetHitComboCount() >= 2);
 		printed = play.Do("show UIGame/UICamera/Panel_HUD/Anchor_Left/ComboCounter");

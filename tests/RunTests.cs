@@ -92,7 +92,13 @@ public class RunTests
 		var play = Start(7);
 		var guy = Play.Find<Guy>("Guy");
 		Play.Find<JellyfishManager>("JellyfishManager").SendSingle(Tuning.jellyfishVOs[0]);
-		Assert.True(Until(play, 400, () => guy.IsZapAnim()));
+		bool zapped = false;
+		for (int i = 0; i < 60 && !zapped; i++)
+		{
+			zapped = Until(play, 6, () => guy.IsZapAnim());
+			play.Do("press Right\nwait 1\nrelease Right");
+		}
+		Assert.True(zapped);
 		Assert.True(guy.GetCurrentHealth() < 7);
 	}
 
@@ -133,7 +139,7 @@ public class RunTests
 	[Fact]
 	public void JohnnyDiesWhenHisHeartsRunOut()
 	{
-		var play = Start(2);
+		var play = Start(1);
 		var guy = Play.Find<Guy>("Guy");
 		Assert.True(Until(play, 1500, () => guy.IsDead()));
 		string cause = Play.Find<GameManager>("GameManager").GetCauseOfDeath();

@@ -16,7 +16,8 @@ public class SharkWavesTests
 	[Fact]
 	public void TheSharkCatchesAJohnnyWhoDoesNotRow()
 	{
-		var play = Start(7);
+		var play = new Play();
+		play.Do(Play.Run);
 		string printed = play.Do("wait 1300");
 		Assert.Equal("Shark", Play.Find<GameManager>("GameManager").GetCauseOfDeath());
 		Assert.True(Play.Find<Guy>("Guy").IsCaughtByShark());
