@@ -19,7 +19,7 @@ public class SharkWavesTests
 		var play = new Play();
 		play.Do(Play.Run);
 		string printed = play.Do("wait 1300");
-		Assert.Equal("Shark", Play.Find<GameManager>("GameManager").GetCauseOfDeath());
+		Assert.Equal("shark", Play.Find<GameManager>("GameManager").GetCauseOfDeath());
 		Assert.True(Play.Find<Guy>("Guy").IsCaughtByShark());
 		Assert.Contains("UIGame/UICamera/Panel_GameOver/Anchor_Right/Label_Waves: 1 WAVE", printed);
 	}

@@ -496,7 +496,7 @@ public class Guy : MonoBehaviour
 	public void CaughtByShark ()
 	{
 		this.isCaughtByShark = true;
-		this.gameManager.SetCauseOfDeath ("Shark");
+		this.gameManager.SetCauseOfDeath ("shark");
 		this.sharkMeter.Hide ();
 	}
 	
