@@ -126,4 +126,17 @@ public class TutorialTests
 		Assert.True(Play.Saved.hasEncounteredChest);
 		Assert.Equal(1.0f, Time.timeScale);
 	}
+
+	[Fact]
+	public void TheLastTutorialCompletesThemAllAndAliciaLeaves()
+	{
+		var play = new Play(platform: RuntimePlatform.Android);
+		play.Do(Play.Menu);
+		GameDataVO data = Play.Saved;
+		data.hasSaidFirstHello = data.hasEnteredShop = data.hasUpgradedHearts = data.hasSoldTreasure = data.hasSeenSupers = data.hasEncounteredChest = true;
+		string printed = play.Do("click UIMenu/UICamera/Panel/Main/Anchor_BottomRight/Button_Shop\nwait 60\nclick " + Shop + "UpgradeSupers\nwait 60\n" + Next(2));
+		Assert.True(Play.Saved.tutorialsComplete);
+		Assert.Contains("HeyzapLib.unlockAchievement(ach_completed_tutorials)", printed);
+		Assert.Null(GameObject.Find("UITutorial"));
+	}
 }
