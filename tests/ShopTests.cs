@@ -112,4 +112,17 @@ public class ShopTests
 		string printed = play.Do("click " + Panel + "Main/Anchor_BottomRight/Button_RemoveAds\nwait 40\nshow " + Panel + "ShopPremium");
 		Assert.Contains("UpgradePack", printed);
 	}
+
+	[Fact]
+	public void OnAPhoneTheShopUnlocksTheAchievementsEarned()
+	{
+		foreach (RuntimePlatform platform in new[] { RuntimePlatform.Android, RuntimePlatform.LinuxPlayer })
+		{
+			var play = Play.Veteran(platform);
+			play.Do(Play.Menu);
+			Play.Saved.maxHearts = 7;
+			string printed = play.Do("click " + Panel + "Main/Anchor_BottomRight/Button_Shop\nwait 30");
+			Assert.Equal(platform == RuntimePlatform.Android, printed.Contains("HeyzapLib.unlockAchievement(ach_upgrade_johnny,ach_max_johnny)"));
+		}
+	}
 }
