@@ -10,10 +10,7 @@ public class GameOverTests
 	// A run that ends by damage, then the tally.
 	static Play Dead(out string printed, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
 	{
-		var play = Play.Veteran(platform);
-		play.Do(Play.Menu);
-		Play.Saved.maxHearts = 1;
-		play.Do(Play.Start);
+		var play = Play.Veteran(platform).StartRun(1);
 		var guy = Play.Find<Guy>("Guy");
 		for (int i = 0; i < 100 && !guy.IsDead(); i++)
 		{
@@ -42,10 +39,8 @@ public class GameOverTests
 	[Fact]
 	public void TheAdvanceButtonSpeedsUpTheTally()
 	{
-		var play = Play.Veteran();
-		play.Do(Play.Menu);
-		Play.Saved.maxHearts = 1;
-		play.Do(Play.Start + "\npress Celebrate\nwait 1\nrelease Celebrate\nwait 60");
+		var play = Play.Veteran().StartRun(1);
+		play.Do("press Celebrate\nwait 1\nrelease Celebrate\nwait 60");
 		Assert.True(Play.Find<GameManager>("GameManager").GetScore() > 3500);
 		for (int i = 0; i < 100 && GameStateManager.instance.currentGameState != GameStateManager.GAME_STATE.DEATH; i++)
 		{

@@ -7,24 +7,10 @@ public class PickupTests
 	const string Fight = "press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9";
 	const string Row = "press Right\nwait 3\nrelease Right\nwait 3";
 
-	static Play Start(int hearts, bool laser = false)
-	{
-		var play = new Play();
-		play.Do(Play.Menu);
-		Play.Saved.maxHearts = hearts;
-		if (laser)
-		{
-			Play.Saved.superLaser = true;
-			Play.Saved.ammoLaser = 3;
-		}
-		play.Do(laser ? Play.Start.Replace("Anchor_BottomRight/Button_Continue", "Anchor_Center/Button_Laser") : Play.Start);
-		return play;
-	}
-
 	[Fact]
 	public void CoinsCountOnTheHudAndAHundredOfThemSendAHeart()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
 		var guy = Play.Find<Guy>("Guy");
 		int lowest = 7;
@@ -46,7 +32,7 @@ public class PickupTests
 	[Fact]
 	public void TheMermaidGivesATreasureToAJohnnyWhoRowsToHer()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
 		for (int i = 0; i < 120 && game.totalKills < 25; i++)
 		{
@@ -62,7 +48,7 @@ public class PickupTests
 	[Fact]
 	public void TheLaserSpendsAShotAndBurnsTheFishInItsBeam()
 	{
-		var play = Start(7, true);
+		var play = new Play().StartRun(7, true);
 		Assert.Contains("Ammo1: sprite Ammo1", play.Do("show UIGame/UICamera/Panel_HUD/Controls_Left"));
 		var guy = Play.Find<Guy>("Guy");
 		play.Do("press Special\nwait 1\nrelease Special\nwait 45");
@@ -77,7 +63,7 @@ public class PickupTests
 	[Fact]
 	public void RockingOutScoresWhileJohnnyPlaysThePaddle()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		play.Do("press Celebrate\nwait 1\nrelease Celebrate\nwait 40");
 		Assert.True(Play.Find<GameManager>("GameManager").GetScore() >= 500);
 	}
@@ -85,7 +71,7 @@ public class PickupTests
 	[Fact]
 	public void HitsInQuickSuccessionBuildACombo()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
 		string printed = "";
 		for (int i = 0; i < 120 && game.GetHitComboCount() < 2; i++)

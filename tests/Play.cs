@@ -48,6 +48,20 @@ public sealed class Play
 		return output.ToString();
 	}
 
+	// From the title into a run, for a player with the given hearts (and the laser with three shots).
+	public Play StartRun(int hearts, bool laser = false)
+	{
+		Do(Menu);
+		Saved.maxHearts = hearts;
+		if (laser)
+		{
+			Saved.superLaser = true;
+			Saved.ammoLaser = 3;
+		}
+		Do(laser ? Start.Replace("Anchor_BottomRight/Button_Continue", "Anchor_Center/Button_Laser") : Start);
+		return this;
+	}
+
 	// A player who has seen every tutorial, as the next launch on that folder finds the save.
 	public static Play Veteran(RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
 	{

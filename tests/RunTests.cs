@@ -6,15 +6,6 @@ using Xunit;
 
 public class RunTests
 {
-	static Play Start(int hearts)
-	{
-		var play = new Play();
-		play.Do(Play.Menu);
-		Play.Saved.maxHearts = hearts;
-		play.Do(Play.Start);
-		return play;
-	}
-
 	static VOTuning Tuning { get { return Play.Find<GameTuning>("GameTuning").valueObjectTuning; } }
 
 	// Runs frames until the condition holds, at most the given number; whether it came.
@@ -78,7 +69,7 @@ public class RunTests
 	[Fact]
 	public void AJumpLiftsTheBoatAndItLandsAgain()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var boat = Play.Find<Boat>("Boat");
 		play.Do("press Up\nwait 3");
 		Assert.True(boat.GetBoatFallSpeed() > 0.0f);
@@ -89,7 +80,7 @@ public class RunTests
 	[Fact]
 	public void AJellyfishZapsJohnny()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var guy = Play.Find<Guy>("Guy");
 		Play.Find<JellyfishManager>("JellyfishManager").SendSingle(Tuning.jellyfishVOs[0]);
 		bool zapped = false;
@@ -105,7 +96,7 @@ public class RunTests
 	[Fact]
 	public void APufferfishPuffsUpNearTheBoat()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var manager = Play.Find<PufferfishManager>("PufferfishManager");
 		manager.SendSingle(Tuning.pufferfishVOs[0]);
 		Pufferfish puffer = manager.GetComponentsInChildren<Pufferfish>().First(p => p.IsActive());
@@ -115,7 +106,7 @@ public class RunTests
 	[Fact]
 	public void ASeagullPoopsOnJohnny()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var guy = Play.Find<Guy>("Guy");
 		bool pooped = false;
 		for (int i = 0; i < 3 && !pooped; i++)
@@ -129,7 +120,7 @@ public class RunTests
 	[Fact]
 	public void ASeaMineExplodesUnderTheBoat()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var manager = Play.Find<SeaMineEnemyManager>("SeaMineEnemyManager");
 		manager.SendSingle(Tuning.seaMineVOs[0]);
 		SeaMineEnemy mine = manager.GetComponentsInChildren<SeaMineEnemy>().First(m => m.IsActive());
@@ -139,7 +130,7 @@ public class RunTests
 	[Fact]
 	public void JohnnyDiesWhenHisHeartsRunOut()
 	{
-		var play = Start(1);
+		var play = new Play().StartRun(1);
 		var guy = Play.Find<Guy>("Guy");
 		Assert.True(Until(play, 1500, () => guy.IsDead()));
 		string cause = Play.Find<GameManager>("GameManager").GetCauseOfDeath();

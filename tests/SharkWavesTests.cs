@@ -4,15 +4,6 @@ using Xunit;
 
 public class SharkWavesTests
 {
-	static Play Start(int hearts)
-	{
-		var play = new Play();
-		play.Do(Play.Menu);
-		Play.Saved.maxHearts = hearts;
-		play.Do(Play.Start);
-		return play;
-	}
-
 	[Fact]
 	public void TheSharkCatchesAJohnnyWhoDoesNotRow()
 	{
@@ -27,7 +18,7 @@ public class SharkWavesTests
 	[Fact]
 	public void RowingAheadKeepsTheSharkBack()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var meter = Play.Find<SharkMeter>("SharkMeter");
 		float before = meter.GetDeltaX();
 		for (int i = 0; i < 20; i++)
@@ -41,7 +32,7 @@ public class SharkWavesTests
 	[Fact]
 	public void WavesEndInARewardChestAndTheDaysGoBy()
 	{
-		var play = Start(7);
+		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
 		var guy = Play.Find<Guy>("Guy");
 		var chests = Play.Find<ChestManager>("ChestManager");

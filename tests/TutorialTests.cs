@@ -90,10 +90,7 @@ public class TutorialTests
 	[Fact]
 	public void AfterARunAliciaSendsThePlayerToTheHeartsInTheShop()
 	{
-		var play = new Play();
-		play.Do(Play.Menu);
-		Play.Saved.maxHearts = 1;
-		play.Do(Play.Start);
+		var play = new Play().StartRun(1);
 		for (int i = 0; i < 100 && GameStateManager.instance.currentGameState != GameStateManager.GAME_STATE.DEATH; i++)
 		{
 			play.Do("wait 10");
@@ -111,10 +108,7 @@ public class TutorialTests
 	[Fact]
 	public void AChestThatFloatsByStopsTheGameForAlicia()
 	{
-		var play = new Play();
-		play.Do(Play.Menu);
-		Play.Saved.maxHearts = 7;
-		play.Do(Play.Start);
+		var play = new Play().StartRun(7);
 		string printed = "";
 		for (int i = 0; i < 150 && !printed.Contains("Whoa!"); i++)
 		{
