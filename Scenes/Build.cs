@@ -40,6 +40,17 @@ public static class Build
 		return Node((Transform)null, path);
 	}
 
+	// A root of the interface on the UI layer, with its UI camera (returned), which takes the taps on its widgets.
+	public static GameObject UIRoot(string name)
+	{
+		GameObject root = Root(name);
+		root.layer = UILayer;
+		GameObject cam = Node(root, "UICamera");
+		cam.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1.0f; });
+		cam.Add<UICamera>();
+		return cam;
+	}
+
 	public static GameObject Node(GameObject parent, string path)
 	{
 		return Node(parent.transform, path);

@@ -9,12 +9,9 @@ public static class GameUI
 
 	public static void Create()
 	{
-		GameObject ui = Build.Root("UIGame");
+		GameObject cam = Build.UIRoot("UIGame");
+		GameObject ui = cam.transform.parent.gameObject;
 		ui.tag = "UI";
-		ui.layer = Build.UILayer;
-		GameObject cam = Build.Node(ui, "UICamera");
-		cam.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1.0f; });
-		cam.Add<UICamera>();
 
 		Transform letterbox = Build.Node(cam, "Panel_Letterbox").Add<UIPanel>().transform;
 		Build.Widget(letterbox, "Anchor_Top/LetterboxTop");

@@ -6,11 +6,8 @@ public static class LoaderScene
 {
 	public static void Create()
 	{
-		GameObject purchases = Build.Root("PurchaseHandler");
-		purchases.layer = Build.UILayer;
-		GameObject cam = Build.Node(purchases, "UICamera");
-		cam.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1.0f; });
-		cam.Add<UICamera>();
+		GameObject cam = Build.UIRoot("PurchaseHandler");
+		GameObject purchases = cam.transform.parent.gameObject;
 		Banner(cam, "AdBannerBHB", purchases, "AdBannerBHBPressed");
 		Banner(cam, "AdBannerBHAE", purchases, "AdBannerBHAEPressed");
 		purchases.Add<PurchaseHandler>(p => p.achCompletedTutorials = MenuScene.Achievement("completed_tutorials"));

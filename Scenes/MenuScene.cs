@@ -24,12 +24,9 @@ public static class MenuScene
 	{
 		CreateWorld();
 
-		GameObject ui = Build.Root("UIMenu");
+		GameObject cam = Build.UIRoot("UIMenu");
+		GameObject ui = cam.transform.parent.gameObject;
 		ui.tag = "UI";
-		ui.layer = Build.UILayer;
-		GameObject cam = Build.Node(ui, "UICamera");
-		cam.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1.0f; });
-		cam.Add<UICamera>();
 		Build.Node(cam, "Panel_Sun").Add<UIPanel>(p => p.clipRange = new Vector4(200.0f, 300.0f, 800.0f, 480.0f));
 		Transform panel = Build.Node(cam, "Panel").Add<UIPanel>().transform;
 

@@ -6,11 +6,8 @@ public static class TutorialScene
 {
 	public static void Create()
 	{
-		GameObject tutorial = Build.Root("UITutorial");
-		tutorial.layer = Build.UILayer;
-		GameObject cam = Build.Node(tutorial, "UICamera");
-		cam.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1.0f; });
-		cam.Add<UICamera>();
+		GameObject cam = Build.UIRoot("UITutorial");
+		GameObject tutorial = cam.transform.parent.gameObject;
 		Transform panel = Build.Node(cam, "Panel_Tutorial").Add<UIPanel>().transform;
 
 		Build.Widget(panel, "Anchor_Center/Background");
