@@ -1,6 +1,6 @@
 // The game scene ("Waves"): the camera, the frame loop and flow objects, the main game with its tuning, the entity
 // managers and their prefabs, Johnny's boat with the guy, paddle, laser and colliders, the sea, the sky and time of
-// day, the mermaid, the shark, and the HUD, pause, confirmation and game-over panels of UIGame.
+// day, the mermaid, the shark; its interface (UIGame) is made by GameUI.
 using UnityEngine;
 
 public static class WavesScene
