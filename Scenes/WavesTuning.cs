@@ -34,7 +34,7 @@ public static class WavesTuning
 		};
 
 		var easy = Difficulty("Easy", 1.0f, chest);
-		var hard = Difficulty("Hard", 1.0f, chest);
+		var hard = Difficulty("Hard", 1.5f, chest);
 		var waves = new List<WaveTuning>
 		{
 			Wave("Easy Coins", easy, WaveTuning.WAVE_FOCUS.FOCUS_WAVES, 1.0f, 0.1f, 0.3f, 0.1f, 0.05f, 0.0f),
@@ -46,7 +46,7 @@ public static class WavesTuning
 
 		tuning.Set("_todCycleMultipier", 1);
 		tuning.Set("_normalCoin", normalCoin);
-		tuning.Set("_milestoneList", new List<Milestone> { Milestone("First days", 2, milestoneCoin), Milestone("Later days", 4, milestoneCoin) });
+		tuning.Set("_milestoneList", new List<Milestone> { Milestone("First days", 1, milestoneCoin), Milestone("Later days", 3, milestoneCoin) });
 		tuning.Set("_difficultyLevels", new List<WaveDifficulty> { easy, hard });
 		tuning.Set("_valueObjectTuning", vos);
 		tuning.Set("_gameWaves", waves);

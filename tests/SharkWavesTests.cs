@@ -55,16 +55,16 @@ public class SharkWavesTests
 	}
 
 	[Fact]
-	public void TheSecondDayBringsTheMilestoneCoin()
+	public void TheFirstDayBringsTheMilestoneCoin()
 	{
 		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
 		var coins = Play.Find<PopCanManager>("PopCanManager");
-		for (int i = 0; i < 160 && game.GetDays() < 2; i++)
+		for (int i = 0; i < 160 && game.GetDays() < 1; i++)
 		{
 			play.Do("press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9");
 		}
-		Assert.Equal(2, game.GetDays());
+		Assert.Equal(1, game.GetDays());
 		play.Do("wait 2");
 		Assert.Contains(coins.GetComponentsInChildren<PopCan>(), coin => coin.IsActive() && coin.transform.localScale.x == 2.0f);
 	}
