@@ -52,13 +52,14 @@ public class GameEngine : MonoBehaviour
 		}
 		// let the pooled entities made in the managers' Start start too
 		yield return null;
+		gameUpdateManager.Restart();
 		StartRun();
 	}
 
+	// A run on a restarted game: state GAME, the first wave, the HUD and the music.
 	private void StartRun()
 	{
 		gameStateManager.currentGameState = GameStateManager.GAME_STATE.GAME;
-		gameUpdateManager.Restart();
 		mainGame.SetInitialCamera();
 		mainGame.StartFirstWave();
 		fe.ShowHUD();
