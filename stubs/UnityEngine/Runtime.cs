@@ -385,13 +385,13 @@ namespace UnityEngine
 		}
 
 		// ---- messages by name ----
-		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, Type), MethodInfo> methodCache = new Dictionary<(Type, string, Type), MethodInfo>();
 
 		// The method named `name` declared on t or a base class (public or not), taking no argument when argType is
 		// null, else one argument that takes argType (or, when none does, no argument).
 		internal static MethodInfo FindMethod(Type t, string name, Type argType)
 		{
-			string key = t.AssemblyQualifiedName + ":" + name + ":" + (argType == null ? "" : argType.FullName);
+			var key = (t, name, argType);
 			if (methodCache.TryGetValue(key, out MethodInfo found)) return found;
 			MethodInfo none = null, one = null;
 			for (Type k = t; k != null && k != typeof(MonoBehaviour) && k != typeof(object); k = k.BaseType)
@@ -846,8 +846,6 @@ namespace UnityEngine
 		{
 			SendTrigger(self.gameObject, other, stay ? (Func<Messages, MethodInfo>)(m => m.OnTriggerStay) : m => m.OnTriggerEnter);
 		}
-
-		static readonly object[] triggerArgs = new object[1];
 
 		static void SendTrigger(GameObject go, Collider other, Func<Messages, MethodInfo> pick)
 		{
