@@ -164,11 +164,18 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
+	UIWidget mWidget;
+
+	// Colours the first widget at or below it (found once), else its renderer's material.
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		UIWidget[] widgets = GetComponentsInChildren<UIWidget>(true);
+		if (mWidget == null)
+		{
+			UIWidget[] widgets = GetComponentsInChildren<UIWidget>(true);
+			mWidget = widgets.Length > 0 ? widgets[0] : null;
+		}
 		Color c = from * (1f - factor) + to * factor;
-		if (widgets.Length > 0) widgets[0].color = c;
+		if (mWidget != null) mWidget.color = c;
 		else if (renderer != null) renderer.material.color = c;
 	}
 }
