@@ -89,6 +89,17 @@ public static class Build
 		throw new ArgumentException(component.GetType().Name + " has no field " + field);
 	}
 
+	// The camera that looks at the sea from the given place (it faces the scene: turned half round), tagged as
+	// the main camera.
+	public static GameObject MainCamera(float x, float y, float z)
+	{
+		GameObject camera = Root("Camera").At(x, y, z);
+		camera.tag = "MainCamera";
+		camera.transform.localRotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
+		camera.Add<Camera>(c => c.fieldOfView = 60.0f);
+		return camera;
+	}
+
 	// A prefab: kept out of the scene, instantiated by the scripts.
 	public static GameObject Prefab(string name)
 	{
@@ -140,34 +151,24 @@ public static class Build
 		return go;
 	}
 
-	// A faded widget showing one sprite (WavesUISprites unless another WavesUIBase is given).
-	public static GameObject Widget<T>(Transform parent, string path) where T : WavesUIBase
+	// A faded widget showing one sprite.
+	public static GameObject Widget(Transform parent, string path)
 	{
 		GameObject go = Node(parent, path);
 		Sprite(go, go.name);
-		go.Add<T>();
+		go.Add<WavesUISprites>();
 		return go;
 	}
 
-	public static GameObject Widget(Transform parent, string path)
-	{
-		return Widget<WavesUISprites>(parent, path);
-	}
-
 	// A button: its sprite, its collider and the messages it sends when clicked.
-	public static GameObject Button<T>(Transform parent, string path, GameObject target, params string[] functions) where T : WavesUIButtonBase
+	public static GameObject Button(Transform parent, string path, GameObject target, params string[] functions)
 	{
 		GameObject go = Node(parent, path);
 		Sprite(go, go.name);
 		Box(go, 120.0f, 60.0f);
 		go.Send(target, functions);
-		go.Add<T>();
+		go.Add<WavesUIButtonBase>();
 		return go;
-	}
-
-	public static GameObject Button(Transform parent, string path, GameObject target, params string[] functions)
-	{
-		return Button<WavesUIButtonBase>(parent, path, target, functions);
 	}
 
 	// A button with a label on it.

@@ -60,10 +60,7 @@ public static class MenuScene
 	// The menu's sea, the sleeping Johnny's boat, its camera and the frame loop.
 	static void CreateWorld()
 	{
-		GameObject camera = Build.Root("Camera").At(-120.0f, 210.0f, 345.0f);
-		camera.tag = "MainCamera";
-		camera.transform.localRotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
-		camera.Add<Camera>(c => c.fieldOfView = 60.0f);
+		GameObject camera = Build.MainCamera(-120.0f, 210.0f, 345.0f);
 		camera.Add<CameraLogic>(c => { c.shakeFactor = 10.0f; c.shakeFalloff = 2.0f; });
 
 		WaterScene.MenuWater();

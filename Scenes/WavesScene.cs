@@ -35,10 +35,7 @@ public static class WavesScene
 			}
 		}
 
-		GameObject camera = Build.Root("Camera").At(-140.0f, 120.0f, 400.0f);
-		camera.tag = "MainCamera";
-		camera.transform.localRotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
-		camera.Add<Camera>(c => c.fieldOfView = 60.0f);
+		GameObject camera = Build.MainCamera(-140.0f, 120.0f, 400.0f);
 		camera.Add<CameraLogic>(c => { c.shakeFactor = 10.0f; c.shakeFalloff = 3.0f; c.zoomSpeed = 0.05f; });
 		camera.Add<ScreenFlash>(f => f.fadeOutTextures = new Texture[] { new Texture2D { name = "shark_teeth" }, new Texture2D { name = "damage" }, new Texture2D { name = "shock" } });
 
