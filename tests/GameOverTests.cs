@@ -12,10 +12,7 @@ public class GameOverTests
 	{
 		var play = Play.Veteran(platform).StartRun(1);
 		var guy = Play.Find<Guy>("Guy");
-		for (int i = 0; i < 100 && !guy.IsDead(); i++)
-		{
-			play.Do("wait 10");
-		}
+		play.Repeat("wait 10", 100, () => guy.IsDead());
 		printed = play.Do("wait 400");
 		return play;
 	}
@@ -42,10 +39,7 @@ public class GameOverTests
 		var play = Play.Veteran().StartRun(1);
 		play.Do("press Celebrate\nwait 1\nrelease Celebrate\nwait 60");
 		Assert.True(Play.Find<GameManager>("GameManager").GetScore() > 3500);
-		for (int i = 0; i < 100 && GameStateManager.instance.currentGameState != GameStateManager.GAME_STATE.DEATH; i++)
-		{
-			play.Do("wait 10");
-		}
+		play.Repeat("wait 10", 100, () => GameStateManager.instance.currentGameState == GameStateManager.GAME_STATE.DEATH);
 		string printed = play.Do("click " + Over + "Center/AdvanceCounters\nwait 200");
 		Assert.Single(printed.Split('\n').Where(line => line.StartsWith(Over + "Right/Label_Score: ")));
 	}

@@ -43,10 +43,7 @@ public class PauseTests
 		var play = new Play();
 		play.Do(Play.Run);
 		var game = Play.Find<GameManager>("GameManager");
-		for (int i = 0; i < 20 && game.GetScore() == 0; i++)
-		{
-			play.Do("press Attack\nwait 1\nrelease Attack\nwait 14");
-		}
+		play.Repeat(Play.Whack, 20, () => game.GetScore() > 0);
 		Assert.True(game.GetScore() > 0);
 		play.Do("click " + Hud + "\nwait 20\nclick " + Paused + "TopRight/Button_Restart\nwait 20");
 		Assert.Contains("Title_Restart", play.Do("show UIGame/UICamera/Panel_ConfirmRestart"));

@@ -4,7 +4,6 @@ using Xunit;
 
 public class PickupTests
 {
-	const string Fight = "press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9";
 	const string Row = "press Right\nwait 3\nrelease Right\nwait 3";
 
 	[Fact]
@@ -16,16 +15,13 @@ public class PickupTests
 		int lowest = 7;
 		for (int i = 0; i < 80 && game.GetCoins() < 130; i++)
 		{
-			play.Do(Fight);
+			play.Do(Play.Fight);
 			lowest = System.Math.Min(lowest, guy.GetCurrentHealth());
 		}
 		string hud = play.Do("show UIGame/UICamera/Panel_HUD/Controls_TopRight/Coin_Counter");
 		Assert.Contains("sprite coin_counter." + (game.GetCoins() / 100 % 10), hud);
 		Assert.True(lowest < 7);
-		for (int i = 0; i < 40 && guy.GetCurrentHealth() == lowest; i++)
-		{
-			play.Do(Fight);
-		}
+		play.Repeat(Play.Fight, 40, () => guy.GetCurrentHealth() != lowest);
 		Assert.True(guy.GetCurrentHealth() > lowest);
 	}
 
@@ -34,14 +30,8 @@ public class PickupTests
 	{
 		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
-		for (int i = 0; i < 120 && game.totalKills < 25; i++)
-		{
-			play.Do(Fight);
-		}
-		for (int i = 0; i < 150 && !Play.Saved.collection.Any(c => c > 0); i++)
-		{
-			play.Do(Row);
-		}
+		play.Repeat(Play.Fight, 120, () => game.totalKills >= 25);
+		play.Repeat(Row, 150, () => Play.Saved.collection.Any(c => c > 0));
 		Assert.Equal(1, Play.Saved.collection.Sum(c => System.Math.Max(c, 0)));
 	}
 
@@ -74,10 +64,7 @@ public class PickupTests
 		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
 		string printed = "";
-		for (int i = 0; i < 120 && game.GetHitComboCount() < 2; i++)
-		{
-			play.Do("press Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 3");
-		}
+		play.Repeat("press Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 3", 120, () => game.GetHitComboCount() >= 2);
 		Assert.True(game.GetHitComboCount() >= 2);
 		printed = play.Do("show UIGame/UICamera/Panel_HUD/Anchor_Left/ComboCounter");
 		Assert.Contains("Ones: sprite combo_counter." + game.GetHitComboCount(), printed);

@@ -14,6 +14,10 @@ public sealed class Play
 	public const string Menu = "wait 300\nclick UIMenu/UICamera/Panel/Intro/Anchor_Center/Logo\nwait 40";
 	public const string Start = "click UIMenu/UICamera/Panel/Main/Anchor_BottomRight/Button_Play\nwait 20\nclick UIMenu/UICamera/Panel/SelectSuper/Anchor_BottomRight/Button_Continue\nwait 150";
 	public const string Run = Menu + "\n" + Start;
+	// One whack of the paddle, and the time to swing it.
+	public const string Whack = "press Attack\nwait 1\nrelease Attack\nwait 14";
+	// Two strokes ahead and a whack: what a player does to keep clear of the shark and hit what comes.
+	public const string Fight = "press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9";
 
 	readonly StringWriter output = new StringWriter();
 	readonly Session session;
@@ -72,6 +76,16 @@ public sealed class Play
 		data.hasSeenSupers = data.hasSeenUpgrades = data.hasEncounteredChest = data.tutorialsComplete = true;
 		first.Do("quit");
 		return new Play(first.Data, platform);
+	}
+
+	// Runs the commands again and again until the condition holds, at most `times` times; whether it came.
+	public bool Repeat(string commands, int times, Func<bool> condition)
+	{
+		for (int i = 0; i < times && !condition(); i++)
+		{
+			Do(commands);
+		}
+		return condition();
 	}
 
 	public static T Find<T>(string name) where T : Component

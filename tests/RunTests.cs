@@ -8,20 +8,6 @@ public class RunTests
 {
 	static VOTuning Tuning { get { return Play.Find<GameTuning>("GameTuning").valueObjectTuning; } }
 
-	// Runs frames until the condition holds, at most the given number; whether it came.
-	static bool Until(Play play, int frames, Func<bool> condition)
-	{
-		for (int i = 0; i < frames; i++)
-		{
-			if (condition())
-			{
-				return true;
-			}
-			play.Do("wait 1");
-		}
-		return condition();
-	}
-
 	// No more spawns from the waves: only what a test sends comes.
 	static bool Quiet()
 	{
@@ -58,10 +44,7 @@ public class RunTests
 		var play = new Play();
 		play.Do(Play.Run);
 		var game = Play.Find<GameManager>("GameManager");
-		for (int i = 0; i < 20 && game.totalKills == 0; i++)
-		{
-			play.Do("press Attack\nwait 1\nrelease Attack\nwait 14");
-		}
+		play.Repeat(Play.Whack, 20, () => game.totalKills > 0);
 		Assert.True(game.totalKills > 0);
 		Assert.True(game.GetScore() > 0);
 	}
@@ -74,7 +57,7 @@ public class RunTests
 		play.Do("press Up\nwait 3");
 		Assert.True(boat.GetBoatFallSpeed() > 0.0f);
 		play.Do("release Up");
-		Assert.True(Until(play, 90, () => boat.IsOnWater() && !boat.IsJumping()));
+		Assert.True(play.Repeat("wait 1", 90, () => boat.IsOnWater() && !boat.IsJumping()));
 	}
 
 	[Fact]
@@ -86,7 +69,7 @@ public class RunTests
 		bool zapped = false;
 		for (int i = 0; i < 60 && !zapped; i++)
 		{
-			zapped = Until(play, 6, () => guy.IsZapAnim());
+			zapped = play.Repeat("wait 1", 6, () => guy.IsZapAnim());
 			play.Do("press Right\nwait 1\nrelease Right");
 		}
 		Assert.True(zapped);
@@ -100,7 +83,7 @@ public class RunTests
 		var manager = Play.Find<PufferfishManager>("PufferfishManager");
 		manager.SendSingle(Tuning.pufferfishVOs[0]);
 		Pufferfish puffer = manager.GetComponentsInChildren<Pufferfish>().First(p => p.IsActive());
-		Assert.True(Until(play, 400, () => Playing(puffer, "PufferfishAnims/puffer_puff")));
+		Assert.True(play.Repeat("wait 1", 400, () => Playing(puffer, "PufferfishAnims/puffer_puff")));
 	}
 
 	[Fact]
@@ -112,7 +95,7 @@ public class RunTests
 		for (int i = 0; i < 3 && !pooped; i++)
 		{
 			Play.Find<SeagullManager>("SeagullManager").SendSingle(Tuning.seagullVOs[0]);
-			pooped = Until(play, 300, () => Quiet() && guy.IsPoopedOn());
+			pooped = play.Repeat("wait 1", 300, () => Quiet() && guy.IsPoopedOn());
 		}
 		Assert.True(pooped);
 	}
@@ -124,7 +107,7 @@ public class RunTests
 		var manager = Play.Find<SeaMineEnemyManager>("SeaMineEnemyManager");
 		manager.SendSingle(Tuning.seaMineVOs[0]);
 		SeaMineEnemy mine = manager.GetComponentsInChildren<SeaMineEnemy>().First(m => m.IsActive());
-		Assert.True(Until(play, 400, () => Playing(mine, "explosionAnim/explosion_anim")));
+		Assert.True(play.Repeat("wait 1", 400, () => Playing(mine, "explosionAnim/explosion_anim")));
 	}
 
 	[Fact]
@@ -132,7 +115,7 @@ public class RunTests
 	{
 		var play = new Play().StartRun(1);
 		var guy = Play.Find<Guy>("Guy");
-		Assert.True(Until(play, 1500, () => guy.IsDead()));
+		Assert.True(play.Repeat("wait 1", 1500, () => guy.IsDead()));
 		string cause = Play.Find<GameManager>("GameManager").GetCauseOfDeath();
 		Assert.Contains(cause, new[] { "piranha", "jelly", "puffer", "mine" });
 		Assert.Contains("Panel_GameOver/Anchor_Top/Label_Title", play.Do("wait 200"));

@@ -36,18 +36,11 @@ public class SharkWavesTests
 		var game = Play.Find<GameManager>("GameManager");
 		var guy = Play.Find<Guy>("Guy");
 		var chests = Play.Find<ChestManager>("ChestManager");
-		const string fight = "press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9";
-		for (int i = 0; i < 80 && !chests.GetComponentsInChildren<Chest>().Any(c => c.IsActive()); i++)
-		{
-			play.Do(fight);
-		}
+		play.Repeat(Play.Fight, 80, () => chests.GetComponentsInChildren<Chest>().Any(c => c.IsActive()));
 		Assert.Equal(1, game.GetWave());
 		Assert.Contains("BonusRoundBanner: sprite ENG_bonus_round alpha 1.00", play.Do("wait 20\nshow UIGame/UICamera/Panel_HUD/Anchor_Center/BonusRoundBanner"));
 		Assert.Contains("nothing on screen", play.Do("show UIGame/UICamera/Panel_HUD/Controls_Top/SharkMeter"));
-		for (int i = 0; i < 40 && !guy.DidOpenChest(); i++)
-		{
-			play.Do(fight);
-		}
+		play.Repeat(Play.Fight, 40, () => guy.DidOpenChest());
 		Assert.True(guy.DidOpenChest());
 		play.Do("wait 30");
 		Assert.Equal(2, game.GetWave());
@@ -60,10 +53,7 @@ public class SharkWavesTests
 		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
 		var coins = Play.Find<PopCanManager>("PopCanManager");
-		for (int i = 0; i < 160 && game.GetDays() < 1; i++)
-		{
-			play.Do("press Right\nwait 3\nrelease Right\nwait 3\npress Right\nwait 3\nrelease Right\nwait 3\npress Attack\nwait 1\nrelease Attack\nwait 9");
-		}
+		play.Repeat(Play.Fight, 160, () => game.GetDays() >= 1);
 		Assert.Equal(1, game.GetDays());
 		play.Do("wait 2");
 		Assert.Contains(coins.GetComponentsInChildren<PopCan>(), coin => coin.IsActive() && coin.transform.localScale.x == 2.0f);

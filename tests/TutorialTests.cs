@@ -91,10 +91,7 @@ public class TutorialTests
 	public void AfterARunAliciaSendsThePlayerToTheHeartsInTheShop()
 	{
 		var play = new Play().StartRun(1);
-		for (int i = 0; i < 100 && GameStateManager.instance.currentGameState != GameStateManager.GAME_STATE.DEATH; i++)
-		{
-			play.Do("wait 10");
-		}
+		play.Repeat("wait 10", 100, () => GameStateManager.instance.currentGameState == GameStateManager.GAME_STATE.DEATH);
 		string printed = play.Do("wait 300\nclick UIGame/UICamera/Panel_GameOver/Anchor_TopRight/Button_Restart\nwait 5");
 		Assert.Contains(Speech + "Hi!  I'm Alicia the mermaid.\\nNice to meet you.", printed);
 		Assert.Equal(GameStateManager.GAME_STATE.DEATH, GameStateManager.instance.currentGameState);
