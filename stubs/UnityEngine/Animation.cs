@@ -46,9 +46,11 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
+		// A curve on one axis (0 x, 1 y, 2 z) of a transform's localPosition, localScale or localEulerAngles.
 		internal struct Binding
 		{
 			public string path, property;
+			public int axis;
 			public AnimationCurve curve;
 		}
 
@@ -58,7 +60,9 @@ namespace UnityEngine
 
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
 		{
-			bindings.Add(new Binding { path = relativePath, property = propertyName.Replace("m_LocalPosition", "localPosition").Replace("m_LocalScale", "localScale"), curve = curve });
+			string property = propertyName.Replace("m_LocalPosition", "localPosition").Replace("m_LocalScale", "localScale");
+			int dot = property.LastIndexOf('.');
+			bindings.Add(new Binding { path = relativePath, property = property.Substring(0, dot), axis = property[dot + 1] - 'x', curve = curve });
 		}
 	}
 
@@ -215,13 +219,10 @@ namespace UnityEngine
 				Transform target = string.IsNullOrEmpty(b.path) ? transform : transform.Find(b.path);
 				if (target == null) continue;
 				float v = b.curve.Evaluate(t);
-				int dot = b.property.LastIndexOf('.');
-				string prop = b.property.Substring(0, dot);
-				int axis = b.property[dot + 1] - 'x';
-				Vector3 value = prop == "localScale" ? target.localScale : prop == "localEulerAngles" ? target.localEulerAngles : target.localPosition;
-				if (axis == 0) value.x = v; else if (axis == 1) value.y = v; else value.z = v;
-				if (prop == "localScale") target.localScale = value;
-				else if (prop == "localEulerAngles") target.localEulerAngles = value;
+				Vector3 value = b.property == "localScale" ? target.localScale : b.property == "localEulerAngles" ? target.localEulerAngles : target.localPosition;
+				if (b.axis == 0) value.x = v; else if (b.axis == 1) value.y = v; else value.z = v;
+				if (b.property == "localScale") target.localScale = value;
+				else if (b.property == "localEulerAngles") target.localEulerAngles = value;
 				else target.localPosition = value;
 			}
 		}
