@@ -25,12 +25,12 @@ public static class GameUI
 
 		Transform restart = Build.Node(cam, "Panel_ConfirmRestart").Add<UIPanel>().transform;
 		Build.Widget(restart, "Anchor_TopLeft/Title_Restart");
-		Build.Button(restart, "Anchor_Right/Button_OhImSure", ui, "LeaveConfirmRestart", "InputControl_Restart");
-		Build.Button(restart, "Anchor_BottomLeft/Button_Back", ui, "LeaveConfirmRestart", "EnterPaused");
+		Build.Button(restart, "Anchor_Right/Button_OhImSure", ui, "Chime", "LeaveConfirmRestart", "InputControl_Restart");
+		Build.Button(restart, "Anchor_BottomLeft/Button_Back", ui, "Chime", "LeaveConfirmRestart", "EnterPaused");
 		Transform main = Build.Node(cam, "Panel_ConfirmMain").Add<UIPanel>().transform;
 		Build.Widget(main, "Anchor_TopLeft/Title_MainMenu");
-		Build.Button(main, "Anchor_Right/Button_OhImSure", ui, "LeaveConfirmMain", "InputControl_MainMenu");
-		Build.Button(main, "Anchor_BottomLeft/Button_Back", ui, "LeaveConfirmMain", "EnterPaused");
+		Build.Button(main, "Anchor_Right/Button_OhImSure", ui, "Chime", "LeaveConfirmMain", "InputControl_MainMenu");
+		Build.Button(main, "Anchor_BottomLeft/Button_Back", ui, "Chime", "LeaveConfirmMain", "EnterPaused");
 
 		ui.Add<FE>();
 	}
@@ -60,7 +60,7 @@ public static class GameUI
 		{
 			Build.Widget(hud, "Controls_Left/SuperAmmo/Ammo" + i);
 		}
-		Build.Button(hud, "Controls_TopRight/Button_Pause", ui, "InputControl_Pause", "EnterPaused");
+		Build.Button(hud, "Controls_TopRight/Button_Pause", ui, "Chime", "InputControl_Pause", "EnterPaused");
 
 		GameObject coins = Build.Node(hud, "Controls_TopRight/Coin_Counter");
 		foreach (string part in new[] { "Digit_0", "Digit_1", "Digit_2", "Digit_3", "Coin", "x" })
@@ -86,7 +86,7 @@ public static class GameUI
 		for (int i = 0; i < 7; i++)
 		{
 			GameObject heart = Build.Node(hearts, "Heart_" + i).At(40.0f * i, 0.0f, 0.0f);
-			Build.Tween<TweenScale>(heart, 0.5f).style = UITweener.Style.PingPong;
+			Build.Tween<TweenScale>(heart, 0.5f, true).style = UITweener.Style.PingPong;
 			Build.Sprite(Build.Node(heart, "Sprite"), "heart");
 		}
 		hearts.Add<WavesUIHearts>();
@@ -130,17 +130,17 @@ public static class GameUI
 	static void Paused(GameObject ui, Transform paused)
 	{
 		Build.Widget(paused, "Anchor_TopLeft/Title_Paused");
-		Build.Button(paused, "Anchor_TopRight/Button_Restart", ui, "LeavePaused", "EnterConfirmRestart");
-		Build.Button(paused, "Anchor_Right/Button_Resume", ui, "LeavePaused", "InputControl_Resume");
-		Build.Button(paused, "Anchor_BottomLeft/Button_Back", ui, "LeavePaused", "EnterConfirmMain");
+		Build.Button(paused, "Anchor_TopRight/Button_Restart", ui, "Chime", "LeavePaused", "EnterConfirmRestart");
+		Build.Button(paused, "Anchor_Right/Button_Resume", ui, "Chime", "LeavePaused", "InputControl_Resume");
+		Build.Button(paused, "Anchor_BottomLeft/Button_Back", ui, "Chime", "LeavePaused", "EnterConfirmMain");
 	}
 
 	static void GameOver(GameObject ui, Transform over)
 	{
 		GameObject panel = over.gameObject;
 		Build.Widget(over, "Anchor_TopLeft/Title_GameOver");
-		Build.Button(over, "Anchor_TopRight/Button_Restart", panel, "Input_Restart");
-		Build.Button(over, "Anchor_BottomLeft/Button_Back", panel, "Input_MainMenu");
+		Build.Button(over, "Anchor_TopRight/Button_Restart", panel, "Input_Restart").Send(ui, "Chime");
+		Build.Button(over, "Anchor_BottomLeft/Button_Back", panel, "Input_MainMenu").Send(ui, "Chime");
 		Build.Button(over, "Anchor_BottomRight/Button_Shop", panel, "Input_Store");
 		Build.Button(over, "Anchor_BottomRight/Button_Heyzap", panel, "Input_HeyZapLeaderboards");
 		foreach (string text in new[] { "Text_Coins", "Text_Rank", "Text_Score", "Text_Survived" })

@@ -80,7 +80,7 @@ public static class MenuScene
 		GameObject logo = Build.Node(panel, "Intro/Anchor_Center/Logo");
 		Build.Box(logo, 600.0f, 300.0f);
 		logo.Send(UIButtonMessage.Trigger.OnPress, ui, "IntroWhack");
-		logo.Send(ui, "LeaveIntro", "EnterMain");
+		logo.Send(ui, "EnterMain", "LeaveIntro");
 
 		GameObject waves = Build.Node(logo, "Waves");
 		Build.Sprite(waves, "logo_waves");
@@ -195,7 +195,7 @@ public static class MenuScene
 		Build.Widget(treasures, "Anchor_TopLeft/Title_Treasures");
 		Build.Button(treasures, "Anchor_BottomLeft/Button_Back", ui, "Chime", "LeaveTreasures", "EnterMain");
 		GameObject sell = Build.Button(treasures, "Anchor_Left/Button_Sell", ui, "Chime", "LeaveTreasures", "EnterSell");
-		GameObject large = Build.Widget(treasures, "Anchor_Left/Button_Large");
+		GameObject large = LargeFrame(treasures);
 		GameObject stickyIcons = Build.Node(large, "StickyIcons");
 		StickyIcons(stickyIcons.transform);
 		sell.Send(stickyIcons, "EnterSell");
@@ -223,6 +223,16 @@ public static class MenuScene
 		});
 	}
 
+	// The large treasure's frame: its fader covers only its Background, not the treasure pictures under it.
+	static GameObject LargeFrame(Transform panel)
+	{
+		GameObject go = Build.Node(panel, "Anchor_Left/Button_Large");
+		Build.Sprite(Build.Node(go, "Background"), "Button_Large");
+		Build.Box(go, 200.0f, 200.0f);
+		go.Add<WavesUIButtonBackground>();
+		return go;
+	}
+
 	// StickyIcons00 (the lock) to StickyIcons30, one large icon per treasure.
 	static void StickyIcons(Transform parent)
 	{
@@ -244,7 +254,7 @@ public static class MenuScene
 		Build.Button(sell, "Anchor_Center/Button_Right", stickyIcons, "IncreaseSellQuantity").Send(ui, "Chime");
 		GameObject howMany = Build.TextLabel(sell, "Anchor_Center/Label_SellQuantity", "");
 		Build.Button(sell, "Anchor_Center/Button_Sell", stickyIcons, "Sell").Send(ui, "Chime");
-		GameObject large = Build.Widget(sell, "Anchor_Left/Button_Large");
+		GameObject large = LargeFrame(sell);
 		GameObject clone = Build.Node(large, "StickyIcons");
 		StickyIcons(clone.transform);
 		GameObject quantity = Build.TextLabel(sell, "Anchor_Left/Label_Quantity", "");

@@ -349,7 +349,7 @@ public static class WavesScene
 		plank.Add<Days>(d => { d.fadeRate = 60.0f; d.holdTime = 1.0f; d.riseRate = 10.0f; });
 	}
 
-	// The time-of-day clip: over one day the indicator grows from 0 to 1, the golden hour and then the night come,
+	// The time-of-day clip: a day starts with the indicator at 1, then it grows from 0 to 1 again, the golden hour and then the night come,
 	// the sun sets and the moon rises.
 	static void TimeOfDay()
 	{
@@ -364,7 +364,7 @@ public static class WavesScene
 		Build.Node(control, "Night_Sky_Opacity_Ctrl");
 		Build.Node(control, "Sun_Alpha_Ctrl");
 		AnimationClip clip = Build.Clip(control.Add<Animation>(a => a.playAutomatically = false), "Take 001", day, WrapMode.Loop);
-		clip.SetCurve("TOD_Indiciator", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 0.0f), new Keyframe(day * 0.95f, 1.0f), new Keyframe(day, 1.0f)));
+		clip.SetCurve("TOD_Indiciator", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 1.0f), new Keyframe(day * 0.05f, 1.0f), new Keyframe(day * 0.1f, 0.0f), new Keyframe(day * 0.95f, 1.0f), new Keyframe(day, 1.0f)));
 		clip.SetCurve("Golden_Hour_Opacity_Ctrl", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 1.0f), new Keyframe(day * 0.5f, 1.0f), new Keyframe(day * 0.65f, 0.0f), new Keyframe(day * 0.8f, 1.0f)));
 		clip.SetCurve("Night_Sky_Opacity_Ctrl", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 1.0f), new Keyframe(day * 0.7f, 1.0f), new Keyframe(day * 0.85f, 0.0f), new Keyframe(day, 1.0f)));
 		clip.SetCurve("Sun_Alpha_Ctrl", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0.0f, 1.0f), new Keyframe(day * 0.7f, 1.0f), new Keyframe(day * 0.8f, 0.0f), new Keyframe(day, 1.0f)));

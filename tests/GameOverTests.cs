@@ -8,9 +8,9 @@ public class GameOverTests
 	const string Over = "UIGame/UICamera/Panel_GameOver/Anchor_";
 
 	// A run that ends by damage, then the tally.
-	static Play Dead(out string printed, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	static Play Dead(out string printed, RuntimePlatform platform = RuntimePlatform.LinuxPlayer, bool laser = false)
 	{
-		var play = Play.Veteran(platform).StartRun(1);
+		var play = Play.Veteran(platform).StartRun(1, laser);
 		var guy = Play.Find<Guy>("Guy");
 		play.Repeat("wait 10", 100, () => guy.IsDead());
 		printed = play.Do("wait 400");
@@ -47,12 +47,16 @@ public class GameOverTests
 	[Fact]
 	public void RestartFromGameOverStartsANewRun()
 	{
-		var play = Dead(out _);
+		var play = Dead(out _, laser: true);
 		string printed = play.Do("click " + Over + "TopRight/Button_Restart\nwait 120");
 		Assert.Equal(GameStateManager.GAME_STATE.GAME, GameStateManager.instance.currentGameState);
 		Assert.Equal(0, Play.Find<GameManager>("GameManager").GetScore());
 		Assert.Contains(Over + "Top/Label_Title: ", printed);
 		Assert.Contains("Panel_GameOver: nothing on screen", play.Do("show UIGame/UICamera/Panel_GameOver"));
+		// The new run's laser shot is taken from the save when that run is restarted from the pause.
+		play.Do("press Special\nwait 1\nrelease Special\nwait 10\nclick UIGame/UICamera/Panel_HUD/Controls_TopRight/Button_Pause\nwait 20");
+		play.Do("click UIGame/UICamera/Panel_Paused/Anchor_TopRight/Button_Restart\nwait 20\nclick UIGame/UICamera/Panel_ConfirmRestart/Anchor_Right/Button_OhImSure\nwait 20");
+		Assert.Equal(2, Play.Saved.ammoLaser);
 	}
 
 	[Fact]

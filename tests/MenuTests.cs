@@ -11,8 +11,10 @@ public class MenuTests
 	public void BootShowsTheTitleAndATapOpensTheMainMenu()
 	{
 		var play = new Play();
-		string printed = play.Do("wait 300\nshow UIMenu/UICamera/Panel/Intro");
+		// A tap while the letters are still building only finishes the build.
+		string printed = play.Do("wait 200\nclick UIMenu/UICamera/Panel/Intro/Anchor_Center/Logo\nwait 40\nshow UIMenu/UICamera/Panel/Main\nshow UIMenu/UICamera/Panel/Intro");
 		Assert.Contains("Loaded scene: Scene01\n", printed);
+		Assert.Contains("show UIMenu/UICamera/Panel/Main: nothing on screen", printed);
 		Assert.Contains("label \"TOUCH TO START\" alpha 1.00", printed);
 		printed = play.Do("click UIMenu/UICamera/Panel/Intro/Anchor_Center/Logo\nwait 40\nshow UIMenu/UICamera/Panel/Main");
 		foreach (string button in new[] { "Play", "Shop", "Treasures", "HighScores", "Options", "HowToPlay" })

@@ -50,6 +50,8 @@ public class PauseTests
 		play.Do("click UIGame/UICamera/Panel_ConfirmRestart/Anchor_Right/Button_OhImSure\nwait 100");
 		Assert.Equal(0, game.GetScore());
 		Assert.Equal(0, game.totalKills);
+		// The time of day starts again with the new run.
+		Assert.True(GameObject.Find("TOD_Control").animation["Take 001"].time < 4.0f);
 		Assert.Equal(GameStateManager.GAME_STATE.GAME, GameStateManager.instance.currentGameState);
 		Assert.Equal(1.0f, Time.timeScale);
 	}

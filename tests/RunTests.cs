@@ -74,6 +74,8 @@ public class RunTests
 		}
 		Assert.True(zapped);
 		Assert.True(guy.GetCurrentHealth() < 7);
+		// The lost heart shrinks away from the HUD.
+		Assert.DoesNotContain("Hearts/Heart_6/Sprite", play.Do("wait 15\nshow UIGame/UICamera/Panel_HUD/Controls_TopLeft/Hearts"));
 	}
 
 	[Fact]
@@ -105,8 +107,14 @@ public class RunTests
 	{
 		var play = new Play().StartRun(7);
 		var manager = Play.Find<SeaMineEnemyManager>("SeaMineEnemyManager");
-		manager.SendSingle(Tuning.seaMineVOs[0]);
+		for (int i = 0; i < 4; i++)
+		{
+			manager.SendSingle(Tuning.seaMineVOs[0]);
+		}
 		SeaMineEnemy mine = manager.GetComponentsInChildren<SeaMineEnemy>().First(m => m.IsActive());
+		// Each mine that comes is met, and four of them earn their title.
+		play.Do("wait 1");
+		Assert.Equal("MINESWEEPER COOL SHADES", Play.Find<GameManager>("GameManager").GetTitle());
 		Assert.True(play.Repeat("wait 1", 400, () => Playing(mine, "explosionAnim/explosion_anim")));
 	}
 

@@ -68,8 +68,12 @@ public class SaveTests
 		Play.Saved.coins = 1234;
 		play.Do("quit");
 		File.WriteAllText(SaveFile(play), "not a save");
-		new Play(play.Data).Do("wait 1");
+		var next = new Play(play.Data);
+		next.Do("wait 1");
 		Assert.Equal(0, Play.Saved.coins);
 		Assert.Equal(2, Play.Saved.maxHearts);
+		// The next save replaces the damaged file.
+		Play.Saved.coins = 5;
+		Assert.Equal(5, next.Reload().coins);
 	}
 }

@@ -44,7 +44,7 @@ public class SharkWavesTests
 		Assert.True(guy.DidOpenChest());
 		play.Do("wait 30");
 		Assert.Equal(2, game.GetWave());
-		Assert.Equal(1, game.GetDays());
+		Assert.Equal(2, game.GetDays());
 	}
 
 	[Fact]
@@ -53,7 +53,8 @@ public class SharkWavesTests
 		var play = new Play().StartRun(7);
 		var game = Play.Find<GameManager>("GameManager");
 		var coins = Play.Find<PopCanManager>("PopCanManager");
-		play.Repeat(Play.Fight, 160, () => game.GetDays() >= 1);
+		// A day is 20 s: the first is counted at its end, within 25 s of play.
+		play.Repeat(Play.Fight, 25, () => game.GetDays() >= 1);
 		Assert.Equal(1, game.GetDays());
 		play.Do("wait 2");
 		Assert.Contains(coins.GetComponentsInChildren<PopCan>(), coin => coin.IsActive() && coin.transform.localScale.x == 2.0f);

@@ -21,9 +21,11 @@ public class TreasureTests
 	public void TheCollectionShowsWhatIsOwnedAndLocksWhatWasNeverFound()
 	{
 		var play = Collection();
-		Assert.Contains("Label_Quantity: label \"3\"", play.Do("click " + Treasures + "Center/StickyGrid/Button_apple\nwait 20\nshow " + Treasures + "Left/Label_Quantity"));
+		string printed = play.Do("click " + Treasures + "Center/StickyGrid/Button_apple\nwait 20\nshow " + Treasures + "Left");
+		Assert.Contains("Label_Quantity: label \"3\"", printed);
+		Assert.Contains("Button_Large/StickyIcons/StickyIcons02: sprite sticky_FE_apple alpha 1.00", printed);
 		Assert.Contains("Button_Sell: sprite Button_Sell alpha 1.00", play.Do("show " + Treasures + "Left/Button_Sell"));
-		string printed = play.Do("click " + Treasures + "Center/StickyGrid/Button_banana\nwait 20\nshow " + Treasures + "Left/Button_Sell");
+		printed = play.Do("click " + Treasures + "Center/StickyGrid/Button_banana\nwait 20\nshow " + Treasures + "Left/Button_Sell");
 		Assert.Contains(Treasures + "Left/Label_Quantity: 0", printed);
 		Assert.Contains("alpha 0.50", printed);
 		printed = play.Do("click " + Treasures + "Center/StickyGrid/Button_sushi\nwait 20\nshow " + Treasures + "Center/StickyGrid/Button_sushi");
@@ -35,8 +37,9 @@ public class TreasureTests
 	public void SellingTradesTreasuresForCoins()
 	{
 		var play = Collection();
-		play.Do("click " + Treasures + "Center/StickyGrid/Button_apple\nwait 20\nclick " + Treasures + "Left/Button_Sell\nwait 30");
-		string printed = play.Do("click " + Sell + "Center/Button_Right\nwait 5\nclick " + Sell + "Center/Button_Right\nwait 5\nclick " + Sell + "Center/Button_Left\nwait 5");
+		string printed = play.Do("click " + Treasures + "Center/StickyGrid/Button_apple\nwait 20\nclick " + Treasures + "Left/Button_Sell\nwait 30\nshow " + Sell + "Left/Button_Large");
+		Assert.Contains("sprite sticky_FE_apple alpha 1.00", printed);
+		printed = play.Do("click " + Sell + "Center/Button_Right\nwait 5\nclick " + Sell + "Center/Button_Right\nwait 5\nclick " + Sell + "Center/Button_Left\nwait 5");
 		Assert.Contains(Sell + "Center/Label_SellQuantity: 3", printed);
 		Assert.Contains(Sell + "Center/Label_SellValue: 200", printed);
 		play.Do("click " + Sell + "Center/Button_Sell\nwait 30");

@@ -72,10 +72,11 @@ public class SaveLoadManager : MonoBehaviour
 		
 		if ( !forceDefault )
 		{
+			StreamReader reader = null;
 			try
 			{
 				FileStream fileStream = File.OpenRead( Application.persistentDataPath+"/data.txt" );
-				StreamReader reader = new StreamReader( fileStream, Encoding.UTF8 );
+				reader = new StreamReader( fileStream, Encoding.UTF8 );
 				gameDataString = Decrypt(reader.ReadToEnd());
 				
 				reader.Close();
@@ -83,6 +84,7 @@ public class SaveLoadManager : MonoBehaviour
 			}
 			catch (Exception)
 			{
+				if ( reader != null ) reader.Close();
 				gameDataString = ( Resources.Load("GameData/data") as TextAsset).text;
 			}
 		}

@@ -1,9 +1,9 @@
 using UnityEngine;
 using System.Collections;
 
-// The flow of a run: starts it once the game scene is ready, watches for the shark's catch, fades to the
-// game-over screen after a death, fades out and restarts, and posts the run's scores. Also holds the hit-stop
-// (time scale and duration) of every successful hit.
+// The flow of a run: starts it once the game scene is ready, counts the sharks and mines met, watches for the
+// shark's catch, fades to the game-over screen after a death, fades out and restarts, and posts the run's scores.
+// Also holds the hit-stop (time scale and duration) of every successful hit.
 public class GameEngine : MonoBehaviour
 {
 	public float attackScale = 0.2f;
@@ -21,6 +21,8 @@ public class GameEngine : MonoBehaviour
 	private ScreenFlash flash;
 	private SfxManager sfxManager;
 	private Music music;
+	private SeaMineEnemy[] mines;
+	private bool[] minesMet;
 
 	private bool runStarted = false;
 	private bool runOver = false;
@@ -68,6 +70,8 @@ public class GameEngine : MonoBehaviour
 		runStarted = true;
 		runOver = false;
 		sharkClose = false;
+		mines = GameObject.Find("SeaMineEnemyManager").GetComponentsInChildren<SeaMineEnemy>(true);
+		minesMet = new bool[mines.Length];
 	}
 
 	public void MyUpdate()
@@ -82,6 +86,14 @@ public class GameEngine : MonoBehaviour
 			gameManager.MetShark();
 		}
 		sharkClose = close;
+		for (int i = 0; i < mines.Length; i++)
+		{
+			if (mines[i].IsActive() && !minesMet[i])
+			{
+				gameManager.MetMines();
+			}
+			minesMet[i] = mines[i].IsActive();
+		}
 		if (!boat.IsBoatAlive())
 		{
 			FadeOutDeath();
@@ -117,7 +129,7 @@ public class GameEngine : MonoBehaviour
 	{
 		yield return StartCoroutine(Fade());
 		flash.SetAlpha(0.0f);
-		Restart();
+		fe.InputControl_Restart();
 	}
 
 	private IEnumerator Fade()
@@ -134,6 +146,7 @@ public class GameEngine : MonoBehaviour
 	// Everything back to a new run.
 	public void Restart()
 	{
+		gameManager.ResetTodAnimations();
 		gameUpdateManager.Restart();
 		fe.Restart();
 		fe.LeaveGameOver();
