@@ -150,6 +150,9 @@ public static class WavesScene
 		Manager<PopCanManager>("PopCanManager", coin.GetComponent<PopCan>(), m =>
 		{
 			m.Set("_normalCoin", normalCoin);
+			// A kill's coins fly for longer than their 0.75 s collection delay, so they land at the surface near Johnny.
+			m.Set("enemySpawnVelocity", new Vector2(-150.0f, 1000.0f));
+			m.Set("enemySpawnRange", new Vector2(100.0f, 80.0f));
 			m.popCanFloatYRange = new CoinYRange { min = 0.0f, max = 20.0f };
 		});
 

@@ -14,7 +14,7 @@ public static class WavesTuning
 	public static void Fill(GameTuning tuning, CoinVO normalCoin)
 	{
 		var milestoneCoin = new CoinVO { name = "Milestone Coin", coinValue = 50, scaleFactor = 2.0f, driftRate = 20.0f, sinkRate = 20.0f, surfaceTime = 6.0f, waterLineTop = 10.0f };
-		var chest = new ChestVO { name = "Reward Chest", health = 3, minCoins = 5, maxCoins = 10, rewardCoin = normalCoin, driftRate = 30.0f, rotationSpeed = 2.0f, sinkDelay = 3.0f, sinkRate = 30.0f, waterLine = -10.0f, spawnVelocity = new Vector2(200.0f, 700.0f), spawnVelocityRange = new Vector2(150.0f, 150.0f) };
+		var chest = new ChestVO { name = "Reward Chest", health = 3, minCoins = 5, maxCoins = 10, rewardCoin = normalCoin, driftRate = 30.0f, rotationSpeed = 2.0f, sinkDelay = 3.0f, sinkRate = 30.0f, waterLine = -10.0f, spawnVelocity = new Vector2(100.0f, 1000.0f), spawnVelocityRange = new Vector2(100.0f, 80.0f) };
 		var vos = new VOTuning
 		{
 			coinVOs = new List<CoinVO> { normalCoin, milestoneCoin },

@@ -4,7 +4,8 @@ using Xunit;
 
 public class PickupTests
 {
-	const string Row = "press Right\nwait 3\nrelease Right\nwait 3";
+	// Rowing ahead with the button held.
+	const string Row = "press Right\nwait 6";
 
 	[Fact]
 	public void CoinsCountOnTheHudAndAHundredOfThemSendAHeart()
@@ -13,16 +14,17 @@ public class PickupTests
 		var game = Play.Find<GameManager>("GameManager");
 		var guy = Play.Find<Guy>("Guy");
 		int lowest = 7;
-		for (int i = 0; i < 80 && game.GetCoins() < 130; i++)
+		for (int i = 0; i < 80 && (game.GetCoins() < 130 || lowest == 7); i++)
 		{
 			play.Do(Play.Fight);
 			lowest = System.Math.Min(lowest, guy.GetCurrentHealth());
 		}
-		string hud = play.Do("show UIGame/UICamera/Panel_HUD/Controls_TopRight/Coin_Counter");
+		string hud = play.Do("wait 30\nshow UIGame/UICamera/Panel_HUD/Controls_TopRight/Coin_Counter");
+		Play.CoinsAtTheSurface();
 		Assert.Contains("sprite coin_counter." + (game.GetCoins() / 100 % 10), hud);
 		Assert.True(lowest < 7);
-		play.Repeat(Play.Fight, 40, () => guy.GetCurrentHealth() != lowest);
-		Assert.True(guy.GetCurrentHealth() > lowest);
+		// A heart that the coins send makes up for one lost (the lowest health is followed as he fights on).
+		Assert.True(play.Repeat(Play.Fight, 40, () => guy.GetCurrentHealth() > (lowest = System.Math.Min(lowest, guy.GetCurrentHealth()))));
 	}
 
 	[Fact]

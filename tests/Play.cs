@@ -93,6 +93,17 @@ public sealed class Play
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
+	// Every coin afloat, burst ones too once they have landed, is at the surface where Johnny can row into it.
+	public static void CoinsAtTheSurface()
+	{
+		var water = Find<Water>("Water");
+		foreach (PopCan coin in Find<PopCanManager>("PopCanManager").GetComponentsInChildren<PopCan>().Where(c => c.IsActive()))
+		{
+			Vector3 at = coin.transform.position;
+			Assert.True(at.y > water.GetWaveY(at.x) + water.GetPosition().y - 60.0f, "a coin sank out of reach");
+		}
+	}
+
 	public static GameDataVO Saved { get { return SaveLoadManager.instance.gameData; } }
 
 	// The game's data, as the next launch on this folder reads it.

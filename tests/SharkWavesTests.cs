@@ -42,7 +42,8 @@ public class SharkWavesTests
 		Assert.Contains("nothing on screen", play.Do("show UIGame/UICamera/Panel_HUD/Controls_Top/SharkMeter"));
 		play.Repeat(Play.Fight, 40, () => guy.DidOpenChest());
 		Assert.True(guy.DidOpenChest());
-		play.Do("wait 30");
+		play.Repeat("wait 10", 30, () => game.GetWave() == 2);
+		Play.CoinsAtTheSurface();
 		Assert.Equal(2, game.GetWave());
 		Assert.Equal(2, game.GetDays());
 	}
