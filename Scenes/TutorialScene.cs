@@ -7,6 +7,8 @@ public static class TutorialScene
 	public static void Create()
 	{
 		GameObject cam = Build.UIRoot("UITutorial");
+		// Above the menu's and the game's UI cameras: while the blocker is on, only Alicia's own buttons take a touch.
+		cam.GetComponent<Camera>().depth = 1.0f;
 		GameObject tutorial = cam.transform.parent.gameObject;
 		Transform panel = Build.Node(cam, "Panel_Tutorial").Add<UIPanel>().transform;
 

@@ -14,11 +14,11 @@ public class TutorialTests
 		return string.Concat(Enumerable.Repeat("click " + Tutorial + "Center/Button_Continue\nwait 50\n", times));
 	}
 
-	// A new player in the shop, past Alicia's hello and her shop tour.
+	// A new player in the shop, past Alicia's hello and her shop tour; while she speaks, the shop behind her takes no tap.
 	static Play InTheShop()
 	{
 		var play = new Play();
-		string printed = play.Do(Play.Menu + "\nclick UIMenu/UICamera/Panel/Main/Anchor_BottomRight/Button_Shop\nwait 60\n" + Next(4));
+		string printed = play.Do(Play.Menu + "\nclick UIMenu/UICamera/Panel/Main/Anchor_BottomRight/Button_Shop\nwait 60\nclick " + Shop + "UpgradeSupers\nwait 30\n" + Next(4));
 		Assert.Contains(Speech + "Hi!  I'm Alicia the mermaid.\\nNice to meet you.", printed);
 		Assert.Contains(Speech + "Looks like you've found\\nthe shop on your own.", printed);
 		Assert.True(Play.Saved.hasSaidFirstHello && Play.Saved.hasEnteredShop);

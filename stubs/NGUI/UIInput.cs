@@ -1,11 +1,21 @@
 // Stand-in of NGUI 2.x input: UICamera delivers a tap or click to the widget under it (OnPress(true),
-// OnPress(false), OnClick, by SendMessage as NGUI does) when the widget has an enabled collider and its layer is
-// in the camera's eventReceiverMask; UIButtonMessage, UICheckbox and UISlider react as NGUI's do.
+// OnPress(false), OnClick, by SendMessage as NGUI does) when the widget has an enabled collider, its layer is
+// in the camera's eventReceiverMask and no collider under a UI camera of greater depth covers it on screen (a touch
+// goes to the first collider that the UI cameras hit in order of their depth); UIButtonMessage, UICheckbox and
+// UISlider react as NGUI's do.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
 	public LayerMask eventReceiverMask = -1;
+
+	static readonly List<UICamera> all = new List<UICamera>();
+
+	void Awake()
+	{
+		all.Add(this);
+	}
 
 	// The UI camera that delivers input to `go`: the nearest one above it.
 	static UICamera For(GameObject go)
@@ -28,7 +38,43 @@ public class UICamera : MonoBehaviour
 		UICamera cam = For(go);
 		if (cam == null || !cam.enabled) return "no UI camera";
 		if ((cam.eventReceiverMask & (1 << go.layer)) == 0) return "layer not in the camera's event mask";
+		string cover = CoveredBy(cam.GetComponent<Camera>(), Centre(col));
+		return cover != null ? "covered by " + cover : null;
+	}
+
+	static Vector3 Centre(Collider col)
+	{
+		BoxCollider box = col as BoxCollider;
+		return box != null ? box.transform.TransformPoint(box.center) : col.transform.position;
+	}
+
+	// The path of an active, enabled box collider under a UI camera of greater depth than `own` that takes the
+	// touch at `world` (a point that `own` shows), or null.
+	static string CoveredBy(Camera own, Vector3 world)
+	{
+		Vector3 touch = own.WorldToScreenPoint(world);
+		all.RemoveAll(u => u == null);
+		foreach (UICamera other in all)
+		{
+			Camera view = other.GetComponent<Camera>();
+			if (!other.enabled || !other.gameObject.activeInHierarchy || view == null || view.depth <= own.depth) continue;
+			foreach (BoxCollider box in other.GetComponentsInChildren<BoxCollider>())
+			{
+				if (!box.enabled || (other.eventReceiverMask & (1 << box.gameObject.layer)) == 0) continue;
+				Vector3 a = view.WorldToScreenPoint(box.transform.TransformPoint(box.center - box.size * 0.5f));
+				Vector3 b = view.WorldToScreenPoint(box.transform.TransformPoint(box.center + box.size * 0.5f));
+				if (touch.x >= Mathf.Min(a.x, b.x) && touch.x <= Mathf.Max(a.x, b.x) && touch.y >= Mathf.Min(a.y, b.y) && touch.y <= Mathf.Max(a.y, b.y))
+				{
+					return Path(box.transform);
+				}
+			}
+		}
 		return null;
+	}
+
+	static string Path(Transform t)
+	{
+		return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 	}
 
 	public static bool Press(GameObject go, bool pressed)
