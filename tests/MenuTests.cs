@@ -102,6 +102,14 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheCrossPromotionNoticeShowsOnce()
+	{
+		var play = new Play(platform: RuntimePlatform.Android);
+		Assert.Contains("CustomDialog.ShowLinkNotification(A new game from the studio, Johnny's friends have a new adventure. Take a look?, Show me, Not now, http://promo.example/crosspromote/android/superwavessurvivor/)", play.Do("wait 100\nquit"));
+		Assert.DoesNotContain("CustomDialog", new Play(play.Data, RuntimePlatform.Android).Do("wait 100"));
+	}
+
+	[Fact]
 	public void ALoadingScreenWithOneTipComesBetweenScenes()
 	{
 		var play = new Play();

@@ -1,11 +1,10 @@
 // Stand-in of Unity's audio, cameras, rendering and particles. Nothing is drawn or heard: each keeps the state
 // the scripts set and read (clip, volume, playing time; camera projection; material colour and offsets;
-// particle counts), and advances it with time.
+// particle counts), and advances it with time. WWW answers from the replacement servers of stubs/www.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -330,28 +329,24 @@ namespace UnityEngine
 		}
 	}
 
+	// A web request, answered by the replacement servers copied beside the game (www/HOST/PATH, from stubs/www) and
+	// never by the network: a URL with no file there answers as a server's "404 Not Found" does.
 	public class WWW
 	{
-		readonly Task<string> request;
+		readonly string body;
 
 		public WWW(string url)
 		{
-			var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-			request = client.GetStringAsync(url);
+			var uri = new Uri(url);
+			string file = Path.Combine(AppContext.BaseDirectory, "www", uri.Host, Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/'));
+			if (File.Exists(file)) body = File.ReadAllText(file);
+			else error = "404 Not Found";
 		}
 
-		public bool isDone { get { return request.IsCompleted; } }
+		public bool isDone { get { return true; } }
 
-		public string error
-		{
-			get
-			{
-				if (!request.IsCompleted || request.Status == TaskStatus.RanToCompletion) return null;
-				Exception e = request.Exception?.GetBaseException();
-				return e != null ? e.Message : "request cancelled";
-			}
-		}
+		public string error { get; private set; }
 
-		public string text { get { return request.Status == TaskStatus.RanToCompletion ? request.Result : ""; } }
+		public string text { get { return body ?? ""; } }
 	}
 }
