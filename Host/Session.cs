@@ -1,5 +1,6 @@
 // The player's part: starts the game from its first scene on a fresh engine, runs frames, delivers the input of
-// the commands (keys and buttons, taps on widgets, sliders), prints what is on screen, and quits.
+// the commands (keys and buttons, taps on widgets, sliders, the device's orientation and tilt), prints what is on
+// screen, and quits.
 using System;
 using System.Globalization;
 using System.IO;
@@ -59,6 +60,8 @@ public sealed class Session
 			case "press": Press(arg, true); break;
 			case "release": Press(arg, false); break;
 			case "slide": Slide(arg); break;
+			case "orient": Player.Orient((DeviceOrientation)Enum.Parse(typeof(DeviceOrientation), arg)); break;
+			case "tilt": Player.Tilt(Vector(arg)); break;
 			case "show": Show(arg); break;
 			case "quit": Quit(); break;
 			default: Console.Error.WriteLine("unknown command: " + line); break;
@@ -152,10 +155,21 @@ public sealed class Session
 		}
 	}
 
-	// The widgets under the path that are on screen: active, enabled, not transparent and not scaled to nothing.
+	static Vector3 Vector(string arg)
+	{
+		float[] v = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+		return new Vector3(v[0], v[1], v[2]);
+	}
+
+	// An object of the world (outside the interfaces), the boat say: how far it is turned. Then the widgets under
+	// the path that are on screen: active, enabled, not transparent and not scaled to nothing.
 	void Show(string path)
 	{
 		GameObject go = Player.FindPath(path);
+		if (go != null && go.activeInHierarchy && go.transform.root.GetComponentsInChildren<UICamera>(true).Length == 0)
+		{
+			Player.Print("show " + path + string.Format(CultureInfo.InvariantCulture, ": turned {0:0.0} degrees", Mathf.DeltaAngle(0.0f, go.transform.eulerAngles.z)));
+		}
 		var shown = go == null ? new UIWidget[0] : go.GetComponentsInChildren<UIWidget>().Where(w => w.enabled && w.color.a > 0.0f && w.transform.lossyScale.x != 0.0f).ToArray();
 		if (shown.Length == 0)
 		{

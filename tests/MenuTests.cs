@@ -25,6 +25,15 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheScreenTurnsWithTheDevice()
+	{
+		var play = new Play();
+		Assert.Contains("Screen.orientation: LandscapeRight", play.Do("orient LandscapeRight\nwait 1"));
+		Assert.Contains("Screen.orientation: LandscapeLeft", play.Do("orient LandscapeLeft\nwait 1"));
+		Assert.DoesNotContain("Screen.orientation", play.Do("orient Portrait\nwait 1"));
+	}
+
+	[Fact]
 	public void AOneCoreDeviceIsTurnedAway()
 	{
 		string printed = new Play(cores: 1).Do("wait 400");

@@ -61,6 +61,16 @@ public class RunTests
 	}
 
 	[Fact]
+	public void OnAPhoneTheBoatTiltsWithTheDeviceAsTheScreenIsTurned()
+	{
+		var play = new Play(platform: RuntimePlatform.Android);
+		play.Do(Play.Run + "\ntilt 0 0.5 -0.8\nwait 30");
+		Assert.True(Mathf.DeltaAngle(0.0f, GameObject.Find("Boat").transform.eulerAngles.z) < -20.0f);
+		play.Do("orient LandscapeRight\nwait 30");
+		Assert.True(Mathf.DeltaAngle(0.0f, GameObject.Find("Boat").transform.eulerAngles.z) > 20.0f);
+	}
+
+	[Fact]
 	public void AJellyfishZapsJohnny()
 	{
 		var play = new Play().StartRun(7);

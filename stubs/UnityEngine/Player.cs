@@ -39,6 +39,8 @@ namespace Headless
 		public static void Press(string name) { UnityEngine.Input.Press(name); }
 		public static void Release(string name) { UnityEngine.Input.Release(name); }
 		public static void Touch(int finger, Vector2 position, TouchPhase phase) { UnityEngine.Input.Touch(finger, position, phase); }
+		public static void Orient(DeviceOrientation orientation) { UnityEngine.Input.deviceOrientation = orientation; }
+		public static void Tilt(Vector3 acceleration) { UnityEngine.Input.acceleration = acceleration; }
 
 		// OnApplicationQuit on every script, as the player does when it closes.
 		public static void Quit() { Runtime.Quit(); }

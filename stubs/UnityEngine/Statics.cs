@@ -52,8 +52,9 @@ namespace UnityEngine
 		static readonly List<Touch> touchList = new List<Touch>();
 
 		public static bool multiTouchEnabled { get; set; }
-		public static Vector3 acceleration { get { return new Vector3(0f, 0f, -1f); } }
-		public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Unknown; } }
+		// The device as the host sets it: lying face up, its orientation unknown, until the input turns or tilts it.
+		public static Vector3 acceleration { get; internal set; } = new Vector3(0f, 0f, -1f);
+		public static DeviceOrientation deviceOrientation { get; internal set; }
 
 		public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
@@ -86,14 +87,32 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); touchList.Clear(); }
+		internal static void Reset()
+		{
+			held.Clear(); down.Clear(); up.Clear(); touchList.Clear();
+			acceleration = new Vector3(0f, 0f, -1f);
+			deviceOrientation = DeviceOrientation.Unknown;
+			Screen.turned = ScreenOrientation.LandscapeLeft;
+		}
 	}
 
 	public static class Screen
 	{
 		public static int width { get; private set; } = 800;
 		public static int height { get; private set; } = 480;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+		internal static ScreenOrientation turned = ScreenOrientation.LandscapeLeft;
+
+		// The screen turns as the game asks (a line printed when it does).
+		public static ScreenOrientation orientation
+		{
+			get { return turned; }
+			set
+			{
+				if (value == turned) return;
+				turned = value;
+				Runtime.Print("Screen.orientation: " + value);
+			}
+		}
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
