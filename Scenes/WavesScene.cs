@@ -352,8 +352,8 @@ public static class WavesScene
 		plank.Add<Days>(d => { d.fadeRate = 60.0f; d.holdTime = 1.0f; d.riseRate = 10.0f; });
 	}
 
-	// The time-of-day clip: a day starts with the indicator at 1, then it grows from 0 to 1 again, the golden hour and then the night come,
-	// the sun sets and the moon rises.
+	// The time-of-day clip: a day starts with the indicator at 1 (counted), then it grows from 0 to 1 again; the
+	// golden hour and then the night come, the sun sets and the moon rises.
 	static void TimeOfDay()
 	{
 		const float day = 20.0f;
