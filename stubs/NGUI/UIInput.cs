@@ -4,6 +4,7 @@
 // goes to the first collider that the UI cameras hit in order of their depth); UIButtonMessage, UICheckbox and
 // UISlider react as NGUI's do.
 using System.Collections.Generic;
+using Headless;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -65,16 +66,11 @@ public class UICamera : MonoBehaviour
 				Vector3 b = view.WorldToScreenPoint(box.transform.TransformPoint(box.center + box.size * 0.5f));
 				if (touch.x >= Mathf.Min(a.x, b.x) && touch.x <= Mathf.Max(a.x, b.x) && touch.y >= Mathf.Min(a.y, b.y) && touch.y <= Mathf.Max(a.y, b.y))
 				{
-					return Path(box.transform);
+					return Player.PathOf(box.transform);
 				}
 			}
 		}
 		return null;
-	}
-
-	static string Path(Transform t)
-	{
-		return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 	}
 
 	public static bool Press(GameObject go, bool pressed)

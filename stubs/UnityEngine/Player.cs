@@ -22,6 +22,7 @@ namespace Headless
 			Runtime.Reset();
 			UnityEngine.Time.Reset();
 			UnityEngine.Input.Reset();
+			UnityEngine.Screen.Reset();
 			UnityEngine.Physics.Reset();
 			UnityEngine.Random.seed = seed;
 			Application.persistentDataPath = dataPath;

@@ -92,7 +92,6 @@ namespace UnityEngine
 			held.Clear(); down.Clear(); up.Clear(); touchList.Clear();
 			acceleration = new Vector3(0f, 0f, -1f);
 			deviceOrientation = DeviceOrientation.Unknown;
-			Screen.turned = ScreenOrientation.LandscapeLeft;
 		}
 	}
 
@@ -100,7 +99,7 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 800;
 		public static int height { get; private set; } = 480;
-		internal static ScreenOrientation turned = ScreenOrientation.LandscapeLeft;
+		static ScreenOrientation turned = ScreenOrientation.LandscapeLeft;
 
 		// The screen turns as the game asks (a line printed when it does).
 		public static ScreenOrientation orientation
@@ -113,6 +112,8 @@ namespace UnityEngine
 				Runtime.Print("Screen.orientation: " + value);
 			}
 		}
+
+		internal static void Reset() { turned = ScreenOrientation.LandscapeLeft; }
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
