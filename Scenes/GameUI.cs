@@ -141,8 +141,8 @@ public static class GameUI
 		Build.Widget(over, "Anchor_TopLeft/Title_GameOver");
 		Build.Button(over, "Anchor_TopRight/Button_Restart", panel, "Input_Restart").Send(ui, "Chime");
 		Build.Button(over, "Anchor_BottomLeft/Button_Back", panel, "Input_MainMenu").Send(ui, "Chime");
-		Build.Button(over, "Anchor_BottomRight/Button_Shop", panel, "Input_Store");
-		Build.Button(over, "Anchor_BottomRight/Button_Heyzap", panel, "Input_HeyZapLeaderboards");
+		Build.Button(over, "Anchor_BottomRight/Button_Shop", panel, "Input_Store").Send(ui, "Chime");
+		Build.Button(over, "Anchor_BottomRight/Button_Heyzap", panel, "Input_HeyZapLeaderboards").Send(ui, "Chime");
 		foreach (string text in new[] { "Text_Coins", "Text_Rank", "Text_Score", "Text_Survived" })
 		{
 			Build.Widget(over, "Anchor_Left/" + text);
@@ -173,7 +173,7 @@ public static class GameUI
 		GameObject collection = Build.Node(over, "Anchor_Right/Button_Collection");
 		Build.Sprite(collection, "Button_Collection");
 		Build.Box(collection, 120.0f, 120.0f);
-		collection.Send(panel, "Input_Collections");
+		collection.Send(panel, "Input_Collections").Send(ui, "Chime");
 		collection.Add<WavesUIButtonSticky>().Set("_stickyManager", icons);
 
 		Build.TextLabel(over, "Anchor_Right/Label_Coins", "");

@@ -38,6 +38,27 @@ public class PickupTests
 	}
 
 	[Fact]
+	public void AHeartMetDuringTheTreasureCelebrationWaitsForItsEnd()
+	{
+		var play = new Play().StartRun(7);
+		var game = Play.Find<GameManager>("GameManager");
+		var guy = Play.Find<Guy>("Guy");
+		play.Repeat(Play.Fight, 120, () => game.totalKills >= 25);
+		play.Do("press Right");
+		play.Repeat("wait 1", 600, () => guy.IsStickyAnim());
+		// The heart that the coins send comes as he takes the treasure.
+		var heart = Play.Find<FloatingHeart>("FloatingHeart");
+		heart.Send();
+		UnityEngine.Vector3 at = heart.transform.position;
+		at.x = guy.GetPosition().x;
+		heart.transform.position = at;
+		Assert.Contains("sprite sticky_icon_", play.Do("release Right\nwait 20\nshow StickyManager/StickyIcons(Clone)"));
+		play.Repeat("wait 1", 120, () => !guy.IsStickyAnim() && !guy.IsHeartAnim());
+		play.Do("press Attack\nwait 1\nrelease Attack\nwait 1");
+		Assert.True(guy.IsWhackAnim());
+	}
+
+	[Fact]
 	public void TheLaserSpendsAShotAndBurnsTheFishInItsBeam()
 	{
 		var play = new Play().StartRun(7, true);

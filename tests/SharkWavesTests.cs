@@ -42,9 +42,11 @@ public class SharkWavesTests
 		Assert.Contains("nothing on screen", play.Do("show UIGame/UICamera/Panel_HUD/Controls_Top/SharkMeter"));
 		play.Repeat(Play.Fight, 40, () => guy.DidOpenChest());
 		Assert.True(guy.DidOpenChest());
-		play.Repeat("wait 10", 30, () => game.GetWave() == 2);
+		play.Repeat("wait 1", 300, () => game.GetWave() == 2);
 		Play.CoinsAtTheSurface();
 		Assert.Equal(2, game.GetWave());
+		// The banner fades out over its half second, as it faded in.
+		Assert.Contains("BonusRoundBanner: sprite ENG_bonus_round alpha 0.9", play.Do("wait 1\nshow UIGame/UICamera/Panel_HUD/Anchor_Center/BonusRoundBanner"));
 		Assert.Equal(2, game.GetDays());
 	}
 

@@ -43,6 +43,9 @@ public abstract class UITweener : MonoBehaviour
 
 	void Start() { Update(); }
 
+	// As NGUI's real-time clock (IgnoreTimeScale.OnEnable): a tween switched on counts its time from then.
+	void OnEnable() { mLastTime = -1f; }
+
 	void Update()
 	{
 		float now = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;

@@ -106,7 +106,8 @@ public class FloatingHeart : MonoBehaviour
 
 	public void OnHandleTriggerStay(CollisionData data)
 	{
-		if (!isActive || guy.IsDead())
+		// As the enemies, it waits while Johnny celebrates a treasure.
+		if (!isActive || guy.IsDead() || guy.IsStickyAnim())
 		{
 			return;
 		}
