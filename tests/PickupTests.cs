@@ -77,7 +77,12 @@ public class PickupTests
 	public void RockingOutScoresWhileJohnnyPlaysThePaddle()
 	{
 		var play = new Play().StartRun(7);
-		play.Do("press Celebrate\nwait 1\nrelease Celebrate\nwait 40");
+		play.Do("press Celebrate\nwait 1\nrelease Celebrate");
+		// 0.8 s into the rock out the banner starts to grow: it is on screen from the next frame.
+		string banner = "UIGame/UICamera/Panel_HUD/Anchor_Center/RockOutTweener";
+		Assert.True(play.Repeat("wait 1", 40, () => Play.Find<TweenScale>(banner).enabled));
+		Assert.Contains("sprite ENG_callout_text_paddleguitar_", play.Do("wait 1\nshow " + banner));
+		play.Do("wait 40");
 		Assert.True(Play.Find<GameManager>("GameManager").GetScore() >= 500);
 	}
 

@@ -43,8 +43,8 @@ public abstract class UITweener : MonoBehaviour
 
 	void Start() { Update(); }
 
-	// As NGUI's real-time clock (IgnoreTimeScale.OnEnable): a tween switched on counts its time from then.
-	void OnEnable() { mLastTime = -1f; }
+	// As NGUI's real-time clock (IgnoreTimeScale.OnEnable): a tween switched on counts its time from that moment.
+	void OnEnable() { mLastTime = Time.realtimeSinceStartup; }
 
 	void Update()
 	{
