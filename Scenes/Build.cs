@@ -117,7 +117,7 @@ public static class Build
 	public static UISprite TexturedSprite(GameObject go, string spriteName)
 	{
 		UISprite sprite = Sprite(go, spriteName);
-		sprite.material = new Material((Shader)null) { mainTexture = new Texture2D { name = spriteName } };
+		sprite.material = new Material((Shader)null) { mainTexture = new Texture2D(256, 256) { name = spriteName } };
 		return sprite;
 	}
 

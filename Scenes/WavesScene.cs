@@ -37,7 +37,7 @@ public static class WavesScene
 
 		GameObject camera = Build.MainCamera(-140.0f, 120.0f, 400.0f);
 		camera.Add<CameraLogic>(c => { c.shakeFactor = 10.0f; c.shakeFalloff = 3.0f; c.zoomSpeed = 0.05f; });
-		camera.Add<ScreenFlash>(f => f.fadeOutTextures = new Texture[] { new Texture2D { name = "shark_teeth" }, new Texture2D { name = "damage" }, new Texture2D { name = "shock" } });
+		camera.Add<ScreenFlash>(f => f.fadeOutTextures = new Texture[] { new Texture2D(256, 256) { name = "shark_teeth" }, new Texture2D(256, 256) { name = "damage" }, new Texture2D(256, 256) { name = "shock" } });
 
 		Build.Root("GameUpdateManager").Add<GameUpdateManager>();
 		Build.Root("GameEngine").Add<GameEngine>();
@@ -195,7 +195,7 @@ public static class WavesScene
 	static ParticleSystem Particles(string name)
 	{
 		GameObject prefab = Build.Prefab(name);
-		return prefab.Add<ParticleSystem>(p => { p.duration = 0.5f; p.startLifetime = 0.5f; p.emissionRate = 0.0f; });
+		return prefab.Add<ParticleSystem>(p => { p.startLifetime = 0.5f; p.emissionRate = 0.0f; });
 	}
 
 	static ParticleEmitter Emitter(string name)
@@ -298,7 +298,7 @@ public static class WavesScene
 	static void Sky()
 	{
 		GameObject backgrounds = Build.Root("Backgrounds");
-		Build.Node(backgrounds, "Backgrounds_Super/BackgroundSuper").Add<MeshRenderer>(r => r.sharedMaterial = new Material(Shader.Find("Waves/Super")) { mainTexture = new Texture2D { name = "super_background" } });
+		Build.Node(backgrounds, "Backgrounds_Super/BackgroundSuper").Add<MeshRenderer>(r => r.sharedMaterial = new Material(Shader.Find("Waves/Super")) { mainTexture = new Texture2D(256, 256) { name = "super_background" } });
 		Build.Node(backgrounds, "Super_Background_Particle").Add<ParticleSystem>(p => { p.playOnAwake = false; p.loop = true; });
 		foreach (string sky in new[] { "BackgroundDay", "BackgroundGoldenHour", "BackgroundNight" })
 		{

@@ -148,6 +148,10 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public TextureFormat format { get; set; } = TextureFormat.RGBA32;
+
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+		internal Texture2D() { }
 	}
 
 	public class RenderTexture : Texture { }
@@ -245,7 +249,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component, Runtime.IEngineTick
 	{
-		public float duration = 1f;
+		public float duration { get; } = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
 		public float startLifetime = 1f;
