@@ -77,6 +77,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheEffectsVolumeHoldsForJohnnysVoice()
+	{
+		var play = new Play();
+		play.Do(Play.Menu + "\nclick " + Main + "BottomLeft/Button_Options\nwait 30\nslide " + Options + "Right/SfxVolume 0.5");
+		play.Do("click " + Options + "BottomLeft/Button_Back\nwait 30\n" + Play.Start + "\npress Celebrate\nwait 1\nrelease Celebrate\nwait 5");
+		Assert.True(SfxManager.instance.IsRockingOut());
+		Assert.Equal(0.5f, SfxManager.instance.GetComponentsInChildren<AudioSource>()[3].volume);
+	}
+
+	[Fact]
 	public void RestoringPurchasesAsksTheStoreAndSaysWhatCameOfIt()
 	{
 		var play = new Play();

@@ -27,6 +27,31 @@ public class PauseTests
 	}
 
 	[Fact]
+	public void ASlowDownAskedForDuringThePauseComesWithTheResume()
+	{
+		var play = new Play();
+		play.Do(Play.Run + "\nclick " + Hud + "\nwait 20");
+		TimeScaling.SetTimeScale(0.5f);
+		play.Do("wait 5");
+		Assert.Equal(0.0f, Time.timeScale);
+		play.Do("click " + Paused + "Right/Button_Resume\nwait 5");
+		Assert.Equal(0.5f, Time.timeScale);
+	}
+
+	[Fact]
+	public void ASlowDownEndsOnTimeAfterLeavingForTheMenu()
+	{
+		var play = new Play();
+		play.Do(Play.Run);
+		float step = Time.fixedDeltaTime;
+		TimeScaling.SetTimeScale(0.5f, 3.0f);
+		play.Do("click " + Hud + "\nwait 20\nclick " + Paused + "BottomLeft/Button_Back\nwait 20");
+		play.Do("click UIGame/UICamera/Panel_ConfirmMain/Anchor_Right/Button_OhImSure\nwait 200");
+		Assert.Equal(1.0f, Time.timeScale);
+		Assert.Equal(step, Time.fixedDeltaTime);
+	}
+
+	[Fact]
 	public void TheKeyboardPausesWithoutThePanel()
 	{
 		var play = new Play();

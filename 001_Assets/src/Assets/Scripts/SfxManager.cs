@@ -125,6 +125,9 @@ public class SfxManager : MonoBehaviour
 	
 	public void SetMaxVolume (float val)
 	{
+		if (DisableSound)
+			return;
+		
 		maxVol = val;
 		
 		masterAudio.volume = val;
@@ -156,6 +159,9 @@ public class SfxManager : MonoBehaviour
 	
 	public void ResetVolumes ()
 	{
+		if (DisableSound)
+			return;
+		
 		music.ResetVolume();
 		
 		masterAudio.volume = maxVol;
@@ -169,6 +175,9 @@ public class SfxManager : MonoBehaviour
 	
 	public void PreloadVolume (bool enable)
 	{
+		if (DisableSound)
+			return;
+		
 		float vol = maxVol;
 		
 		if(enable)
@@ -211,7 +220,7 @@ public class SfxManager : MonoBehaviour
 	
 	public void PlaySfxForever (AudioClip theClip)
 	{
-		PlaySfxForever(theClip, maxVol);
+		PlaySfxForever(theClip, 1);
 	}
 	
 	public void PlaySfxForever (AudioClip theClip, float volume)
@@ -260,7 +269,7 @@ public class SfxManager : MonoBehaviour
 			thePick = ++thePick >= sfxLibrarySize ? 0 : thePick;
 		}
 		
-		guyAudio.volume = volume;
+		guyAudio.volume = Mathf.Min(volume, 1f) * maxVol;
 		guyAudio.clip = sfxLibrary[thePick];
 		guyAudio.Play();
 		
@@ -346,7 +355,7 @@ public class SfxManager : MonoBehaviour
 		// if we have multiple clips, make sure the new clip is not the same as the last one
 		if (sfxLibrarySize > 1 && guyAudio.clip == sfxLibrary[thePick])
 		{
-			thePick = ++thePick >= sfxLibrarySize ? Mathf.Max(--thePick, 0) : thePick;
+			thePick = ++thePick >= sfxLibrarySize ? Mathf.Max(thePick - 2, 0) : thePick;
 		}
 		
 		guyAudio.clip = sfxLibrary[thePick];
@@ -368,7 +377,7 @@ public class SfxManager : MonoBehaviour
 		// if we have multiple clips, make sure the new clip is not the same as the last one
 		if (sfxLibrarySize > 1 && guyAudio.clip == sfxLibrary[thePick])
 		{
-			thePick = ++thePick >= sfxLibrarySize ? Mathf.Max(--thePick, 0) : thePick;
+			thePick = ++thePick >= sfxLibrarySize ? Mathf.Max(thePick - 2, 0) : thePick;
 		}
 		
 		guyAudio.clip = sfxLibrary[thePick];
@@ -771,7 +780,7 @@ public class SfxManager : MonoBehaviour
 	
 	public void PlayLaserLoop (float volume, float pitch)
 	{
-		if (DisableSound)
+		if (DisableSound || isGettingHeart)
 			return;
 			
 		// Loop the charging sound
@@ -788,6 +797,9 @@ public class SfxManager : MonoBehaviour
 	
 	public void StopLaserLoop ()
 	{
+		if (DisableSound)
+			return;
+		
 		superLoopAudio.Stop();
 	}
 	
@@ -817,6 +829,9 @@ public class SfxManager : MonoBehaviour
 	
 	public void PlaySfxGetHeart ()
 	{
+		if (DisableSound)
+			return;
+		
 		StartCoroutine(PlaySfxGetHeartHelper());
 	}
 	
@@ -849,6 +864,9 @@ public class SfxManager : MonoBehaviour
 	
 	public void PauseGameSfx ()
 	{
+		if (DisableSound)
+			return;
+		
 		// Pause loops! Also reset their godlike selves to zero the next time we play.
 		
 		guyEffortScale = 0;
@@ -896,6 +914,8 @@ public class SfxManager : MonoBehaviour
 		mermaidAudio.volume = 0;
 		ambientAudio.volume = 0;
 		floodAudio.volume = 0;
+		superLoopAudio.volume = 0;
+		paddleAudio.volume = 0;
 	}
 	
 	public void ResumeAmbience ()

@@ -10,6 +10,7 @@ public class TimeScaling : MonoBehaviour {
 			{
 				GameObject go = new GameObject("TimeScaling");
 				_instance = go.AddComponent<TimeScaling>();
+				DontDestroyOnLoad(go);
 				
 			}
 			
@@ -26,6 +27,7 @@ public class TimeScaling : MonoBehaviour {
 	
 	private bool _isPaused = false;
 	private float _pauseResumeScale = 1.0f;
+	private float _pauseStartTime = 0.0f;
 	
 	public static void ResetScaling()
 	{
@@ -89,7 +91,14 @@ public class TimeScaling : MonoBehaviour {
 		_holdDuration = duration;
 		_endHoldTime = Time.realtimeSinceStartup + _holdDuration;
 		_resumeScale = resumeScale;
-		Time.timeScale = scale;
+		if(this._isPaused)
+		{
+			this._pauseResumeScale = scale;
+		}
+		else
+		{
+			Time.timeScale = scale;
+		}
 		Time.fixedDeltaTime = _initialTimestep * scale;
 	}
 	
@@ -105,11 +114,13 @@ public class TimeScaling : MonoBehaviour {
 		if(this._isPaused)
 		{
 			this._pauseResumeScale = Time.timeScale;
+			this._pauseStartTime = Time.realtimeSinceStartup;
 			Time.timeScale = 0.0f;
 		}
 		else
 		{
 			Time.timeScale = this._pauseResumeScale;
+			_endHoldTime += Time.realtimeSinceStartup - this._pauseStartTime;
 		}
 	}
 }

@@ -247,9 +247,10 @@ public class GameTuning : MonoBehaviour
 		return list2;
 	}
 
+	private static System.Random random = new System.Random();
+
 	public static void Shuffle<T>(ref List<T> list)
 	{
-		System.Random random = new System.Random();
 		int num = list.Count;
 		while (num > 1)
 		{
