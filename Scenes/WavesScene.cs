@@ -349,7 +349,7 @@ public static class WavesScene
 		{
 			Build.Sprite(Build.Node(plank, part), part == "Plank_Wave" ? "wave_plank" : part == "Plank_Survive" ? "survive_plank" : "wave_plank.0").enabled = false;
 		}
-		plank.Add<Days>(d => { d.fadeRate = 60.0f; d.holdTime = 1.0f; d.riseRate = 10.0f; });
+		plank.Add<Days>(d => { d.fadeRate = 2.0f; d.holdTime = 1.0f; d.riseRate = 10.0f; });
 	}
 
 	// The time-of-day clip: a day starts with the indicator at 1 (counted), then it grows from 0 to 1 again; the

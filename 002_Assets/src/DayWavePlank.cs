@@ -120,7 +120,7 @@ public class Days : MonoBehaviour {
 			
 			if(showingPlank) {	
 				if(forwardDirection) {
-					alpha += Time.deltaTime * fadeRate * Time.smoothDeltaTime;
+					alpha += fadeRate * Time.smoothDeltaTime;
 					if(alpha > 1.0f) {
 						
 						if(myTime > holdTime) {
@@ -133,7 +133,7 @@ public class Days : MonoBehaviour {
 				} else {
 					
 					if(alpha > 0.0f) {
-						alpha -= Time.deltaTime * fadeRate * Time.smoothDeltaTime;
+						alpha -= fadeRate * Time.smoothDeltaTime;
 					} else {
 						plankWaveSprite.enabled = false;
 						plankSurviveSprite.enabled = false;

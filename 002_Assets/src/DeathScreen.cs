@@ -219,7 +219,8 @@ public class DeathScreen : MonoBehaviour {
 								feTutorial = tutorialGo.GetComponent<FETutorial>();
 						}
 						
-						feTutorial.GameOverTutorial();
+						if(feTutorial != null)
+							feTutorial.GameOverTutorial();
 						
 						tutorialShown = true;
 					}

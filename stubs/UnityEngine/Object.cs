@@ -129,6 +129,13 @@ namespace UnityEngine
 			return Runtime.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			var m = Runtime.FindMethod(GetType(), methodName, value == null ? null : value.GetType());
+			if (m == null || m.GetParameters().Length != 1) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			return Runtime.StartCoroutine(this, (IEnumerator)m.Invoke(this, new[] { value }), methodName);
+		}
+
 		public void StopCoroutine(string methodName)
 		{
 			Runtime.StopCoroutines(this, methodName);

@@ -59,7 +59,7 @@ public class PopCanManager : EntityManagerBase {
             return;
         }
 
-        SendSingle(_spawnTuning.voList[Random.Range(0, _spawnTuning.voList.Count - 1)]);
+        SendSingle(_spawnTuning.voList[Random.Range(0, _spawnTuning.voList.Count)]);
     }
 
     public override void SendSingle(BaseVO vo) 

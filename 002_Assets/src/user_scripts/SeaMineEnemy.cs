@@ -219,6 +219,8 @@ public class SeaMineEnemy : EntityBase
 		
 		isDead = false;
 		
+		lasered = false;
+		
 		mCollider.enabled = false;
 		
 		explosionAnim.Stop(false, 0);

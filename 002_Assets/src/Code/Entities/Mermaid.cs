@@ -207,6 +207,9 @@ public class Mermaid : MonoBehaviour
 	{
 		yield return new WaitForSeconds(520.0f/1000.0f);
 		
+		if(currentAnim != floatStickyAnim)
+			yield break;
+		
 		PlayAnimation(giveSticky1Anim, false);
 		currentAnim.animCompleteDelegate = new CharSpriteAnimation.AnimCompleteDelegate(PlayDiveAnim);
 		
@@ -230,6 +233,9 @@ public class Mermaid : MonoBehaviour
 	public IEnumerator PlayGiveSticky2Anim()
 	{
 		yield return new WaitForSeconds(520.0f/1000.0f);
+		
+		if(currentAnim != floatStickyAnim)
+			yield break;
 		
 		PlayAnimation(giveSticky2Anim, false);
 		currentAnim.animCompleteDelegate = new CharSpriteAnimation.AnimCompleteDelegate(PlayDiveAnim);

@@ -264,7 +264,7 @@ public class Guy : MonoBehaviour
                         this.fadeToDeathCalled = true;
                     }
                 }
-                else if (this.isLasering && !this.disengagingLaser && Time.time > this.laserDelayTime && !permaLaser) {
+                if (!this.isDying && this.isLasering && !this.disengagingLaser && Time.time > this.laserDelayTime && !permaLaser) {
                     this.disengagingLaser = true;
                     if (this.laser.ammoCount > 0) {
                         this.ReloadLaser ();

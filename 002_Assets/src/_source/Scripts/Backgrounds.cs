@@ -292,7 +292,7 @@ public class Backgrounds : MonoBehaviour
         localScale.y = sunAnim.localScale.y;
         sunTransform.localScale = localScale;
         localRotation = sunTransform.localRotation;
-        localRotation.z = sunAnim.localRotation.z;
+        localRotation = Quaternion.Euler(localRotation.eulerAngles.x, localRotation.eulerAngles.y, sunAnim.localEulerAngles.z);
         sunTransform.localRotation = localRotation;                
 
         //update the opacity of the day/golden backgrounds with the height of the sun.

@@ -464,7 +464,7 @@ public class Boat : MonoBehaviour
         {
             if (myRigidbody.velocity.x < topSpeedX)
             {
-                myRigidbody.AddForce(Vector3.right * maxBoatPush * (IsRowingBlur() ? 1.25f : 1.0f));
+                myRigidbody.AddForce(Vector3.right * maxBoatPush * (IsRowingBlur() ? speedPaddleFactor : 1.0f));
                 currentRowOffset = rowOffset;
             }
         }

@@ -167,7 +167,7 @@ public class Piranha : EntityBase
 		float waveHeight	   = water.GetWaveY(myRigidbody.position.x) + waterPositionY;
 		float scrollRate	   = -mUpdateData.waveSpeed - mUpdateData.boatSpeed * boat.GetBoatSpeedFactor();
 
-		if (lasered)
+		if (lasered && !isDead)
 		{
 			if (guy.IsLasering())
 			{
@@ -187,7 +187,7 @@ public class Piranha : EntityBase
 			if (currentAnim == animSwim)
 			{
 				myTrailRenderer.enabled = false;
-				myWaterLine = (myWaterLine < piranhaVO.waterLine) ? piranhaVO.swimRate * Time.deltaTime : piranhaVO.waterLine;
+				myWaterLine = (myWaterLine < piranhaVO.waterLine) ? myWaterLine + piranhaVO.swimRate * Time.deltaTime : piranhaVO.waterLine;
 
 				pos.x += (scrollRate + piranhaVO.swimRate * _difficultyFactor)* Time.deltaTime;
 				pos.y = waveHeight + myWaterLine;
@@ -375,6 +375,7 @@ public class Piranha : EntityBase
 				angles.z = Mathf.LerpAngle(angles.z, piranhaVO.launchAngle, launchT);
 				myTransform.eulerAngles = angles;
 				yield return 0;
+				if (isDead || !isActive) yield break;
 				launchT = (Time.time - startTime) / (endTime - startTime);
 			}
 		}

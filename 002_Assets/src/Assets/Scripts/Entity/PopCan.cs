@@ -145,6 +145,10 @@ public class PopCan : EntityBase
 			{
 				pos.y = MathS.LerpUnclamped(pos.y, collectYPos, Time.smoothDeltaTime);
 				myColor.a = MathS.Lerp(1f,0f,myTime * 1.25f);
+				for(int i=0; i < animList.Length; i++)
+				{
+					(animList[i] as CharSpriteAnimation).color = myColor;
+				}
 				
 				if (myTime > 3f)
 				{
@@ -239,8 +243,8 @@ public class PopCan : EntityBase
 		
 		
 		spawnPos.x = screenPos.x - currentAnim.width * myTransform.localScale.x * 0.5f  - EntityBase.screenXOffsetSpawn - xOffset;
-		waterlineOffset = water.GetWaveY(spawnPos.x) + water.GetPosition().y + popCanVO.waterLineTop;
-		spawnPos.y = waterlineOffset;
+		waterlineOffset = popCanVO.waterLineTop;
+		spawnPos.y = water.GetWaveY(spawnPos.x) + water.GetPosition().y + waterlineOffset;
 		myTransform.position = spawnPos;
 		isDelayed = false;
 		isMoving = false;
@@ -280,7 +284,9 @@ public class PopCan : EntityBase
 	{
 		if (isActive)
 		{
+			float alpha = myColor.a;
 			myColor = color * popCanVO.tint;
+			myColor.a = alpha;
 			for(int i=0; i < animList.Length; i++)
 			{
 				(animList[i] as CharSpriteAnimation).color = myColor;

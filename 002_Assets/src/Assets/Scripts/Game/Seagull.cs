@@ -349,7 +349,7 @@ public class Seagull : EntityBase
 
         poopTransform.eulerAngles = eulerAngles;
 
-        Vector3 pos = animTransform.position + new Vector3(0f, -20f, poopTransform.position.z);
+        Vector3 pos = new Vector3(animTransform.position.x, animTransform.position.y - 20f, poopTransform.position.z);
         poopTransform.position = pos;
 
         launchPoop = true;
@@ -359,7 +359,7 @@ public class Seagull : EntityBase
 
     private void ResetPoop()
     {
-        Vector3 pos = animTransform.position + new Vector3(0f, -20f, poopTransform.position.z);
+        Vector3 pos = new Vector3(animTransform.position.x, animTransform.position.y - 20f, poopTransform.position.z);
         poopTransform.position = pos;
         poopTransform.localRotation = Quaternion.identity;
 
@@ -632,7 +632,7 @@ public class Seagull : EntityBase
             if (boatFallSpeed > 0f || boatLastFallSpeed > 0f)
             {
                 // if boat is above the seagull
-                if (boat.GetPositionY() > myTransform.position.y)
+                if (boat.GetPositionY() > animTransform.position.y)
                 {
                     return;
                 }

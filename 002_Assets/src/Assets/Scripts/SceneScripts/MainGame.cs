@@ -156,7 +156,7 @@ public class MainGame : MonoBehaviour
 			return;
 		}
 		else if(inRewardWave){
-			if (myTime >= currentDifficulty.rewardDuration){
+			if (myTime >= rewardWaveDifficulty.rewardDuration){
 				inRewardWave = false;
 				if (currentWaveIndex < currentWaves.Length) {
 					SetCurrentWaveData(currentWaves[currentWaveIndex]);

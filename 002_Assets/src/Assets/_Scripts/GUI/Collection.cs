@@ -345,127 +345,127 @@ public class Collection {
 	
 	// Get methods
 	public static string GetText_Banana() {
-		return textBanana[Random.Range(0, textBanana.Length-1)];
+		return textBanana[Random.Range(0, textBanana.Length)];
 	}
 	
 	public static string GetText_Apple() {
-		return textApple[Random.Range(0, textApple.Length-1)];
+		return textApple[Random.Range(0, textApple.Length)];
 	}
 	
 	public static string GetText_Grapes() {
-		return textGrapes[Random.Range(0, textGrapes.Length-1)];
+		return textGrapes[Random.Range(0, textGrapes.Length)];
 	}
 	
 	public static string GetText_Pineapple() {
-		return textPineapple[Random.Range(0, textPineapple.Length-1)];
+		return textPineapple[Random.Range(0, textPineapple.Length)];
 	}
 	
 	public static string GetText_Orange() {
-		return textOrange[Random.Range(0, textOrange.Length-1)];
+		return textOrange[Random.Range(0, textOrange.Length)];
 	}
 	
 	public static string GetText_Cherries() {
-		return textCherries[Random.Range(0, textCherries.Length-1)];
+		return textCherries[Random.Range(0, textCherries.Length)];
 	}
 	
 	public static string GetText_FancyRing() {
-		return textFancyRing[Random.Range(0, textFancyRing.Length-1)];
+		return textFancyRing[Random.Range(0, textFancyRing.Length)];
 	}
 	
 	public static string GetText_Pearls() {
-		return textPearls[Random.Range(0, textPearls.Length-1)];
+		return textPearls[Random.Range(0, textPearls.Length)];
 	}
 	
 	public static string GetText_Watch() {
-		return textWatch[Random.Range(0, textWatch.Length-1)];
+		return textWatch[Random.Range(0, textWatch.Length)];
 	}
 	
 	public static string GetText_Earrings() {
-		return textEarrings[Random.Range(0, textEarrings.Length-1)];
+		return textEarrings[Random.Range(0, textEarrings.Length)];
 	}
 	
 	public static string GetText_Ring() {
-		return textRing[Random.Range(0, textRing.Length-1)];
+		return textRing[Random.Range(0, textRing.Length)];
 	}
 	
 	public static string GetText_Necklace() {
-		return textNecklace[Random.Range(0, textNecklace.Length-1)];
+		return textNecklace[Random.Range(0, textNecklace.Length)];
 	}
 	
 	public static string GetText_BonBon() {
-		return textBonBon[Random.Range(0, textBonBon.Length-1)];
+		return textBonBon[Random.Range(0, textBonBon.Length)];
 	}
 
 	public static string GetText_IceCream() {
-		return textIceCream[Random.Range(0, textIceCream.Length-1)];
+		return textIceCream[Random.Range(0, textIceCream.Length)];
 	}
 	
 	public static string GetText_Chocolate() {
-		return textChocolate[Random.Range(0, textChocolate.Length-1)];
+		return textChocolate[Random.Range(0, textChocolate.Length)];
 	}
 	
 	public static string GetText_Cake() {
-		return textCake[Random.Range(0, textCake.Length-1)];
+		return textCake[Random.Range(0, textCake.Length)];
 	}
 	
 	public static string GetText_Cupcake() {
-		return textCupcake[Random.Range(0, textCupcake.Length-1)];
+		return textCupcake[Random.Range(0, textCupcake.Length)];
 	}
 	
 	public static string GetText_Lollipop() {
-		return textLollipop[Random.Range(0, textLollipop.Length-1)];
+		return textLollipop[Random.Range(0, textLollipop.Length)];
 	}
 	
 	public static string GetText_GoldBars() {
-		return textGoldBars[Random.Range(0, textGoldBars.Length-1)];
+		return textGoldBars[Random.Range(0, textGoldBars.Length)];
 	}
 	
 	public static string GetText_Bills() {
-		return textBills[Random.Range(0, textBills.Length-1)];
+		return textBills[Random.Range(0, textBills.Length)];
 	}
 	
 	public static string GetText_Coin() {
-		return textCoin[Random.Range(0, textCoin.Length-1)];
+		return textCoin[Random.Range(0, textCoin.Length)];
 	}
 	
 	public static string GetText_Crown() {
-		return textCrown[Random.Range(0, textCrown.Length-1)];
+		return textCrown[Random.Range(0, textCrown.Length)];
 	}
 	
 	public static string GetText_Chalice() {
-		return textChalice[Random.Range(0, textChalice.Length-1)];
+		return textChalice[Random.Range(0, textChalice.Length)];
 	}
 	
 	public static string GetText_Jewel() {
-		return textJewel[Random.Range(0, textJewel.Length-1)];
+		return textJewel[Random.Range(0, textJewel.Length)];
 	}
 	
 	public static string GetText_Burger() {
-		return textBurger[Random.Range(0, textBurger.Length-1)];
+		return textBurger[Random.Range(0, textBurger.Length)];
 	}
 	
 	public static string GetText_Hotdog() {
-		return textHotdog[Random.Range(0, textHotdog.Length-1)];
+		return textHotdog[Random.Range(0, textHotdog.Length)];
 	}
 	
 	public static string GetText_Pizza() {
-		return textPizza[Random.Range(0, textPizza.Length-1)];
+		return textPizza[Random.Range(0, textPizza.Length)];
 	}
 	
 	public static string GetText_Fries() {
-		return textFries[Random.Range(0, textFries.Length-1)];
+		return textFries[Random.Range(0, textFries.Length)];
 	}
 	
 	public static string GetText_Chicken() {
-		return textChicken[Random.Range(0, textChicken.Length-1)];
+		return textChicken[Random.Range(0, textChicken.Length)];
 	}
 	
 	public static string GetText_Sushi() {
-		return textSushi[Random.Range(0, textSushi.Length-1)];
+		return textSushi[Random.Range(0, textSushi.Length)];
 	}
 	
 	public static string GetText_Lock() {
-		return textLock[Random.Range(0, textLock.Length-1)];
+		return textLock[Random.Range(0, textLock.Length)];
 	}
 	
 	public static string GetText_Index( int index ) {
@@ -473,97 +473,97 @@ public class Collection {
 		
 		switch( index ) {
 		case 0:
-			returnString = textBanana[Random.Range(0, textBanana.Length-1)];
+			returnString = textBanana[Random.Range(0, textBanana.Length)];
 			break;
 		case 1:
-			returnString = textApple[Random.Range(0, textApple.Length-1)];
+			returnString = textApple[Random.Range(0, textApple.Length)];
 			break;
 		case 2:
-			returnString = textGrapes[Random.Range(0, textGrapes.Length-1)];
+			returnString = textGrapes[Random.Range(0, textGrapes.Length)];
 			break;
 		case 3:
-			returnString = textPineapple[Random.Range(0, textPineapple.Length-1)];
+			returnString = textPineapple[Random.Range(0, textPineapple.Length)];
 			break;
 		case 4:
-			returnString = textOrange[Random.Range(0, textOrange.Length-1)];
+			returnString = textOrange[Random.Range(0, textOrange.Length)];
 			break;
 		case 5:
-			returnString = textCherries[Random.Range(0, textCherries.Length-1)];
+			returnString = textCherries[Random.Range(0, textCherries.Length)];
 			break;
 		case 6:
-			returnString = textFancyRing[Random.Range(0, textFancyRing.Length-1)];
+			returnString = textFancyRing[Random.Range(0, textFancyRing.Length)];
 			break;
 		case 7:
-			returnString = textPearls[Random.Range(0, textPearls.Length-1)];
+			returnString = textPearls[Random.Range(0, textPearls.Length)];
 			break;
 		case 8:
-			returnString = textWatch[Random.Range(0, textWatch.Length-1)];
+			returnString = textWatch[Random.Range(0, textWatch.Length)];
 			break;
 		case 9:
-			returnString = textEarrings[Random.Range(0, textEarrings.Length-1)];
+			returnString = textEarrings[Random.Range(0, textEarrings.Length)];
 			break;
 		case 10:
-			returnString = textRing[Random.Range(0, textRing.Length-1)];
+			returnString = textRing[Random.Range(0, textRing.Length)];
 			break;
 		case 11:
-			returnString = textNecklace[Random.Range(0, textNecklace.Length-1)];
+			returnString = textNecklace[Random.Range(0, textNecklace.Length)];
 			break;
 		case 12:
-			returnString = textBonBon[Random.Range(0, textBonBon.Length-1)];
+			returnString = textBonBon[Random.Range(0, textBonBon.Length)];
 			break;
 		case 13:
-			returnString = textIceCream[Random.Range(0, textIceCream.Length-1)];
+			returnString = textIceCream[Random.Range(0, textIceCream.Length)];
 			break;
 		case 14:
-			returnString = textChocolate[Random.Range(0, textChocolate.Length-1)];
+			returnString = textChocolate[Random.Range(0, textChocolate.Length)];
 			break;
 		case 15:
-			returnString = textCake[Random.Range(0, textCake.Length-1)];
+			returnString = textCake[Random.Range(0, textCake.Length)];
 			break;
 		case 16:
-			returnString = textCupcake[Random.Range(0, textCupcake.Length-1)];
+			returnString = textCupcake[Random.Range(0, textCupcake.Length)];
 			break;
 		case 17:
-			returnString = textLollipop[Random.Range(0, textLollipop.Length-1)];
+			returnString = textLollipop[Random.Range(0, textLollipop.Length)];
 			break;
 		case 18:
-			returnString = textGoldBars[Random.Range(0, textGoldBars.Length-1)];
+			returnString = textGoldBars[Random.Range(0, textGoldBars.Length)];
 			break;
 		case 19:
-			returnString = textBills[Random.Range(0, textBills.Length-1)];
+			returnString = textBills[Random.Range(0, textBills.Length)];
 			break;
 		case 20:
-			returnString = textCoin[Random.Range(0, textCoin.Length-1)];
+			returnString = textCoin[Random.Range(0, textCoin.Length)];
 			break;
 		case 21:
-			returnString = textCrown[Random.Range(0, textCrown.Length-1)];
+			returnString = textCrown[Random.Range(0, textCrown.Length)];
 			break;
 		case 22:
-			returnString = textChalice[Random.Range(0, textChalice.Length-1)];
+			returnString = textChalice[Random.Range(0, textChalice.Length)];
 			break;
 		case 23:
-			returnString = textJewel[Random.Range(0, textJewel.Length-1)];
+			returnString = textJewel[Random.Range(0, textJewel.Length)];
 			break;
 		case 24:
-			returnString = textBurger[Random.Range(0, textBurger.Length-1)];
+			returnString = textBurger[Random.Range(0, textBurger.Length)];
 			break;
 		case 25:
-			returnString = textHotdog[Random.Range(0, textHotdog.Length-1)];
+			returnString = textHotdog[Random.Range(0, textHotdog.Length)];
 			break;
 		case 26:
-			returnString = textPizza[Random.Range(0, textPizza.Length-1)];
+			returnString = textPizza[Random.Range(0, textPizza.Length)];
 			break;
 		case 27:
-			returnString = textFries[Random.Range(0, textFries.Length-1)];
+			returnString = textFries[Random.Range(0, textFries.Length)];
 			break;
 		case 28:
-			returnString = textChicken[Random.Range(0, textChicken.Length-1)];
+			returnString = textChicken[Random.Range(0, textChicken.Length)];
 			break;
 		case 29:
-			returnString = textSushi[Random.Range(0, textSushi.Length-1)];
+			returnString = textSushi[Random.Range(0, textSushi.Length)];
 			break;
 		case 30:
-			returnString = textLock[Random.Range(0, textLock.Length-1)];
+			returnString = textLock[Random.Range(0, textLock.Length)];
 			break;
 		}
 		

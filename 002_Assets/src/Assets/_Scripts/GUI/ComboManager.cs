@@ -77,7 +77,8 @@ public class ComboManager : MonoBehaviour {
 	}
 
 	public void PlayLifeUp() {
-		StartCoroutine(PlayReceivedCallout("life_up"));
+		StopCoroutine("PlayReceivedCallout");
+		StartCoroutine("PlayReceivedCallout", "life_up");
 	}
 
 	public System.Collections.IEnumerator PlayReceivedCallout(string title) {
@@ -162,11 +163,13 @@ public class ComboManager : MonoBehaviour {
 	}
 
 	public void PlayBonus() {
-		StartCoroutine(PlayReceivedCallout("treasure"));
+		StopCoroutine("PlayReceivedCallout");
+		StartCoroutine("PlayReceivedCallout", "treasure");
 	}
 
 	public void PlayMaxBonus() {
-		StartCoroutine(PlayReceivedCallout("max_bonus"));
+		StopCoroutine("PlayReceivedCallout");
+		StartCoroutine("PlayReceivedCallout", "max_bonus");
 	}
 
 	public void PlayComboAnim( int num ) {

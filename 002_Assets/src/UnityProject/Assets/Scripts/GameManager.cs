@@ -107,6 +107,7 @@ public class GameManager : MonoBehaviour
 		minesMet = 0;
 		sharkMet = 0;
 		killCount = 0;
+		heartsGrabbed = 0;
 		finalTitle = "Johnny Calm";
 		heartSent = false;
 		mermaidSent = false;

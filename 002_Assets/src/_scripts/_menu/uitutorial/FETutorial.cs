@@ -155,6 +155,7 @@ public class FETutorial : MonoBehaviour
         speechText.Hide();
 
         helperArrowShop.Hide();
+        helperArrowCollection.Hide();
         helperArrowHearts.Hide();
         helperArrowAmmoCase.Hide();
         helperArrowBanana.Hide();

@@ -198,6 +198,13 @@ public class AmbientWave : MonoBehaviour {
 		
 		this.rampTime = rampTime;
 		lerpTime = 0.0f;
+		
+		if (rampTime <= 0.0f) {
+			waveValues.wavelengthFactor = endWavelengthFactor;
+			waveValues.scale = endScale;
+			waveValues.speed = endSpeed;
+			waveValues.wavePushBackForce = endPushback;
+		}
 	}
 
 	public void LateUpdate()

@@ -133,7 +133,8 @@ public class Chest : EntityBase
 				if (showTutorial) {
 						if (cameraCamera.WorldToScreenPoint(newPos).x < (currentAnim.width * myTransform.localScale.x)) {
 								showTutorial = false;
-								tutorial.TutorialEncounterChest();
+								if (tutorial != null)
+										tutorial.TutorialEncounterChest();
 						}
 				}
 				
@@ -289,7 +290,8 @@ public class Chest : EntityBase
 						if (SaveLoadManager.instance.gameData.hasEncounteredChest == false)
 						{
 								showTutorial = false;
-								tutorial.EndTutorial_Chest();
+								if (tutorial != null)
+										tutorial.EndTutorial_Chest();
 						}
 						
 						sparkManager.PlayCoinExplosionParticle(myTransform.position);
