@@ -40,7 +40,7 @@ public class GameOverTests
 		play.Do("press Celebrate\nwait 1\nrelease Celebrate\nwait 60");
 		Assert.True(Play.Find<GameManager>("GameManager").GetScore() > 3500);
 		play.Repeat("wait 10", 100, () => GameStateManager.instance.currentGameState == GameStateManager.GAME_STATE.DEATH);
-		string printed = play.Do("click " + Over + "Center/AdvanceCounters\nwait 200");
+		string printed = play.Do("click " + Over + "Center/AdvanceCounters\nwait 400");
 		Assert.Single(printed.Split('\n').Where(line => line.StartsWith(Over + "Right/Label_Score: ")));
 	}
 

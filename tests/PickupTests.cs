@@ -28,6 +28,25 @@ public class PickupTests
 	}
 
 	[Fact]
+	public void CoinsThatTheWavesBringFloatAtTheirWaterLine()
+	{
+		var play = new Play().StartRun(7);
+		var water = Play.Find<Water>("Water");
+		var afloat = new System.Collections.Generic.HashSet<PopCan>();
+		for (int frame = 0; frame < 90; frame++)
+		{
+			play.Do("wait 1");
+			// Each coin as it comes in from the right, before Johnny collects it.
+			foreach (PopCan coin in Play.Find<PopCanManager>("PopCanManager").GetComponentsInChildren<PopCan>().Where(c => c.IsActive() && afloat.Add(c)))
+			{
+				UnityEngine.Vector3 at = coin.transform.position;
+				Assert.InRange(at.y - water.GetWaveY(at.x) - water.GetPosition().y, 8.0f, 12.0f);
+			}
+		}
+		Assert.NotEmpty(afloat);
+	}
+
+	[Fact]
 	public void TheMermaidGivesATreasureToAJohnnyWhoRowsToHer()
 	{
 		var play = new Play().StartRun(7);

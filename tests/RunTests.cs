@@ -103,13 +103,18 @@ public class RunTests
 	{
 		var play = new Play().StartRun(7);
 		var guy = Play.Find<Guy>("Guy");
+		var gulls = Play.Find<SeagullManager>("SeagullManager");
+		Func<float[]> poopDepths = () => gulls.GetComponentsInChildren<Seagull>().Select(g => g.transform.Find("Seagull Poop").position.z).ToArray();
+		float[] depths = poopDepths();
 		bool pooped = false;
 		for (int i = 0; i < 3 && !pooped; i++)
 		{
-			Play.Find<SeagullManager>("SeagullManager").SendSingle(Tuning.seagullVOs[0]);
+			gulls.SendSingle(Tuning.seagullVOs[0]);
 			pooped = play.Repeat("wait 1", 300, () => Quiet() && guy.IsPoopedOn());
 		}
 		Assert.True(pooped);
+		// The poop keeps its depth, as the seagulls drop it and are sent again.
+		Assert.Equal(depths, poopDepths());
 	}
 
 	[Fact]

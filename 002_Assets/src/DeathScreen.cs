@@ -145,7 +145,7 @@ public class DeathScreen : MonoBehaviour {
 				//Tallying stats logic
 				//--------------------------------------------------------
 				
-				if(!isTallyStarted && (intermissionTime == 0 || intermissionTime + 6.0f < Time.time))	{
+				if(!isTallyStarted && (intermissionTime == 0 || intermissionTime + 6.0f > Time.time))	{
 					//let a total of X seconds ellapse before allowing the tally to start
 					if(intermissionTime == 0) {
 						intermissionTime = Time.time;

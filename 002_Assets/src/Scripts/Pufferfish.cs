@@ -149,7 +149,7 @@ public class Pufferfish : EntityBase {
 				tempPos.y = water.GetWaveY(tempPos.x) + waterPositionY - pufferfishVO.waterLine;
 				
 				if ((isSpiking && tempPos.x < updateData.boatAnimPosition.x + pufferfishVO.spikeProximity * 0.5f) || 
-					tempPos.x < updateData.boatAnimPosition.x + pufferfishVO.spikeProximity * Random.value || 
+					tempPos.x > updateData.boatAnimPosition.x - pufferfishVO.spikeProximity * Random.value || 
 					Random.value < 0.001f) {
 					PlaySpikeAnim();
 				}
