@@ -175,9 +175,6 @@ public class SfxManager : MonoBehaviour
 	
 	public void PreloadVolume (bool enable)
 	{
-		if (DisableSound)
-			return;
-		
 		float vol = maxVol;
 		
 		if(enable)
