@@ -2,6 +2,24 @@ using UnityEngine;
 
 namespace AnimationOrTween
 {
+	public enum Trigger
+	{
+		OnClick,
+		OnHover,
+		OnPress,
+		OnHoverTrue,
+		OnHoverFalse,
+		OnPressTrue,
+		OnPressFalse,
+        OnActivate,
+        OnActivateTrue,
+        OnActivateFalse,
+		OnDoubleClick,
+        OnSelect,
+        OnSelectTrue,
+        OnSelectFalse,
+	}
+
 	// Direction the tween should play
 	public enum Direction
 	{
