@@ -9,8 +9,6 @@ public class SceneLoadManager : MonoBehaviour
 	{
 		LOADER,
 		MAIN_MENU,
-		MainMenuScene = MAIN_MENU,
-		MENU = MAIN_MENU,
 		LOADING,
 		TUTORIAL,
 		WAVES

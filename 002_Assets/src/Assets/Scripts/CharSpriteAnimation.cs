@@ -32,7 +32,6 @@ public class CharSpriteAnimation : MonoBehaviour
 
 	public bool isPlaying { get { return _isPlaying; } }
 	public bool showSprite { get { return _showSprite; } }
-	public float pixelWidth { get { return width; } }
 	public float duration { get { return frames / (float)fps; } }
 	public float normalizedTime { get { return frames > 1 ? currentFrame / (float)(frames - 1) : 0.0f; } }
 

@@ -318,7 +318,7 @@ public class DeathScreen : MonoBehaviour {
 	public void Input_MainMenu() {
 		gameEngine.FadeOut();
 		GameStateManager.instance.currentGameState = GameStateManager.GAME_STATE.MAIN_MENU;
-		SceneLoadManager.instance.requestedScene = SceneLoadManager.SCENE.MainMenuScene;
+		SceneLoadManager.instance.requestedScene = SceneLoadManager.SCENE.MAIN_MENU;
 	}
 	
 	public void Input_Restart() {
@@ -331,7 +331,7 @@ public class DeathScreen : MonoBehaviour {
 		
 		SceneLoadManager sceneLoadManager =  SceneLoadManager.instance;
 		sceneLoadManager.targetPanel = "CollectionPanel";
-		sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MainMenuScene;
+		sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MAIN_MENU;
 	}
 	
 	public void Input_Store() {
@@ -339,7 +339,7 @@ public class DeathScreen : MonoBehaviour {
 		
 		SceneLoadManager sceneLoadManager =  SceneLoadManager.instance;
 		sceneLoadManager.targetPanel = "StorePanel";
-		sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MainMenuScene;
+		sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MAIN_MENU;
 	}
 	
 	public void Input_HeyZapLeaderboards() {

@@ -292,7 +292,7 @@ public class FETutorial : MonoBehaviour
         FadeGameEngine();
         SceneLoadManager sceneLoadManager = SceneLoadManager.instance;
         sceneLoadManager.targetPanel = "TutorialHeartsPanel";
-        sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MENU;
+        sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MAIN_MENU;
 	}
 
 	public void ShopSell()
@@ -302,7 +302,7 @@ public class FETutorial : MonoBehaviour
         FadeGameEngine();
         SceneLoadManager sceneLoadManager = SceneLoadManager.instance;
         sceneLoadManager.targetPanel = "TutorialSellPanel";
-        sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MENU;
+        sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MAIN_MENU;
     }
 
 	public void ShopSupers()
@@ -312,7 +312,7 @@ public class FETutorial : MonoBehaviour
         FadeGameEngine();
         SceneLoadManager sceneLoadManager = SceneLoadManager.instance;
         sceneLoadManager.targetPanel = "TutorialSupersPanel";
-        sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MENU;
+        sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MAIN_MENU;
     }
 
 	public void ShopUpgrade()
@@ -322,7 +322,7 @@ public class FETutorial : MonoBehaviour
         FadeGameEngine();
         SceneLoadManager sceneLoadManager = SceneLoadManager.instance;
         sceneLoadManager.targetPanel = "TutorialUpgradePanel";
-        sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MENU;
+        sceneLoadManager.requestedScene = SceneLoadManager.SCENE.MAIN_MENU;
     }
 
 	public void TutorialShopArrow()

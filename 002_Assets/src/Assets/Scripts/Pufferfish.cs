@@ -357,7 +357,7 @@ public class Pufferfish : EntityBase {
 		
 		Vector3 spawnPoint = cameraCamera.ScreenToWorldPoint(new Vector3(cameraPixelWidth, 0, cameraControl.GetPosition().z));
 		Vector3 tempPos = myTransform.position;
-		tempPos.x = spawnPoint.x - (currentAnim.pixelWidth * myTransform.localScale.x * 0.5f) - screenXOffsetSpawn - xOffset;
+		tempPos.x = spawnPoint.x - (currentAnim.width * myTransform.localScale.x * 0.5f) - screenXOffsetSpawn - xOffset;
 		myTransform.position = tempPos;
 
 		timeInvisible = 0.0f;

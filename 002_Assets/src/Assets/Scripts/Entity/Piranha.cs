@@ -428,7 +428,7 @@ public class Piranha : EntityBase
 		
 		Vector3 spawnPos = myTransform.position;
 		Vector3 screenPos = cameraCamera.ScreenToWorldPoint(new Vector3(cameraPixelWidth, 0f, cameraControl.GetPosition().z));
-		spawnPos.x = screenPos.x - currentAnim.pixelWidth * myTransform.localScale.x * 0.5f - screenXOffsetSpawn - xOffset;
+		spawnPos.x = screenPos.x - currentAnim.width * myTransform.localScale.x * 0.5f - screenXOffsetSpawn - xOffset;
 		myTransform.position = spawnPos;
 		myWaterLine = piranhaVO.waterLine;
 		touchedBoat = false;

@@ -325,7 +325,7 @@ public class Seagull : EntityBase
         Vector3 centerScreenPosition = cameraCamera.ScreenToWorldPoint(new Vector3(cameraPixelWidth, cameraPixelHeight * 0.75f, cameraControl.GetPosition().z));
 
         Vector3 targetPosition = animTransform.position;
-        targetPosition.x = centerScreenPosition.x - currentAnim.pixelWidth * animTransform.localScale.x * 0.5f - screenXOffsetSpawn - xOffset;
+        targetPosition.x = centerScreenPosition.x - currentAnim.width * animTransform.localScale.x * 0.5f - screenXOffsetSpawn - xOffset;
         targetPosition.y = seagullVO.ySpawnPos;
         targetPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.Depth_Seagull );
         animTransform.position = targetPosition;
