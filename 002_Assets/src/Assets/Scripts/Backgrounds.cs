@@ -10,16 +10,16 @@ public class Backgrounds : MonoBehaviour
     private Transform myTransform;
     
     //BG Sprites
-    private UISprite daySpriteManager;
-    private UISprite goldenSpriteManager;
-    private UISprite nightSpriteManager;
+    private UISprite daySprite;
+    private UISprite goldenSprite;
+    private UISprite nightSprite;
     
     //Sky Sprites
     private Transform goldenHourAnimation;
     private Transform nightAnimation;
     private Transform[] starField;
     private Transform starFieldTransform;
-    private UISprite[] starFieldPS; 
+    private UISprite[] starFieldSprites; 
 
     //BG 
     private MeshRenderer superBackgroundSprite;
@@ -27,7 +27,7 @@ public class Backgrounds : MonoBehaviour
     
     //BG Blocker
     private Transform blockerTintControl;
-    private UISprite blockerSpriteManager;
+    private UISprite blockerSprite;
     private Color blockerColor;
     
     //Dynamic
@@ -35,8 +35,8 @@ public class Backgrounds : MonoBehaviour
     private Transform sunAnim;
     private Transform sunTransform;
     private Vector3 sunOriginalPosition;
-    private UISprite sunDaySpriteManager;
-    private UISprite sunGoldenSpriteManager;
+    private UISprite sunDaySprite;
+    private UISprite sunGoldenSprite;
     private Color sunDayColor;
     private Color sunGoldenColor;
     private Transform sunDayAlpha;
@@ -50,7 +50,7 @@ public class Backgrounds : MonoBehaviour
     private Color myColor;
     private GameStateManager gameStateManager;
     private CameraLogic cameraControl;
-    private Transform cameraCamera;
+    private Transform cameraTransform;
     
     //Fader Util
     private float _currentFadeT;
@@ -66,7 +66,7 @@ public class Backgrounds : MonoBehaviour
     {
         gameStateManager = GameObject.Find("GameStateManager").GetComponent<GameStateManager>();
         cameraControl = GameObject.Find("Camera").GetComponent<CameraLogic>();
-        cameraCamera = cameraControl.GetCamera().transform;
+        cameraTransform = cameraControl.GetCamera().transform;
 
         goldenHourAnimation = GameObject.Find("Golden_Hour_Opacity_Ctrl").transform;
         nightAnimation = GameObject.Find("Night_Sky_Opacity_Ctrl").transform;
@@ -88,19 +88,19 @@ public class Backgrounds : MonoBehaviour
         position = myTransform.Find("Backgrounds_Static").position;
         position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_BackgroundStatic);
         myTransform.Find("Backgrounds_Static").position = position;
-        daySpriteManager = myTransform.Find("Backgrounds_Static").Find("BackgroundDay").GetComponent<UISprite>();
-        goldenSpriteManager = myTransform.Find("Backgrounds_Static").Find("BackgroundGoldenHour").GetComponent<UISprite>();
-        nightSpriteManager = myTransform.Find("Backgrounds_Static").Find("BackgroundNight").GetComponent<UISprite>();
+        daySprite = myTransform.Find("Backgrounds_Static").Find("BackgroundDay").GetComponent<UISprite>();
+        goldenSprite = myTransform.Find("Backgrounds_Static").Find("BackgroundGoldenHour").GetComponent<UISprite>();
+        nightSprite = myTransform.Find("Backgrounds_Static").Find("BackgroundNight").GetComponent<UISprite>();
         
-        daySpriteManager.depth = (int)NGUIDepthHelper.Widget_Depth.WIDGET_0;
-        goldenSpriteManager.depth = (int)NGUIDepthHelper.Widget_Depth.WIDGET_1;
-        nightSpriteManager.depth = (int)NGUIDepthHelper.Widget_Depth.WIDGET_2;
+        daySprite.depth = (int)NGUIDepthHelper.Widget_Depth.Depth_BackgroundDay;
+        goldenSprite.depth = (int)NGUIDepthHelper.Widget_Depth.Depth_BackgroundGoldenHour;
+        nightSprite.depth = (int)NGUIDepthHelper.Widget_Depth.Depth_BackgroundNight;
         
-        Texture2D currentTexture = daySpriteManager.material.mainTexture as Texture2D;
+        Texture2D currentTexture = daySprite.material.mainTexture as Texture2D;
         if (currentTexture.format == TextureFormat.ETC_RGB4)
-            daySpriteManager.material.shader = Shader.Find("Waves/GLES2/Sprites Backgrounds Skies - GLES2");
+            daySprite.material.shader = Shader.Find("Waves/GLES2/Sprites Backgrounds Skies - GLES2");
         else
-            daySpriteManager.material.shader = Shader.Find("Waves/Sprites Backgrounds Skies");
+            daySprite.material.shader = Shader.Find("Waves/Sprites Backgrounds Skies");
         
         // Dynamic Backgrounds
         position = myTransform.Find("Backgrounds_Dynamic").position;
@@ -110,13 +110,13 @@ public class Backgrounds : MonoBehaviour
         // Sun
         sunTransform = myTransform.Find("Backgrounds_Dynamic").Find("Sun").transform;
 
-        sunDaySpriteManager = sunTransform.Find("SunDay").GetComponentInChildren<UISprite>();
-        sunDaySpriteManager.depth = (int)NGUIDepthHelper.Widget_Depth.WIDGET_11;
-        sunDayColor = sunDaySpriteManager.color;
+        sunDaySprite = sunTransform.Find("SunDay").GetComponentInChildren<UISprite>();
+        sunDaySprite.depth = (int)NGUIDepthHelper.Widget_Depth.Depth_SunAndMoon;
+        sunDayColor = sunDaySprite.color;
         
-        sunGoldenSpriteManager = sunTransform.Find("SunGoldenHour").GetComponentInChildren<UISprite>();
-        sunGoldenSpriteManager.depth = (int)NGUIDepthHelper.Widget_Depth.WIDGET_12;
-        sunGoldenColor = sunGoldenSpriteManager.color;
+        sunGoldenSprite = sunTransform.Find("SunGoldenHour").GetComponentInChildren<UISprite>();
+        sunGoldenSprite.depth = (int)NGUIDepthHelper.Widget_Depth.Depth_SunGoldenHour;
+        sunGoldenColor = sunGoldenSprite.color;
         
         sunOriginalPosition = sunTransform.position;
         sunDayAlpha = GameObject.Find("Sun_Alpha_Ctrl").transform;
@@ -125,7 +125,7 @@ public class Backgrounds : MonoBehaviour
         // Moon
         moonTransform = myTransform.Find("Backgrounds_Dynamic").Find("Moon").transform;
         moonSprite = moonTransform.Find("MoonSprite").GetComponent<UISprite>();
-        moonSprite.depth = (int)NGUIDepthHelper.Widget_Depth.WIDGET_11;
+        moonSprite.depth = (int)NGUIDepthHelper.Widget_Depth.Depth_SunAndMoon;
         moonAnim = GameObject.Find("moon_animation_control").transform;
         moonOriginalPosition = moonTransform.position;    
 
@@ -135,39 +135,39 @@ public class Backgrounds : MonoBehaviour
         position.z -= 0.1f;
         starFieldTransform.position = position;
         starField = new Transform[starFieldTransform.childCount];
-        starFieldPS = new UISprite[starField.Length];  
+        starFieldSprites = new UISprite[starField.Length];  
         for (int i = 0; i < starField.Length; ++i)
         {
             starField[i] = starFieldTransform.GetChild(i);
             position = starField[i].localPosition;
             position.z = 0.0f;
             starField[i].localPosition = position;
-            starFieldPS[i] = starField[i].GetComponentInChildren<UISprite>();
-            starFieldPS[i].depth = (int)NGUIDepthHelper.Widget_Depth.WIDGET_10;
-            starFieldPS[i].enabled = false;
+            starFieldSprites[i] = starField[i].GetComponentInChildren<UISprite>();
+            starFieldSprites[i].depth = (int)NGUIDepthHelper.Widget_Depth.Depth_StarField;
+            starFieldSprites[i].enabled = false;
         }
         
-        currentTexture = sunDaySpriteManager.material.mainTexture as Texture2D;
+        currentTexture = sunDaySprite.material.mainTexture as Texture2D;
         if (currentTexture.format == TextureFormat.ETC_RGB4)
-            sunDaySpriteManager.material.shader = Shader.Find("Waves/GLES2/Sprites Backgrounds Dynamic - GLES2");
+            sunDaySprite.material.shader = Shader.Find("Waves/GLES2/Sprites Backgrounds Dynamic - GLES2");
         else
-            sunDaySpriteManager.material.shader = Shader.Find("Waves/Sprites Backgrounds Dynamic");
+            sunDaySprite.material.shader = Shader.Find("Waves/Sprites Backgrounds Dynamic");
         
         // Background Blocker    
         position = myTransform.Find("BackgroundBlocker").transform.position;
         position.z = NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_BackgroundBlocker);
         myTransform.Find("BackgroundBlocker").transform.position = position;
 
-        blockerSpriteManager = myTransform.Find("BackgroundBlocker").Find("BackgroundBlocker").GetComponent<UISprite>();
-        blockerSpriteManager.depth = (int)NGUIDepthHelper.Widget_Depth.WIDGET_20;
+        blockerSprite = myTransform.Find("BackgroundBlocker").Find("BackgroundBlocker").GetComponent<UISprite>();
+        blockerSprite.depth = (int)NGUIDepthHelper.Widget_Depth.Depth_BackgroundBlocker;
         blockerTintControl = GameObject.Find("Blocker_Tint_Ctrl").transform;
-        blockerColor = blockerSpriteManager.color;
+        blockerColor = blockerSprite.color;
         
-        currentTexture = blockerSpriteManager.material.mainTexture as Texture2D;
+        currentTexture = blockerSprite.material.mainTexture as Texture2D;
         if (currentTexture.format == TextureFormat.ETC_RGB4)
-            blockerSpriteManager.material.shader = Shader.Find("Waves/GLES2/Sprites Backgrounds Blocker - GLES2");
+            blockerSprite.material.shader = Shader.Find("Waves/GLES2/Sprites Backgrounds Blocker - GLES2");
         else
-            blockerSpriteManager.material.shader = Shader.Find("Waves/Sprites Backgrounds Blocker");
+            blockerSprite.material.shader = Shader.Find("Waves/Sprites Backgrounds Blocker");
     }
     
     public void LateUpdate()
@@ -176,7 +176,7 @@ public class Backgrounds : MonoBehaviour
         if (gameStateManager.currentGameState != GameStateManager.GAME_STATE.INTRO1)
         {
             Vector3 localPosition = myTransform.localPosition;
-            localPosition.x = -cameraCamera.localPosition.x * backgroundPanPercent;
+            localPosition.x = -cameraTransform.localPosition.x * backgroundPanPercent;
             myTransform.localPosition = localPosition;
         }
     }
@@ -281,7 +281,7 @@ public class Backgrounds : MonoBehaviour
         blockerColor.r = blockerTintControl.localScale.x;
         blockerColor.g = blockerTintControl.localScale.y;
         blockerColor.b = blockerTintControl.localScale.z;
-        blockerSpriteManager.color = blockerColor;
+        blockerSprite.color = blockerColor;
 
         //move sun up in the sky.
         position = sunTransform.position;
@@ -297,9 +297,9 @@ public class Backgrounds : MonoBehaviour
 
         //update the opacity of the day/golden backgrounds with the height of the sun.
         sunDayColor.a = sunDayAlpha.localScale.x;
-        sunDaySpriteManager.color = sunDayColor;
+        sunDaySprite.color = sunDayColor;
         sunGoldenColor.a = 1.0f - sunDayColor.a;
-        sunGoldenSpriteManager.color = sunGoldenColor;
+        sunGoldenSprite.color = sunGoldenColor;
 
         //move moon down away from the sky slightly faster than the sun moves up
         position = moonTransform.position;
@@ -319,17 +319,17 @@ public class Backgrounds : MonoBehaviour
 
     private void SetGoldenOpacity(float alpha)
     {
-        myColor = goldenSpriteManager.color;
+        myColor = goldenSprite.color;
         myColor.a = alpha;
-        goldenSpriteManager.color = myColor;
+        goldenSprite.color = myColor;
     }
     
     private void SetNightOpacity(float alpha)
     {
-        myColor = nightSpriteManager.color;
+        myColor = nightSprite.color;
         myColor.a = alpha;
-        nightSpriteManager.color = myColor;
-        foreach (UISprite sprite in starFieldPS)
+        nightSprite.color = myColor;
+        foreach (UISprite sprite in starFieldSprites)
         {
             Color color = sprite.color;
             color.a = alpha;

@@ -3,24 +3,24 @@ using System.Collections;
 
 public class whackfx : MonoBehaviour
 {
-	private CharSpriteAnimation spriteManager;
+	private CharSpriteAnimation spriteAnim;
 
 	public void Awake()
 	{
-		spriteManager = GetComponent<CharSpriteAnimation>();
+		spriteAnim = GetComponent<CharSpriteAnimation>();
 	}
 	
 	public IEnumerator PlayFx() {
-		if(!spriteManager.isPlaying)
+		if(!spriteAnim.isPlaying)
 		{
-			spriteManager.Play();
+			spriteAnim.Play();
 			yield return StopFx();
 		}
 	}
 	
 	public IEnumerator StopFx()
 	{
-		yield return new WaitForSeconds(spriteManager.duration);
-		spriteManager.Stop(false, 0);
+		yield return new WaitForSeconds(spriteAnim.duration);
+		spriteAnim.Stop(false, 0);
 	}
 }

@@ -60,13 +60,13 @@ public class NGUIDepthHelper
 	
 	public enum Widget_Depth
 	{
-		WIDGET_0 = 0,
-		WIDGET_1 = 1,
-		WIDGET_2 = 2,
-		WIDGET_10 = 10,
-		WIDGET_11 = 11,
-		WIDGET_12 = 12,
-		WIDGET_20 = 20
+		Depth_BackgroundDay = 0,
+		Depth_BackgroundGoldenHour = 1,
+		Depth_BackgroundNight = 2,
+		Depth_StarField = 10,
+		Depth_SunAndMoon = 11,
+		Depth_SunGoldenHour = 12,
+		Depth_BackgroundBlocker = 20
 	}
 	
 	public static float GetZOffset(Object_Depth depthValue)

@@ -3,8 +3,8 @@ using UnityEngine;
 public class ControlButtons : MonoBehaviour {
 	private GameStateManager gameStateManager;
 
-	private UISprite letterBoxBottomSpriteManager;
-	private UISprite letterBoxTopSpriteManager;
+	private UISprite letterBoxBottomSprite;
+	private UISprite letterBoxTopSprite;
 
 	private float deltaRotation;
 
@@ -12,10 +12,10 @@ public class ControlButtons : MonoBehaviour {
 
 	public void Awake() {
 		Transform letterBoxBottom = transform.Find("LetterboxBottom");
-		letterBoxBottomSpriteManager = letterBoxBottom.GetComponent<UISprite>();
+		letterBoxBottomSprite = letterBoxBottom.GetComponent<UISprite>();
 		
 		Transform letterBoxTop = transform.Find("LetterboxTop");
-		letterBoxTopSpriteManager = letterBoxTop.GetComponent<UISprite>();
+		letterBoxTopSprite = letterBoxTop.GetComponent<UISprite>();
 
 		gameStateManager = GameObject.Find("GameStateManager").GetComponent<GameStateManager>();
 	}
@@ -30,20 +30,20 @@ public class ControlButtons : MonoBehaviour {
 
 	public void SetLetterBoxAlpha(float percent) {
 
-		if( percent > 0f && !letterBoxTopSpriteManager.enabled ) {
-			letterBoxTopSpriteManager.enabled = true;
-			letterBoxBottomSpriteManager.enabled = true;
+		if( percent > 0f && !letterBoxTopSprite.enabled ) {
+			letterBoxTopSprite.enabled = true;
+			letterBoxBottomSprite.enabled = true;
 		}
-		else if( percent <= 0f && letterBoxTopSpriteManager.enabled ) {
-			letterBoxTopSpriteManager.enabled = false;
-			letterBoxBottomSpriteManager.enabled = false;
+		else if( percent <= 0f && letterBoxTopSprite.enabled ) {
+			letterBoxTopSprite.enabled = false;
+			letterBoxBottomSprite.enabled = false;
 		}
 		
-		Color mainColor = letterBoxBottomSpriteManager.color;
+		Color mainColor = letterBoxBottomSprite.color;
 
 		mainColor.a = percent * .75f;
 		
-		letterBoxBottomSpriteManager.color = mainColor;
-		letterBoxTopSpriteManager.color = mainColor;
+		letterBoxBottomSprite.color = mainColor;
+		letterBoxTopSprite.color = mainColor;
 	}
 }
