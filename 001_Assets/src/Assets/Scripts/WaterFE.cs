@@ -57,7 +57,7 @@ public class WaterFE : MonoBehaviour
 		
 		Transform waveTransform = transform.Find( "wave" );
 		waveMaterial = waveTransform.renderer.material;
-		waveMaterial.renderQueue = 3095;
+		waveMaterial.renderQueue = (int)NGUIDepthHelper.RenderQueue.Queue_WaterFront;
 		waveMeshFilter = waveTransform.GetComponent<MeshFilter>();
 		waveMesh = waveMeshFilter.mesh;
 		
@@ -65,7 +65,7 @@ public class WaterFE : MonoBehaviour
 		
 		Transform waveBackTransform = transform.Find( "waveBack" );
 		waveBackMaterial = waveBackTransform.renderer.material;
-		waveBackMaterial.renderQueue = 3015;
+		waveBackMaterial.renderQueue = (int)NGUIDepthHelper.RenderQueue.Queue_WaterBack;
 		waveBackMeshFilter = waveBackTransform.GetComponent<MeshFilter>();
 		waveBackMesh = waveBackMeshFilter.mesh;
 		

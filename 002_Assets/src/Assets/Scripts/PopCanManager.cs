@@ -15,7 +15,7 @@ public class PopCanManager : EntityManagerBase {
 		{
 			_entityList[i] = Instantiate(_entityPrefab, _initialPos, Quaternion.identity) as PopCan;
 			_entityList[i].transform.parent = transform;
-			_entityList[i].SetSpriteDepth(100 + i);
+			_entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.Depth_PopCan + i);
 		}
 	}
 

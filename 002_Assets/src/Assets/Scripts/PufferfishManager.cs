@@ -11,7 +11,7 @@ public class PufferfishManager : EntityManagerBase {
 		for (int i = 0; i < _entityList.Length; i++) {
 			_entityList[i] = Instantiate(_entityPrefab, _initialPos, Quaternion.identity) as Pufferfish;
 			_entityList[i].transform.parent = transform;
-			_entityList[i].SetSpriteDepth(275 + i);
+			_entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.Depth_Pufferfish + i);
 		}	
 	}
 }

@@ -98,7 +98,7 @@ public class SeaMineEnemy : EntityBase
 		cameraCamera = cameraControl.GetCamera();
 		cameraPixelWidth = cameraCamera.pixelWidth;
 		
-		explosionAnim. depth = 850;//to be above mine
+		explosionAnim.depth = (int)NGUIDepthHelper.Object_Depth.Depth_Explosion;//to be above mine
 		
 		_initialPosition = new Vector3(-12000.0f, 0, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_SeaMine));
 	}

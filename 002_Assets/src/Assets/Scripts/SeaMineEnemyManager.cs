@@ -12,7 +12,7 @@ public class SeaMineEnemyManager : EntityManagerBase
 			_entityList[i] = Instantiate(_entityPrefab, _initialPos, Quaternion.identity) as SeaMineEnemy;
 			_entityList[i].transform.parent = transform;
 			
-			_entityList[i].SetSpriteDepth(400 + i);//used by mine sprite only
+			_entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.Depth_SeaMine + i);//used by mine sprite only
 		}
 	}
 	

@@ -60,7 +60,7 @@ public class StickyIcon : MonoBehaviour {
 		myTime = 0;
 		isSelected = false;
 		playIngameAnimation = false;
-		mySprite.depth = 900;
+		mySprite.depth = (int)NGUIDepthHelper.Object_Depth.Depth_StickyIcon;
 		Color tempColor = mySprite.color;
 		tempColor.a = 1;
 		mySprite.color = tempColor;

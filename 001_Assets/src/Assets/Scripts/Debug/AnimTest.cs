@@ -29,7 +29,7 @@ public class AnimTest : MonoBehaviour
 			anim.materialShader = anim.hasAlpha ? "Waves/Sprites Geometry Player" : "Waves/GLES2/Sprites Geometry Player - GLES2" ;
 			anim.animCompleteDelegate 	= new CharSpriteAnimation.AnimCompleteDelegate(this.OnAnimComplete);
 			anim.frameDelegate 			= new CharSpriteAnimation.FrameReachedDelegate(FrameUpdate);
-			anim.depth = 550;
+			anim.depth = (int)NGUIDepthHelper.Object_Depth.Depth_Johnny;
 			//Stop and Hide the animation
 			this.StopAnimation(anim, false);
 		}

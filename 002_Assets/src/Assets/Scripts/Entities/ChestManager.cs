@@ -13,7 +13,7 @@ public class ChestManager : EntityManagerBase
 				for (int i = 0; i < _entityList.Length; i++) {
 						_entityList[i] = Instantiate(_entityPrefab, _initialPos, Quaternion.identity) as Chest;
 						_entityList[i].transform.parent = transform;
-						_entityList[i].SetSpriteDepth(50 + i);
+						_entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.Depth_Chest + i);
 				}
 		}
 		

@@ -53,7 +53,7 @@ public class Mermaid : MonoBehaviour
 		
 		for(int i = 0; i < animationList.Length; i++)
 		{
-			animationList[i].depth = 600;
+			animationList[i].depth = (int)NGUIDepthHelper.Object_Depth.Depth_Mermaid;
 			animationList[i].frameDelegate = new CharSpriteAnimation.FrameReachedDelegate(MyFrameDelegate);
 		
 			if(animationList[i].hasAlpha)

@@ -98,7 +98,7 @@ public class Seagull : EntityBase
 
         Transform featherTransform = myTransform.Find("SeagullFeathers");
         feathersAnim = featherTransform.GetComponent<CharSpriteAnimation>();
-        feathersAnim.materialRenderQueue = 3030;
+        feathersAnim.materialRenderQueue = (int)NGUIDepthHelper.RenderQueue.Queue_Enemies;
         feathersTransform = featherTransform.transform;
         Vector3 featherPosition = feathersTransform.position;
         featherPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.Depth_Feather );
@@ -118,7 +118,7 @@ public class Seagull : EntityBase
         poopTransform = myTransform.Find("Seagull Poop").transform;
 
         poopAnim = poopTransform.GetComponent<CharSpriteAnimation>();
-        poopAnim.materialRenderQueue = 3030;
+        poopAnim.materialRenderQueue = (int)NGUIDepthHelper.RenderQueue.Queue_Enemies;
         poopRigidbody = poopTransform.rigidbody;
     }
 

@@ -10,7 +10,7 @@ public class SeagullManager : EntityManagerBase
         {
             _entityList[i] = Instantiate(_entityPrefab, new Vector3(-1000f, 0f, 0f), Quaternion.identity) as Seagull;
             _entityList[i].transform.parent = transform;
-            _entityList[i].SetSpriteDepth(225+i, 200+i, 175+i);
+            _entityList[i].SetSpriteDepth((int)NGUIDepthHelper.Object_Depth.Depth_Seagull + i, (int)NGUIDepthHelper.Object_Depth.Depth_BirdPoop + i, (int)NGUIDepthHelper.Object_Depth.Depth_Feather + i);
         }
     }
 }

@@ -54,7 +54,7 @@ public class SharkChomp : MonoBehaviour
         for (int i = 0; i < animationList.Length; i++)
         {
             (animationList[i] as CharSpriteAnimation).Stop(false, 0);
-            (animationList[i] as CharSpriteAnimation).depth = 700;
+            (animationList[i] as CharSpriteAnimation).depth = (int)NGUIDepthHelper.Object_Depth.Depth_Shark;
             (animationList[i] as CharSpriteAnimation).materialShader = (animationList[i] as CharSpriteAnimation).hasAlpha ? "Waves/Sprites Geometry Shark" : "Waves/GLES2/Sprites Geometry Shark - GLES2";
         }
     }

@@ -226,7 +226,7 @@ public class Guy : MonoBehaviour
 		this.zzzTransform.position = this.zzzInitialPosition;
 		for (int i = 0; i < this.numAnimations; i++) {
 			(this.animationList [i] as CharSpriteAnimation).frameDelegate = new CharSpriteAnimation.FrameReachedDelegate (MyFrameDelegate);
-			(this.animationList [i] as CharSpriteAnimation).depth = 550;
+			(this.animationList [i] as CharSpriteAnimation).depth = (int)NGUIDepthHelper.Object_Depth.Depth_Johnny;
 			this.StopAnimation (this.animationList [i] as CharSpriteAnimation, false);
 		}
 		this.Sleep ();
