@@ -34,7 +34,7 @@ public class Guy : MonoBehaviour
 	private float[] recentRowInputs;
 	private int rowInputsOldestIndex;
 	private bool isAnimating;
-	private Component[] animationList;
+	private CharSpriteAnimation[] animationList;
 	private CharSpriteAnimation currentAnim;
 	private CharSpriteAnimation currentFrameAnimation;
 	private CharSpriteAnimation boatOnlyAnim;
@@ -160,8 +160,8 @@ public class Guy : MonoBehaviour
 		this.sparkManager = GameObject.Find ("SparkManager").GetComponent<SparkManager> ();
 		this.laser = this.boat.transform.FindChild ("BoatAnim/Laser").GetComponent<Laser> ();
 		this.attackAnimations = this.boat.transform.FindChild ("BoatAnim/AttackAnims").GetComponent<Animation> ();
-		this.attackHighAnimState = this.attackAnimations ["GuyAttackHighAnim"] as AnimationState;
-		this.attackLowAnimState = this.attackAnimations ["GuyAttackLowAnim"] as AnimationState;
+		this.attackHighAnimState = this.attackAnimations ["GuyAttackHighAnim"];
+		this.attackLowAnimState = this.attackAnimations ["GuyAttackLowAnim"];
 		this.attackTrailRenderer = this.attackAnimations.GetComponent<TrailRenderer> ();
 		this.recentRowInputs = new float[Guy.recentRowInputsSize];
 		this.zzzParticle = this.boat.transform.Find ("Sleep_zzz_Particles").GetComponent<ParticleSystem> ();
@@ -176,9 +176,9 @@ public class Guy : MonoBehaviour
 		this.sfxManager = GameObject.Find ("SfxManager").GetComponent<SfxManager> ();
 		this.mainGame = GameObject.Find ("MainGame").GetComponent<MainGame> ();
 		for (int i = 0; i < this.numAnimations; i++) {
-			Component[] components = (this.animationList [i] as CharSpriteAnimation).GetComponentsInChildren<Collider> ();
-			this.animColliderTable.Add (this.animationList [i] as CharSpriteAnimation, components);
-			(this.animationList [i] as CharSpriteAnimation).materialShader = ((this.animationList [i] as CharSpriteAnimation).hasAlpha ? "Waves/Sprites Geometry Player" : "Waves/GLES2/Sprites Geometry Player - GLES2");
+			Collider[] colliders = this.animationList [i].GetComponentsInChildren<Collider> ();
+			this.animColliderTable.Add (this.animationList [i], colliders);
+			this.animationList [i].materialShader = (this.animationList [i].hasAlpha ? "Waves/Sprites Geometry Player" : "Waves/GLES2/Sprites Geometry Player - GLES2");
 		}
 		this.Restart ();
 	}
@@ -225,9 +225,9 @@ public class Guy : MonoBehaviour
 		this.zzzParticle.startColor = startColor;
 		this.zzzTransform.position = this.zzzInitialPosition;
 		for (int i = 0; i < this.numAnimations; i++) {
-			(this.animationList [i] as CharSpriteAnimation).frameDelegate = new CharSpriteAnimation.FrameReachedDelegate (MyFrameDelegate);
-			(this.animationList [i] as CharSpriteAnimation).depth = (int)NGUIDepthHelper.Object_Depth.Depth_Johnny;
-			this.StopAnimation (this.animationList [i] as CharSpriteAnimation, false);
+			this.animationList [i].frameDelegate = new CharSpriteAnimation.FrameReachedDelegate (MyFrameDelegate);
+			this.animationList [i].depth = (int)NGUIDepthHelper.Object_Depth.Depth_Johnny;
+			this.StopAnimation (this.animationList [i], false);
 		}
 		this.Sleep ();
 	}
@@ -509,11 +509,11 @@ public class Guy : MonoBehaviour
 	{
 		this.currentFrameAnimation = currentFrameAnim;
 		this.isPaddleWhackBangFrame = false;
-		bool flag = false;
+		bool showAttackTrail = false;
         if (this.currentFrameAnimation == this.whackAnim) {
             this.canWhackAgain = false;
 			if (frame > 0 && frame < 8) {
-                flag = true;
+                showAttackTrail = true;
             }
 			if (frame >= 0 && frame <= 8) {
 				this.isPaddleWhackBangFrame = true;
@@ -526,7 +526,7 @@ public class Guy : MonoBehaviour
 			this.attackLowAnimState.normalizedTime = currentFrameAnim.normalizedTime;
         } else if (this.currentFrameAnimation == this.whackHighAnim) {
             this.canWhackAgain = false;
-            flag = true;
+            showAttackTrail = true;
 			this.isPaddleWhackBangFrame = true;
 			if (frame < 7) {
 				this.isPaddleWhackBangFrame = true;
@@ -535,7 +535,7 @@ public class Guy : MonoBehaviour
 			}
 			this.attackHighAnimState.normalizedTime = currentFrameAnim.normalizedTime;
 		}
-		int num = (!this.boat.IsBoatFacingScreenRight ()) ? 180 : 0;
+		int paddleParticleYAngle = (!this.boat.IsBoatFacingScreenRight ()) ? 180 : 0;
 		if (this.currentFrameAnimation == this.rowAnim) {
 			if (frame > 1 && frame <= 8) {
                 if (frame == 2)
@@ -546,11 +546,11 @@ public class Guy : MonoBehaviour
 						this.sfxManager.PlaySfxGuyEffort ();
 					}
 				}
-				this.boat.RowForce (this.boat.IsBoatFacingScreenRight () ? true : false, false);
+				this.boat.RowForce (this.boat.IsBoatFacingScreenRight (), false);
 				if (frame == 8) {
 					float waterLevel = this.boat.GetWaterLevel ();
 					this.currentFramePos = new Vector3 (this.paddleBackPos, waterLevel, 0f);
-					this.sparkManager.PlayPaddleParticle (this.currentFramePos, new Vector3 (0f, (float)num, 0f));
+					this.sparkManager.PlayPaddleParticle (this.currentFramePos, new Vector3 (0f, paddleParticleYAngle, 0f));
 				}
 			}
 			this.canRowInterrupt = (frame >= 20);
@@ -566,10 +566,10 @@ public class Guy : MonoBehaviour
 				this.playSpeedPaddleSound = true;
 			}
 			if (frame >= 6) {
-				this.boat.RowForce (this.boat.IsBoatFacingScreenRight () ? true : false, true);
+				this.boat.RowForce (this.boat.IsBoatFacingScreenRight (), true);
 			}
 			this.currentFramePos = new Vector3 (this.paddleBackPos, this.boat.GetWaterLevel (), 0f);
-			this.sparkManager.PlaySpamPaddleParticle (this.currentFramePos, new Vector3 (0f, (float)((!this.boat.IsBoatFacingScreenRight ()) ? 180 : 0), 0f));
+			this.sparkManager.PlaySpamPaddleParticle (this.currentFramePos, new Vector3 (0f, (!this.boat.IsBoatFacingScreenRight ()) ? 180 : 0, 0f));
 		} else if (this.currentFrameAnimation == this.sleepAnim) {
 			if (frame >= 25) {
 				this.StopAnimation (currentFrameAnim, false);
@@ -640,13 +640,13 @@ public class Guy : MonoBehaviour
 			if (frame >= 14) {
 				this.laser.PlayChargeAnim ();
 			}
-			this.laser.SetChargeAnimNormalizedTime (MathS.InverseLerp (0f, 23f, (float)frame));
+			this.laser.SetChargeAnimNormalizedTime (MathS.InverseLerp (0f, 23f, frame));
 		} else if (this.isDying == true && this.playedDeathAnim == false) {
 			this.playedDeathAnim = (this.loopingDeathAnim = true);
 			this.cameraControl.SetFastZoom (1f, 20f, this.myTransform, 175f, false, new Vector3 (0f, 100f, 0f));
 			this.PlayAnimation (this.deathAnim, false);
 		}
-		this.attackTrailRenderer.enabled = flag;
+		this.attackTrailRenderer.enabled = showAttackTrail;
 	}
 	
 	public void Row (bool forceSlow)
@@ -753,7 +753,7 @@ public class Guy : MonoBehaviour
 			this.myColor.a = 1f;
 		}
 		for (int i = 0; i < this.animationList.Length; i++) {
-			(this.animationList [i] as CharSpriteAnimation).color = this.myColor;
+			this.animationList [i].color = this.myColor;
 		}
 	}
 	
@@ -808,11 +808,11 @@ public class Guy : MonoBehaviour
 			return;
 		}
 		this.ResetSpeedRow ();
-		Vector3 vector = this.findClosestHittable ();
+		Vector3 closestHittable = this.FindClosestHittable ();
 		this.canWhackAgain = false;
 		this.isPaddleWhackBangFrame = true;
 		this.sfxManager.PlayAttackSwing ();
-		if (vector != Vector3.zero && vector.y > this.myTransform.position.y + this.attackHighYDiff && Vector3.Distance (vector, this.myTransform.position) < 600f) {
+		if (closestHittable != Vector3.zero && closestHittable.y > this.myTransform.position.y + this.attackHighYDiff && Vector3.Distance (closestHittable, this.myTransform.position) < 600f) {
 			this.PlayAnimation (this.whackHighAnim, false, true);
 			this.currentAnim.animCompleteDelegate = null;
 			this.attackAnimations = this.boat.transform.FindChild ("BoatAnim/AttackAnims").GetComponent<Animation> ();
@@ -824,29 +824,25 @@ public class Guy : MonoBehaviour
 		}
 	}
 	
-	private Vector3 findClosestHittable ()
+	private Vector3 FindClosestHittable ()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag ("Hittable");
+		GameObject[] hittables = GameObject.FindGameObjectsWithTag ("Hittable");
 		Vector3 result = Vector3.zero;
-		float num = float.PositiveInfinity;
+		float closestSqrDistance = float.PositiveInfinity;
 		Vector3 position = this.myTransform.position;
-		foreach (GameObject gameObject in array) {
-			Vector3 vector = gameObject.transform.position;
-			if (gameObject.name == "PiranhaNGUI(Clone)") {
-				Piranha component = gameObject.GetComponent<Piranha> ();
-				vector = component.GetTransform ().position;
-			} else if (gameObject.name == "SeagullNGUI(Clone)") {
-				Seagull component2 = gameObject.GetComponent<Seagull> ();
-				vector = component2.GetTransform ().position;
-			} else if (gameObject.name == "PufferfishNGUI(Clone)") {
-				Pufferfish component3 = gameObject.GetComponent<Pufferfish> ();
-				vector = component3.GetTransform ().position;
+		foreach (GameObject hittable in hittables) {
+			Vector3 hittablePosition = hittable.transform.position;
+			if (hittable.name == "PiranhaNGUI(Clone)") {
+				hittablePosition = hittable.GetComponent<Piranha> ().GetTransform ().position;
+			} else if (hittable.name == "SeagullNGUI(Clone)") {
+				hittablePosition = hittable.GetComponent<Seagull> ().GetTransform ().position;
+			} else if (hittable.name == "PufferfishNGUI(Clone)") {
+				hittablePosition = hittable.GetComponent<Pufferfish> ().GetTransform ().position;
 			}
-			Vector3 vector2 = vector - position;
-			float sqrMagnitude = vector2.sqrMagnitude;
-			if (sqrMagnitude < num && vector != Vector3.zero && ((this.boat.IsBoatFacingScreenRight () && vector.x < this.myTransform.position.x) || (!this.boat.IsBoatFacingScreenRight () && vector.x > this.myTransform.position.x))) {
-				result = vector;
-				num = sqrMagnitude;
+			float sqrDistance = (hittablePosition - position).sqrMagnitude;
+			if (sqrDistance < closestSqrDistance && hittablePosition != Vector3.zero && ((this.boat.IsBoatFacingScreenRight () && hittablePosition.x < this.myTransform.position.x) || (!this.boat.IsBoatFacingScreenRight () && hittablePosition.x > this.myTransform.position.x))) {
+				result = hittablePosition;
+				closestSqrDistance = sqrDistance;
 			}
 		}
 		return result;
@@ -1151,9 +1147,9 @@ public class Guy : MonoBehaviour
 	
 	private void EnableColliders (CharSpriteAnimation anim, bool val)
 	{
-		Component[] array = (Component[])this.animColliderTable [anim];
-		for (int i = 0; i < array.Length; i++) {
-			(array [i] as Collider).enabled = val;
+		Collider[] colliders = (Collider[])this.animColliderTable [anim];
+		for (int i = 0; i < colliders.Length; i++) {
+			colliders [i].enabled = val;
 		}
 	}
 }
