@@ -30,7 +30,7 @@ public class Pufferfish : EntityBase {
 	private CharSpriteAnimation animSwim, animSpike, animSpikeToSwim;
 	private CharSpriteAnimation currentAnim;
 	
-	private Component[] animationList;
+	private CharSpriteAnimation[] animationList;
 	
 	private bool isActive;
 	private bool isDead;
@@ -116,8 +116,8 @@ public class Pufferfish : EntityBase {
 		
 		for (int i = 0; i < numAnimations; i ++) 
 		{
-			StopAnimation((CharSpriteAnimation) animationList[i]);
-			((CharSpriteAnimation) animationList[i]).materialShader = (((CharSpriteAnimation) animationList[i]).hasAlpha) ? "Waves/Sprites Geometry Enemies" : "Waves/GLES2/Sprites Geometry Enemies - GLES2";
+			StopAnimation(animationList[i]);
+			animationList[i].materialShader = (animationList[i].hasAlpha) ? "Waves/Sprites Geometry Enemies" : "Waves/GLES2/Sprites Geometry Enemies - GLES2";
 		}
 	}
 
@@ -370,7 +370,7 @@ public class Pufferfish : EntityBase {
 
 			for (int i = 0; i < animationList.Length; i++)
 			{
-				((CharSpriteAnimation) animationList[i]).color = myColor;
+				animationList[i].color = myColor;
 			}
 		}
 	}
@@ -444,7 +444,7 @@ public class Pufferfish : EntityBase {
 	
 	public override void SetSpriteDepth(int val) {
 		for (int i = 0; i < numAnimations; i ++) {
-			((CharSpriteAnimation) animationList[i]).depth = val;
+			animationList[i].depth = val;
 		}
 	}
 }

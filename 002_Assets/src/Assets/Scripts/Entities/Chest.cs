@@ -27,7 +27,7 @@ public class Chest : EntityBase
 		private CharSpriteAnimation animChestShake;
 		
 		private CharSpriteAnimation currentAnim;
-		private Component[] animList;
+		private CharSpriteAnimation[] animList;
 		
 		private Animation rockAnimation;
 	
@@ -94,8 +94,8 @@ public class Chest : EntityBase
 				cameraCamera = cameraControl.GetCamera();
 				cameraPixelWidth = cameraCamera.pixelWidth;
 				for (int i = 0; i < numAnimations; i++) {
-						(animList[i] as CharSpriteAnimation).Stop(false, 0);
-						(animList[i] as CharSpriteAnimation).materialShader = (animList[i] as CharSpriteAnimation).hasAlpha ? "Waves/Sprites Geometry Collectables" : "Waves/GLES2/Sprites Geometry Collectables - GLES2";
+						animList[i].Stop(false, 0);
+						animList[i].materialShader = animList[i].hasAlpha ? "Waves/Sprites Geometry Collectables" : "Waves/GLES2/Sprites Geometry Collectables - GLES2";
 				}
 				this._initialPosition = new Vector3(-12000.0f, 0.0f, NGUIDepthHelper.GetZOffset(NGUIDepthHelper.Object_Depth.Depth_Chest));
 		}
@@ -113,7 +113,7 @@ public class Chest : EntityBase
 				isSinking = false;
 				mCollider.enabled = false;
 				for (int i = 0; i < numAnimations; i++) {
-						(animList[i] as CharSpriteAnimation).Stop(false, 0);
+						animList[i].Stop(false, 0);
 				}
 		}
 		
@@ -188,7 +188,7 @@ public class Chest : EntityBase
 				if (!isActive) return;
 				myColor = color * chestVO.tint;
 				for (int i = 0; i < numAnimations; i++) {
-						(animList[i] as CharSpriteAnimation).color = myColor;
+						animList[i].color = myColor;
 				}
 		}
 
@@ -257,7 +257,7 @@ public class Chest : EntityBase
 
 		public override void SetSpriteDepth (int val) {
 				for (int i = 0; i < numAnimations; i++) {
-						(animList[i] as CharSpriteAnimation).depth = val;
+						animList[i].depth = val;
 				}
 		}
 

@@ -40,7 +40,7 @@ public class Piranha : EntityBase
 	private CharSpriteAnimation animPreJump;
 	private CharSpriteAnimation currentAnim;
 
-	private Component[] animationList;
+	private CharSpriteAnimation[] animationList;
 
 	private bool flashed = false;
 
@@ -116,9 +116,9 @@ public class Piranha : EntityBase
 		waterPositionY = water.GetPosition().y;
 		for(int i = 0; i < numAnimations; ++i)
 		{
-			StopAnimation(animationList[i] as CharSpriteAnimation);
+			StopAnimation(animationList[i]);
 
-			(animationList[i] as CharSpriteAnimation).materialShader = (animationList[i] as CharSpriteAnimation).hasAlpha ? 
+			animationList[i].materialShader = animationList[i].hasAlpha ? 
 				"Waves/Sprites Geometry Enemies" :
 				"Waves/GLES2/Sprites Geometry Enemies - GLES2";
 		}
@@ -148,7 +148,7 @@ public class Piranha : EntityBase
 		timeInvisible = 0f;
 		for (int i = 0; i < numAnimations; i++)
 		{
-			StopAnimation(animationList[i] as CharSpriteAnimation);
+			StopAnimation(animationList[i]);
 		}
 	}
 
@@ -443,7 +443,7 @@ public class Piranha : EntityBase
 			myColor = color * _vo.tint;
 			for(int i=0; i < animationList.Length; i++)
 			{
-				(animationList[i] as CharSpriteAnimation).color = myColor;
+				animationList[i].color = myColor;
 			}
 		}
 	}
@@ -470,7 +470,7 @@ public class Piranha : EntityBase
 		if (currentAnim == null) return;
 		currentAnim.gameObject.SetActiveRecursively(true);
 		
-		currentAnim.playReverse = reverse ? true : false;
+		currentAnim.playReverse = reverse;
 		int frame = reverse ? currentAnim.frames - 1 : 0;
 		currentAnim.Play(frame);
 	}
@@ -583,7 +583,7 @@ public class Piranha : EntityBase
 	{
 		for(int i=0; i < numAnimations; ++i) 
 		{
-			(animationList[i] as CharSpriteAnimation).depth = val;
+			animationList[i].depth = val;
 		}
 	}
 }

@@ -15,7 +15,7 @@ public class PopCan : EntityBase
 	private CharSpriteAnimation animFloatHeart;
 	private CharSpriteAnimation currentAnim;
 
-	private Component[] animList;
+	private CharSpriteAnimation[] animList;
 	
 	private Boat boat;
 	private CameraLogic cameraControl;
@@ -95,9 +95,9 @@ public class PopCan : EntityBase
 
 		for(int i = 0; i < animList.Length; ++i)
 		{
-			(animList[i] as CharSpriteAnimation).Stop();
+			animList[i].Stop();
 
-			(animList[i] as CharSpriteAnimation).materialShader = (animList[i] as CharSpriteAnimation).hasAlpha ? "Waves/Sprites Geometry Collectables" : "Waves/GLES2/Sprites Geometry Collectables - GLES2";
+			animList[i].materialShader = animList[i].hasAlpha ? "Waves/Sprites Geometry Collectables" : "Waves/GLES2/Sprites Geometry Collectables - GLES2";
 		}
 	}
 	
@@ -147,7 +147,7 @@ public class PopCan : EntityBase
 				myColor.a = MathS.Lerp(1f,0f,myTime * 1.25f);
 				for(int i=0; i < animList.Length; i++)
 				{
-					(animList[i] as CharSpriteAnimation).color = myColor;
+					animList[i].color = myColor;
 				}
 				
 				if (myTime > 3f)
@@ -289,7 +289,7 @@ public class PopCan : EntityBase
 			myColor.a = alpha;
 			for(int i=0; i < animList.Length; i++)
 			{
-				(animList[i] as CharSpriteAnimation).color = myColor;
+				animList[i].color = myColor;
 			}
 		}
 	}
@@ -311,7 +311,7 @@ public class PopCan : EntityBase
 		currentAnim = newAnim;
 		if (currentAnim == null) return;
 		
-		currentAnim.playReverse = reverse ? true : false;
+		currentAnim.playReverse = reverse;
 		int frame = reverse ? currentAnim.frames - 1 : 0;
 		currentAnim.Play(frame);
 	}
@@ -353,7 +353,7 @@ public class PopCan : EntityBase
 	{
 		for(int i=0; i < animList.Length; ++i) 
 		{
-			(animList[i] as CharSpriteAnimation).depth = val;
+			animList[i].depth = val;
 		}
 	}
 

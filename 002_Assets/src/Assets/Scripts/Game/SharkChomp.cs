@@ -13,7 +13,7 @@ public class SharkChomp : MonoBehaviour
     private Transform animsTransform;
     private CharSpriteAnimation chompStartAnim;
     private CharSpriteAnimation currentAnim;
-    private Component[] animationList;
+    private CharSpriteAnimation[] animationList;
 
     private BoatAnim boat;
     private GameStateManager gameStateManager;
@@ -53,9 +53,9 @@ public class SharkChomp : MonoBehaviour
 
         for (int i = 0; i < animationList.Length; i++)
         {
-            (animationList[i] as CharSpriteAnimation).Stop(false, 0);
-            (animationList[i] as CharSpriteAnimation).depth = (int)NGUIDepthHelper.Object_Depth.Depth_Shark;
-            (animationList[i] as CharSpriteAnimation).materialShader = (animationList[i] as CharSpriteAnimation).hasAlpha ? "Waves/Sprites Geometry Shark" : "Waves/GLES2/Sprites Geometry Shark - GLES2";
+            animationList[i].Stop(false, 0);
+            animationList[i].depth = (int)NGUIDepthHelper.Object_Depth.Depth_Shark;
+            animationList[i].materialShader = animationList[i].hasAlpha ? "Waves/Sprites Geometry Shark" : "Waves/GLES2/Sprites Geometry Shark - GLES2";
         }
     }
 
@@ -71,7 +71,7 @@ public class SharkChomp : MonoBehaviour
 
         for (int i = 0; i < animationList.Length; i++)
         {
-            (animationList[i] as CharSpriteAnimation).Stop(false, 0);
+            animationList[i].Stop(false, 0);
         }
     }
 
@@ -141,9 +141,9 @@ public class SharkChomp : MonoBehaviour
     {
         for(int i = 0; i < animationList.Length; i++) 
         {
-            (animationList[i] as CharSpriteAnimation).Stop(false, 0);
-            (animationList[i] as CharSpriteAnimation).frameDelegate = null;
-            (animationList[i] as CharSpriteAnimation).animCompleteDelegate = null;
+            animationList[i].Stop(false, 0);
+            animationList[i].frameDelegate = null;
+            animationList[i].animCompleteDelegate = null;
         }
 
         endTime = Time.time + 2f;
@@ -176,7 +176,7 @@ public class SharkChomp : MonoBehaviour
 
         for (int i = 0; i < animationList.Length; i++)
         {
-            (animationList[i] as CharSpriteAnimation).color = myColor;
+            animationList[i].color = myColor;
         }
     }
 
