@@ -178,87 +178,87 @@ public class GameTuning : MonoBehaviour
 
 	public WaveTuning[] BuildWaveForDifficulty(WaveDifficulty difficulty)
 	{
-		List<WaveTuning> list = new List<WaveTuning>();
+		List<WaveTuning> waves = new List<WaveTuning>();
 		List<WaveTuning> wavesFromDifficulty = GetWavesFromDifficulty(difficulty);
-		float num = 0f;
+		float totalDuration = 0f;
 		if (wavesFromDifficulty.Count == 0)
 		{
-			return list.ToArray();
+			return waves.ToArray();
 		}
-		while (num < (float)difficulty.levelTargetDuration)
+		while (totalDuration < difficulty.levelTargetDuration)
 		{
 			Random.seed = (int)(Time.realtimeSinceStartup * Random.Range(0f, 1000000f));
-			WaveTuning.WAVE_FOCUS focus = (WaveTuning.WAVE_FOCUS)Random.Range(0, 3);
-			List<WaveTuning> focusWaves = GetFocusWaves(wavesFromDifficulty, focus, difficulty.chainDurationTarget, ref num);
+			WaveTuning.WAVE_FOCUS focus = (WaveTuning.WAVE_FOCUS)Random.Range(0, (int)WaveTuning.WAVE_FOCUS.FOCUS_MAX);
+			List<WaveTuning> focusWaves = GetFocusWaves(wavesFromDifficulty, focus, difficulty.chainDurationTarget, ref totalDuration);
 			while (focusWaves.Count == 0)
 			{
 				focus++;
 				focus = ((focus < WaveTuning.WAVE_FOCUS.FOCUS_MAX) ? focus : WaveTuning.WAVE_FOCUS.FOCUS_WAVES);
-				focusWaves = GetFocusWaves(wavesFromDifficulty, focus, difficulty.chainDurationTarget, ref num);
+				focusWaves = GetFocusWaves(wavesFromDifficulty, focus, difficulty.chainDurationTarget, ref totalDuration);
 			}
-			list.AddRange(focusWaves);
+			waves.AddRange(focusWaves);
 		}
-		return list.ToArray();
+		return waves.ToArray();
 	}
 
 	private List<WaveTuning> GetWavesFromDifficulty(WaveDifficulty difficulty)
 	{
-		List<WaveTuning> list = new List<WaveTuning>();
+		List<WaveTuning> waves = new List<WaveTuning>();
 		foreach (WaveTuning gameWave in _gameWaves)
 		{
 			if (gameWave.difficulty.name == difficulty.name)
 			{
-				list.Add(gameWave);
+				waves.Add(gameWave);
 			}
 		}
-		Shuffle(ref list);
-		return list;
+		Shuffle(ref waves);
+		return waves;
 	}
 
 	private List<WaveTuning> GetFocusWaves(List<WaveTuning> sourceList, WaveTuning.WAVE_FOCUS focus, float targetDuration, ref float totalDiffDuration)
 	{
-		List<WaveTuning> list = new List<WaveTuning>();
-		List<WaveTuning> list2 = new List<WaveTuning>();
-		float num = 0f;
+		List<WaveTuning> candidates = new List<WaveTuning>();
+		List<WaveTuning> chain = new List<WaveTuning>();
+		float chainDuration = 0f;
 		foreach (WaveTuning source in sourceList)
 		{
 			if (source.waveFocus == focus)
 			{
-				list.Add(source);
+				candidates.Add(source);
 			}
 		}
-		if (list.Count == 0)
+		if (candidates.Count == 0)
 		{
-			return list2;
+			return chain;
 		}
-		while (num < targetDuration)
+		while (chainDuration < targetDuration)
 		{
-			Shuffle(ref list);
-			for (int i = 0; i < list.Count; i++)
+			Shuffle(ref candidates);
+			for (int i = 0; i < candidates.Count; i++)
 			{
-				if (num < targetDuration)
+				if (chainDuration < targetDuration)
 				{
-					list2.Add(list[i]);
-					num += list[i].waveDuration;
+					chain.Add(candidates[i]);
+					chainDuration += candidates[i].waveDuration;
 				}
 			}
 		}
-		totalDiffDuration += num;
-		return list2;
+		totalDiffDuration += chainDuration;
+		return chain;
 	}
 
 	private static System.Random random = new System.Random();
 
 	public static void Shuffle<T>(ref List<T> list)
 	{
-		int num = list.Count;
-		while (num > 1)
+		int remaining = list.Count;
+		while (remaining > 1)
 		{
-			num--;
-			int index = random.Next(num + 1);
+			remaining--;
+			int index = random.Next(remaining + 1);
 			T value = list[index];
-			list[index] = list[num];
-			list[num] = value;
+			list[index] = list[remaining];
+			list[remaining] = value;
 		}
 	}
 }

@@ -202,16 +202,16 @@ public class SpawnTuning
 	public BaseVO[] GetEntityArrayFromType(Type type, VOTuning tuning)
 	{
 		BaseVO[] sourceListFromType = GetSourceListFromType(type, tuning);
-		List<BaseVO> list = new List<BaseVO>();
+		List<BaseVO> entities = new List<BaseVO>();
 		if (sourceListFromType == null)
 		{
-			return list.ToArray();
+			return entities.ToArray();
 		}
 		foreach (int selectedVO in _selectedVOList)
 		{
-			list.Add(sourceListFromType[selectedVO]);
+			entities.Add(sourceListFromType[selectedVO]);
 		}
-		return list.ToArray();
+		return entities.ToArray();
 	}
 
 	private BaseVO[] GetSourceListFromType(Type type, VOTuning tuning)
