@@ -44,20 +44,17 @@ public class Days : MonoBehaviour {
 		plankWaveSprite = myTransform.FindChild("Plank_Wave").GetComponent<UISprite>();
 		plankSurviveSprite = myTransform.FindChild("Plank_Survive").GetComponent<UISprite>();
 
-		Transform onesTransform = myTransform.FindChild("Ones");
+		onesTransform = myTransform.FindChild("Ones");
 		onesSprite = onesTransform.GetComponent<UISprite>();
-		this.onesTransform = onesTransform.transform;
 
 
-		Transform tensTransform = myTransform.FindChild("Tens");
+		tensTransform = myTransform.FindChild("Tens");
 		tensSprite = tensTransform.GetComponent<UISprite>();
-		this.tensTransform = tensTransform.transform;
 
 
 
-		Transform hundredsTransform = myTransform.FindChild("Hundreds");
+		hundredsTransform = myTransform.FindChild("Hundreds");
 		hundredsSprite = hundredsTransform.GetComponent<UISprite>();
-		this.hundredsTransform = hundredsTransform.transform;
 
 		
 		PlayDigits();
