@@ -18,7 +18,7 @@ public class AnimTest : MonoBehaviour
 
 	public void Awake()
 	{
-		this._animationList = Array.ConvertAll<Component, CharSpriteAnimation>(base.GetComponentsInChildren<CharSpriteAnimation>(), CompToAnim);
+		this._animationList = GetComponentsInChildren<CharSpriteAnimation>();
 	}
 
 	// Use this for initialization
