@@ -175,8 +175,8 @@ public class WaterFE : MonoBehaviour
 	public Vector3 GetWaveNormal( float posX )
 	{
 		float waveY = GetCombinedWaveY( posX );
-		float nextY = posX + 0.002f;
-		float nextWaveY = GetCombinedWaveY( nextY );
+		float nextX = posX + 0.002f;
+		float nextWaveY = GetCombinedWaveY( nextX );
 		float slope = nextWaveY - waveY;
 		Vector3 normal = new Vector3( slope*10000000f, -10000f, 0 );
 		return normal;
@@ -186,8 +186,8 @@ public class WaterFE : MonoBehaviour
 	Vector3 GetWaveTangent( float posX )
 	{
 		float waveY = GetCombinedWaveY( posX );
-		float nextY = posX + 0.001f;
-		float nextWaveY = GetCombinedWaveY( nextY );
+		float nextX = posX + 0.001f;
+		float nextWaveY = GetCombinedWaveY( nextX );
 		float slope = nextWaveY - waveY;
 		return new Vector3( 10000, slope*10000000f, 0 );
 	}
