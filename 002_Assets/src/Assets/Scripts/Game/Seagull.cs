@@ -96,10 +96,9 @@ public class Seagull : EntityBase
         initialPosition = animTransform.position;
         initialPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.Depth_Seagull);
 
-        Transform featherTransform = myTransform.Find("SeagullFeathers");
-        feathersAnim = featherTransform.GetComponent<CharSpriteAnimation>();
+        feathersTransform = myTransform.Find("SeagullFeathers");
+        feathersAnim = feathersTransform.GetComponent<CharSpriteAnimation>();
         feathersAnim.materialRenderQueue = (int)NGUIDepthHelper.RenderQueue.Queue_Enemies;
-        feathersTransform = featherTransform.transform;
         Vector3 featherPosition = feathersTransform.position;
         featherPosition.z = NGUIDepthHelper.GetZOffset( NGUIDepthHelper.Object_Depth.Depth_Feather );
         feathersTransform.position = featherPosition;
