@@ -314,7 +314,7 @@ public class FEMenu : MonoBehaviour
         whiteFlash = thisTransform.FindChild("UICamera/Panel/Intro/Anchor_Center/Logo/WhiteFlash").GetComponent<TweenColor>();
         touchStart = thisTransform.FindChild("UICamera/Panel/Intro/Anchor_Center/Logo/TouchStart").GetComponentsInChildren<UILabel>(true);
 
-		introSprites = thisTransform.FindChild("UICamera/Panel/Intro/Anchor_Center/Logo").GetComponentsInChildren<UISprite>(true);
+		introSprites = Utilities.ConvertComponents<Component, UISprite>(thisTransform.FindChild("UICamera/Panel/Intro/Anchor_Center/Logo").GetComponentsInChildren<UISprite>(true));
 
 		for (int i = 0; i < introSprites.Length; i++)
 		{

@@ -18,7 +18,7 @@ public class AnimTest : MonoBehaviour
 
 	public void Awake()
 	{
-		this._animationList = GetComponentsInChildren<CharSpriteAnimation>();
+		this._animationList = Array.ConvertAll<Component, CharSpriteAnimation>(base.GetComponentsInChildren<CharSpriteAnimation>(), CompToAnim);
 	}
 
 	// Use this for initialization
